@@ -1,0 +1,89 @@
+// Helpers the scene code builds objects with, as Unity's scene files and prefabs would hold them.
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace Start
+{
+	public static class Build
+	{
+		public static GameObject Object(string name, Transform parent = null)
+		{
+			var go = new GameObject(name);
+			if (parent != null) go.transform.SetParent(parent, false);
+			return go;
+		}
+
+		public static T Object<T>(string name, Transform parent = null) where T : Component
+		{
+			return Object(name, parent).AddComponent<T>();
+		}
+
+		public static GameObject UI(string name, Transform parent, Vector2 position = default(Vector2), Vector2? size = null)
+		{
+			var go = new GameObject(name, typeof(RectTransform));
+			var rt = (RectTransform)go.transform;
+			if (parent != null) rt.SetParent(parent, false);
+			rt.sizeDelta = size ?? new Vector2(200, 100);
+			rt.anchoredPosition = position;
+			return go;
+		}
+
+		public static T UI<T>(string name, Transform parent, Vector2 position = default(Vector2), Vector2? size = null) where T : Component
+		{
+			return UI(name, parent, position, size).AddComponent<T>();
+		}
+
+		public static Camera Camera(float size = 5f)
+		{
+			var cam = Object<Camera>("Main Camera");
+			cam.tag = "MainCamera";
+			cam.orthographicSize = size;
+			cam.transform.position = new Vector3(0, 0, -10);
+			return cam;
+		}
+
+		/// <summary>A screen-space canvas the size of the screen, its origin at the bottom left corner.</summary>
+		public static Canvas Canvas(string name)
+		{
+			var go = new GameObject(name, typeof(RectTransform));
+			var rt = (RectTransform)go.transform;
+			rt.sizeDelta = new Vector2(Screen.width, Screen.height);
+			rt.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+			go.AddComponent<CanvasScaler>();
+			return go.AddComponent<Canvas>();
+		}
+
+		public static Text Text(string name, Transform parent, string text, Vector2 position = default(Vector2))
+		{
+			var t = UI<Text>(name, parent, position);
+			t.text = text;
+			return t;
+		}
+
+		public static Button Button(string name, Transform parent, UnityAction onClick, Vector2 position = default(Vector2))
+		{
+			var go = UI(name, parent, position);
+			go.AddComponent<Image>().sprite = Blank();
+			var b = go.AddComponent<Button>();
+			if (onClick != null) b.onClick.AddListener(onClick);
+			return b;
+		}
+
+		/// <summary>A blank sprite standing in for art.</summary>
+		public static UnityEngine.Sprite Blank(float width = 100, float height = 100)
+		{
+			var tex = new Texture2D((int)width, (int)height) { name = "blank" };
+			return UnityEngine.Sprite.Create(tex, new Rect(0, 0, width, height), new Vector2(0.5f, 0.5f));
+		}
+
+		public static SpriteRenderer Sprite(string name, Transform parent, Vector3 localPosition = default(Vector3))
+		{
+			var sr = Object<SpriteRenderer>(name, parent);
+			sr.sprite = Blank();
+			sr.transform.localPosition = localPosition;
+			return sr;
+		}
+	}
+}

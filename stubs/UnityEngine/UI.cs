@@ -1,0 +1,206 @@
+// Stand-in for UnityEngine.UI (Canvas, CanvasScaler, Text, Image, Button, Toggle, layout groups)
+// and IMGUI (GUI, GUIStyle): the components hold their values, a Button's onClick and a Toggle's
+// onValueChanged run when the start program taps them, and GUI.Button answers a tap on its text.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+	public class Canvas : Behaviour
+	{
+		public RenderMode renderMode;
+		public Camera worldCamera;
+		public int sortingOrder;
+		public float scaleFactor = 1f;
+		public bool overrideSorting;
+	}
+
+	public class CanvasGroup : Behaviour
+	{
+		public float alpha = 1f;
+		public bool interactable = true, blocksRaycasts = true;
+	}
+
+	public class GUIStyleState { public Color textColor = Color.black; }
+
+	public class GUIStyle
+	{
+		public int fontSize;
+		public TextAnchor alignment;
+		public GUIStyleState normal = new GUIStyleState();
+		public GUIStyle() { }
+		public GUIStyle(GUIStyle other) { fontSize = other.fontSize; alignment = other.alignment; }
+	}
+
+	public class GUISkin
+	{
+		public GUIStyle button = new GUIStyle();
+		public GUIStyle label = new GUIStyle();
+	}
+
+	public static class GUI
+	{
+		/// <summary>What the OnGUI methods drew this frame, as text.</summary>
+		public static readonly List<string> drawn = new List<string>();
+		internal static string clickText;
+
+		public static GUISkin skin { get; } = new GUISkin();
+		public static Color color = Color.white;
+
+		public static bool Button(Rect position, string text)
+		{
+			drawn.Add("[" + text + "]");
+			if (clickText == null || clickText != text) return false;
+			clickText = null;
+			return true;
+		}
+		public static void Label(Rect position, string text) { drawn.Add(text); }
+		public static void Label(Rect position, string text, GUIStyle style) { drawn.Add(text); }
+	}
+}
+
+namespace UnityEngine.UI
+{
+	[Serializable]
+	public class RectOffset
+	{
+		public int left, right, top, bottom;
+		public RectOffset() { }
+		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
+		public int horizontal { get { return left + right; } }
+		public int vertical { get { return top + bottom; } }
+	}
+
+	public class UIBehaviour : MonoBehaviour { }
+
+	public class CanvasScaler : UIBehaviour
+	{
+		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+		public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+		public ScaleMode uiScaleMode = ScaleMode.ScaleWithScreenSize;
+		public ScreenMatchMode screenMatchMode;
+		public Vector2 referenceResolution = new Vector2(1080, 1920);
+		public float matchWidthOrHeight;
+		public float scaleFactor = 1f;
+	}
+
+	public class Graphic : UIBehaviour
+	{
+		public Color color = Color.white;
+		public Material material;
+		public bool raycastTarget = true;
+		public RectTransform rectTransform { get { return transform as RectTransform; } }
+		public void SetAllDirty() { }
+		public void SetNativeSize() { }
+		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
+	}
+
+	public class MaskableGraphic : Graphic { public bool maskable = true; }
+
+	public class Text : MaskableGraphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+		public Font font;
+		public TextAnchor alignment;
+		public FontStyle fontStyle;
+		public bool resizeTextForBestFit;
+		public float preferredWidth { get { return text.Length * fontSize * 0.5f; } }
+		public float preferredHeight { get { return fontSize * 1.2f; } }
+	}
+
+	public class Image : MaskableGraphic
+	{
+		public enum Type { Simple, Sliced, Tiled, Filled }
+		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+		public enum Origin90 { BottomLeft, TopLeft, TopRight, BottomRight }
+		public enum Origin180 { Bottom, Left, Top, Right }
+		public enum Origin360 { Bottom, Right, Top, Left }
+		public enum OriginHorizontal { Left, Right }
+		public enum OriginVertical { Bottom, Top }
+
+		public Sprite sprite;
+		public Sprite overrideSprite { get { return _override ?? sprite; } set { _override = value; } }
+		private Sprite _override;
+		public Type type;
+		public FillMethod fillMethod;
+		public float fillAmount = 1f;
+		public bool fillClockwise = true;
+		public int fillOrigin;
+		public bool preserveAspect;
+	}
+
+	public class RawImage : MaskableGraphic { public Texture texture; }
+
+	public class Selectable : UIBehaviour
+	{
+		public bool interactable = true;
+		public Graphic targetGraphic;
+		public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } }
+		public bool IsInteractable() { return interactable; }
+	}
+
+	public class Button : Selectable
+	{
+		[Serializable] public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+		/// <summary>What a tap on the button does: onClick, when the button can take it.</summary>
+		internal bool Press()
+		{
+			if (!interactable || !isActiveAndEnabled) return false;
+			onClick.Invoke();
+			return true;
+		}
+	}
+
+	public class Toggle : Selectable
+	{
+		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		private bool _isOn;
+		public bool isOn
+		{
+			get { return _isOn; }
+			set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); }
+		}
+		internal bool Press()
+		{
+			if (!interactable || !isActiveAndEnabled) return false;
+			isOn = !isOn;
+			return true;
+		}
+	}
+
+	public abstract class LayoutGroup : UIBehaviour
+	{
+		public RectOffset padding = new RectOffset();
+		public TextAnchor childAlignment;
+	}
+
+	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+	{
+		public float spacing;
+		public bool childControlWidth, childControlHeight, childForceExpandWidth = true, childForceExpandHeight = true;
+	}
+
+	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+
+	public class LayoutElement : UIBehaviour
+	{
+		public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
+		public bool ignoreLayout;
+	}
+
+	public class ContentSizeFitter : UIBehaviour { }
+
+	public static class LayoutRebuilder
+	{
+		public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
+		public static void MarkLayoutForRebuild(RectTransform rect) { }
+	}
+}
