@@ -63,6 +63,7 @@ namespace UnityEngine
 		/// <summary>Clears every object, timer and setting, for a fresh start in the same process.</summary>
 		public static void Reset()
 		{
+			Quit();
 			foreach (var go in roots.ToArray()) if (!go._destroyed) DestroyNow(go);
 			roots.Clear(); _running.Clear(); _toDestroy.Clear(); _timers.Clear();
 			Errors.Clear();
@@ -70,6 +71,14 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			PlayerPrefs.Reload();
+		}
+
+		/// <summary>Sends OnApplicationQuit to every script, as the player does when the app closes, and saves PlayerPrefs.</summary>
+		public static void Quit()
+		{
+			foreach (var c in AllComponents(false))
+				if (c is MonoBehaviour mb && _running.Contains(mb)) Call(mb, "OnApplicationQuit", null, false);
+			PlayerPrefs.Save();
 		}
 
 		/// <summary>Screen size and device orientation, as a device would report them.</summary>

@@ -104,7 +104,7 @@ namespace UnityEngine
 		public static string identifier { get { return "com.game"; } }
 		public static bool isPlaying { get { return true; } }
 		public static void OpenURL(string url) { openedURLs.Add(url); Console.Error.WriteLine("OpenURL: " + url); }
-		public static void Quit() { PlayerPrefs.Save(); }
+		public static void Quit() { EngineHost.Quit(); }
 	}
 
 	public static class Debug

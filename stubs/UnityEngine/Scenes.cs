@@ -86,7 +86,7 @@ namespace UnityEngine
 		{
 			get { return Path.GetFullPath(Environment.GetEnvironmentVariable("GAME_SAVE_DIR") ?? "save"); }
 		}
-		private static string FilePath { get { return Path.Combine(Folder, "playerprefs.json"); } }
+		private static string _file;
 
 		private static Dictionary<string, JsonElement> Values
 		{
@@ -94,8 +94,9 @@ namespace UnityEngine
 			{
 				if (_values == null)
 				{
-					_values = File.Exists(FilePath)
-						? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath))
+					_file = Path.Combine(Folder, "playerprefs.json");
+					_values = File.Exists(_file)
+						? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(_file))
 						: new Dictionary<string, JsonElement>();
 				}
 				return _values;
@@ -126,10 +127,10 @@ namespace UnityEngine
 
 		internal static void Flush()
 		{
-			if (!_dirty) return;
+			if (!_dirty || _values == null) return;
 			_dirty = false;
-			Directory.CreateDirectory(Folder);
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+			Directory.CreateDirectory(Path.GetDirectoryName(_file));
+			File.WriteAllText(_file, JsonSerializer.Serialize(_values));
 		}
 		internal static void Reload() { _values = null; _dirty = false; }
 	}
