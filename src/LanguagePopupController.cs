@@ -10,8 +10,8 @@ using I2.Loc;
 	public class LanguagePopupController : MonoBehaviour
 	{
 		public PopupManager.PopupType popupType;
-		[SerializeField] private UILeftRightButtonController _leftButton;
-		[SerializeField] private UILeftRightButtonController _rightButton;
+		[SerializeField] private LeftRightButtonUIController _leftButton;
+		[SerializeField] private LeftRightButtonUIController _rightButton;
 
 		private enum Result 
 		{
@@ -127,7 +127,7 @@ using I2.Loc;
 
 		private void UpdateButtonsState()
 		{
-			_leftButton.State = _currentLanguageIndex == 0 ? UILeftRightButtonController.ButtonState.LeftDisabled : UILeftRightButtonController.ButtonState.LeftEnabled;
-			_rightButton.State = _currentLanguageIndex == _maxLanguages - 1 ? UILeftRightButtonController.ButtonState.RightDisabled : UILeftRightButtonController.ButtonState.RightEnabled;
+			_leftButton.State = _currentLanguageIndex == 0 ? LeftRightButtonUIController.ButtonState.LeftDisabled : LeftRightButtonUIController.ButtonState.LeftEnabled;
+			_rightButton.State = _currentLanguageIndex == _maxLanguages - 1 ? LeftRightButtonUIController.ButtonState.RightDisabled : LeftRightButtonUIController.ButtonState.RightEnabled;
 		}
 	}

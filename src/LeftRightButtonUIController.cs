@@ -12,6 +12,31 @@ using I2.Loc;
 		[SerializeField] private GameObject _buttonMark;
 
 		private bool _enabled;
+		private ButtonState _state;
+
+		public enum ButtonState
+		{
+			RightEnabled,
+			RightDisabled,
+			LeftEnabled,
+			LeftDisabled
+		}
+
+		/// <summary>
+		/// The arrow's side never changes here; the state only enables or disables it.
+		/// </summary>
+		public ButtonState State
+		{
+			get
+			{
+				return _state;
+			}
+			set
+			{
+				_state = value;
+				Enabled = _state == ButtonState.LeftEnabled || _state == ButtonState.RightEnabled;
+			}
+		}
 
 		public bool Enabled 
 		{ 

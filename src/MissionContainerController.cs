@@ -120,7 +120,7 @@ public class MissionContainerController : MonoBehaviour
         }
         
         //active reward types accordingly
-        if (currentMission.rewardType == RewardType.Hints)
+        if (currentMission.rewardType == MissionsDB.MissionRewardType.Hint)
         {
             hintsLocParams.gameObject.SetActive(true);
             spinsLocParams.gameObject.SetActive(false);

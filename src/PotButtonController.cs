@@ -120,7 +120,7 @@ public class PotButtonController : MonoBehaviour {
 
 	public void PotButtonPressed() {
 		// The pot popup opens only from the menu state; taps during play are ignored.
-		if(_sp.gameState != StatePersister.GameState.InMenu) {
+		if(_sp.gameState != Constants.GameState.InMenu) {
 			return;
 		}
 

@@ -258,7 +258,7 @@ public class WordsViewController : MonoBehaviour
 
         var charFrame = _charFrames[wordIndex][charIndex].GetComponent<EmptyFrameControllerUIVer1_1>();
         charFrame.hintEnabled = true;
-        charFrame.OpenHint(delay: 1);
+        charFrame.OpenHint(time: 1);
         if (_mainGameManager.saveAndLoadHints)
         {
             _mainGameManager.SaveHints(_words[wordIndex], charIndex);

@@ -1,0 +1,208 @@
+using UnityEngine;
+
+/// <summary>
+/// The level book: its pages of level-pack tiles, turned by the arrows or a swipe, the page
+/// indicators, the popups the book opens with, and starting a pack.
+/// </summary>
+public class LevelsSceneManager : MonoBehaviour
+{
+    public LevelPackViewController[] packViews;
+    public PagesIndicatorController pagesIndicator;
+    public PeopleIndicatorController peopleIndicator;
+    public LeftRightBookButtonController leftPageButton;
+    public LeftRightBookButtonController rightPageButton;
+    public SwipeDetector swipeDetector;
+    public PageListAnimator pageListAnimator;
+
+    private bool _startingLevel;
+    private int _page;
+    private StatePersister _sp;
+
+    public bool startingLevel
+    {
+        get { return _startingLevel; }
+    }
+
+    int NumberOfPages
+    {
+        get { return (_sp.NumberOfAllDownloadedLevelPacks + packViews.Length - 1) / packViews.Length; }
+    }
+
+    void Awake()
+    {
+        _sp = Toolbox.Instance.statePersister;
+        // The book opens on the page of the pack played last.
+        _page = Mathf.Clamp(_sp.CurrentLevelPack, 0, _sp.NumberOfAllDownloadedLevelPacks - 1) / packViews.Length;
+    }
+
+    void OnEnable()
+    {
+        if (swipeDetector != null)
+        {
+            swipeDetector.OnSwipeLeftHandler += OnSwipeLeft;
+            swipeDetector.OnSwipeRightHandler += OnSwipeRight;
+        }
+    }
+
+    void OnDisable()
+    {
+        if (swipeDetector != null)
+        {
+            swipeDetector.OnSwipeLeftHandler -= OnSwipeLeft;
+            swipeDetector.OnSwipeRightHandler -= OnSwipeRight;
+        }
+    }
+
+    void Start()
+    {
+        // Coming from the fourth tutorial level, the book goes on with the menu part of the
+        // tutorial.
+        if (Toolbox.Instance.tutorialManager.currentTutorialStep == Constants.TutorialStep.Level_4_LightLevelsButton)
+        {
+            Toolbox.Instance.tutorialManager.currentTutorialStep = Constants.TutorialStep.BeforeNormalGameplay;
+        }
+        Toolbox.Instance.soundManager.PlayStartScreenMusic();
+        UpdateLevelPackViewsOnPages(false);
+    }
+
+    public void UpdateLevelPackViewsOnPages(bool afterRotation)
+    {
+        for (int i = 0; i < packViews.Length; i++)
+        {
+            int pack = _page * packViews.Length + i;
+            LevelPackViewController view = packViews[i];
+            view.gameObject.SetActive(pack < _sp.NumberOfAllDownloadedLevelPacks);
+            if (pack >= _sp.NumberOfAllDownloadedLevelPacks)
+            {
+                continue;
+            }
+
+            view.levelsSceneManager = this;
+            view.LevelPackNumber = pack;
+            view.lastPackTrigger = !afterRotation && pack == _sp.LastOpenedLevelPack;
+            view.SetStars(LevelsPassed(pack));
+            if (pack > _sp.LastOpenedLevelPack)
+            {
+                view.LevelPackState = LevelPackViewController.LPState.Passive;
+            }
+            else if (pack == _sp.CurrentLevelPack)
+            {
+                view.LevelPackState = LevelPackViewController.LPState.Selected;
+            }
+            else
+            {
+                view.LevelPackState = LevelPackViewController.LPState.Active;
+            }
+        }
+
+        if (pagesIndicator != null)
+        {
+            pagesIndicator.SetPagesNumber(NumberOfPages);
+            pagesIndicator.SetCurrentPage(_page);
+        }
+        if (peopleIndicator != null)
+        {
+            peopleIndicator.SetCurrentPage(_page);
+        }
+        if (leftPageButton != null)
+        {
+            leftPageButton.State = _page > 0 ? LeftRightBookButtonController.ButtonState.LeftEnabled : LeftRightBookButtonController.ButtonState.LeftDisabled;
+        }
+        if (rightPageButton != null)
+        {
+            rightPageButton.State = _page < NumberOfPages - 1 ? LeftRightBookButtonController.ButtonState.RightEnabled : LeftRightBookButtonController.ButtonState.RightDisabled;
+        }
+    }
+
+    int LevelsPassed(int pack)
+    {
+        int passed = 0;
+        for (int level = 0; level < 10; level++)
+        {
+            if (_sp.IfLevelPassed(pack, level))
+            {
+                passed++;
+            }
+        }
+        return passed;
+    }
+
+    public void NextPage()
+    {
+        if (_page >= NumberOfPages - 1 || _startingLevel)
+        {
+            return;
+        }
+        _page++;
+        if (pageListAnimator != null)
+        {
+            pageListAnimator.MoveRightToLeftNow();
+        }
+        Toolbox.Instance.soundManager.PlaySlidingBookSound();
+        UpdateLevelPackViewsOnPages(true);
+    }
+
+    public void PreviousPage()
+    {
+        if (_page <= 0 || _startingLevel)
+        {
+            return;
+        }
+        _page--;
+        if (pageListAnimator != null)
+        {
+            pageListAnimator.MoveLeftToRightNow();
+        }
+        Toolbox.Instance.soundManager.PlaySlidingBookSound();
+        UpdateLevelPackViewsOnPages(true);
+    }
+
+    void OnSwipeLeft(GameObject swiped)
+    {
+        NextPage();
+    }
+
+    void OnSwipeRight(GameObject swiped)
+    {
+        PreviousPage();
+    }
+
+    /// <summary>
+    /// The popups the book opens with, after its tiles have shown.
+    /// </summary>
+    public void StartPopups()
+    {
+        PopupManager popupManager = Toolbox.Instance.popupManager;
+        popupManager.ShowVipPopupOnLevelsSceneWhenPossible();
+        popupManager.ShowFacebookSignInPopupIfNeededWhenPossible();
+        popupManager.ShowNextPopupFromQueue();
+    }
+
+    /// <summary>
+    /// Plays the pack from its first level not yet passed, or from the start when all are.
+    /// </summary>
+    public void StartLevelPack(int pack)
+    {
+        if (_startingLevel)
+        {
+            return;
+        }
+        _startingLevel = true;
+
+        int level = 0;
+        while (level < 9 && _sp.IfLevelPassed(pack, level))
+        {
+            level++;
+        }
+        if (_sp.IfLevelPassed(pack, level))
+        {
+            level = 0;
+        }
+
+        _sp.playingDailyPuzzle = false;
+        _sp.CurrentLevelPack = pack;
+        _sp.CurrentLevel = level;
+        Toolbox.Instance.soundManager.PlayMainGameMusic();
+        Toolbox.Instance.sceneSwitcher.SwitchToMainScene();
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The portrait/landscape rect switcher as used on buttons and the score text.
+/// </summary>
+public class UIRectRotationChangerButton : UIRectRotationChanger
+{
+}
