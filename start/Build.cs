@@ -71,6 +71,24 @@ namespace Start
 			return b;
 		}
 
+		/// <summary>Sets a serialized field, private or not, as the inspector does.</summary>
+		public static void Set(object target, string field, object value)
+		{
+			for (var t = target.GetType(); t != null; t = t.BaseType)
+			{
+				var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+				if (f != null) { f.SetValue(target, value); return; }
+			}
+			throw new ArgumentException(target.GetType().Name + " has no field " + field);
+		}
+
+		/// <summary>Gives every unset field of this type its own named asset, as sounds and music are assigned in the inspector.</summary>
+		public static void Assets<T>(object target) where T : UnityEngine.Object, new()
+		{
+			foreach (var f in target.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+				if (f.FieldType == typeof(T) && f.GetValue(target) == null) f.SetValue(target, new T { name = f.Name });
+		}
+
 		/// <summary>A blank sprite standing in for art.</summary>
 		public static UnityEngine.Sprite Blank(float width = 100, float height = 100)
 		{

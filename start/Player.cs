@@ -169,8 +169,9 @@ namespace Start
 			if (c is UnityEngine.UI.Toggle t) return t.isOn ? " [on]" : " [off]";
 			if (c is Behaviour be && !be.enabled) return "";
 			if (c is Renderer r && !r.enabled) return "";
-			var text = c.GetType().GetProperty("text", BindingFlags.Public | BindingFlags.Instance);
-			var field = c.GetType().GetField("text", BindingFlags.Public | BindingFlags.Instance);
+			var flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase;
+			var text = c.GetType().GetProperty("text", flags);
+			var field = c.GetType().GetField("text", flags);
 			object value = text != null && text.PropertyType == typeof(string) ? text.GetValue(c) : field != null && field.FieldType == typeof(string) ? field.GetValue(c) : null;
 			if (value is string s && s.Length > 0) return " \"" + s.Replace("\n", "\\n") + "\"";
 			return "";
