@@ -180,7 +180,6 @@ namespace DG.Tweening
 			}
 			return n;
 		}
-		public static void KillAll(bool complete = false) { foreach (var t in _tweens.ToArray()) t.Kill(complete); }
 
 		internal static Tweener Float(object target, float duration, Func<float> get, Action<float> set, float end)
 		{
@@ -247,7 +246,6 @@ namespace DG.Tweening
 			t.active = false;
 		}
 		public static bool IsPlaying(this Tween t) { return t.active && t.playing; }
-		public static bool IsActive(this Tween t) { return t.active; }
 		public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
 		public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
 	}

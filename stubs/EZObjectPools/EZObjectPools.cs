@@ -8,7 +8,6 @@ namespace EZObjectPools
 	public class EZObjectPool : MonoBehaviour
 	{
 		public GameObject Template;
-		public string PoolName = "";
 		public int PoolSize = 10;
 		public bool AutoResize;
 		public bool InstantiateOnAwake = true;

@@ -61,7 +61,6 @@ namespace I2.Loc
 			return rows;
 		}
 
-		public static List<string> GetAllLanguages() { Load(); return new List<string>(_languages); }
 
 		public static string CurrentLanguage
 		{
@@ -75,7 +74,6 @@ namespace I2.Loc
 			}
 		}
 
-		public static bool HasLanguage(string language) { Load(); return _languages.Contains(language); }
 
 		/// <summary>Refreshes every Localize component, as a change of language does.</summary>
 		public static void LocalizeAll()

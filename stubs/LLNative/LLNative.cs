@@ -31,7 +31,6 @@ public static class LLAdmobManager
 	private static bool _initialized, _shown;
 
 	public static bool IsBannerAvailable { get { return _initialized; } }
-	public static bool IsBannerShown { get { return _shown; } }
 	public static void Initialize() { _initialized = true; }
 	public static void ShowBanner() { _shown = _initialized; }
 	public static void HideBanner() { _shown = false; }

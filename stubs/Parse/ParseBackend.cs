@@ -23,8 +23,6 @@ namespace Parse
 			}
 		}
 
-		/// <summary>The signed-in user: a Facebook id, or "anonymous".</summary>
-		public static string CurrentUser { get { return PlayerPrefs.GetString(kUserKey, ""); } }
 
 		public static void LogIn(string user) { PlayerPrefs.SetString(kUserKey, user); }
 		public static void LogOut() { PlayerPrefs.DeleteKey(kUserKey); }

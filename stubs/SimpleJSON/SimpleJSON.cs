@@ -38,7 +38,6 @@ namespace SimpleJSON
 			set { Value = value ? "true" : "false"; }
 		}
 		public virtual JSONClass AsObject { get { return this as JSONClass; } }
-		public virtual JSONArray AsArray { get { return this as JSONArray; } }
 
 		public static implicit operator JSONNode(string s) { return new JSONData(s); }
 		public static implicit operator string(JSONNode d) { return d == null ? null : d.Value; }

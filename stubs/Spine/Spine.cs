@@ -24,7 +24,6 @@ namespace Spine
 			_tracks.Remove(trackIndex);
 			return new TrackEntry();
 		}
-		public TrackEntry GetCurrent(int trackIndex) { return _tracks.TryGetValue(trackIndex, out var t) ? t : null; }
 	}
 }
 

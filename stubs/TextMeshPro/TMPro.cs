@@ -11,7 +11,6 @@ namespace TMPro
 		public string text = "";
 		public float fontSize = 36f;
 		public Vector4 margin;
-		public bool richText = true;
 
 		/// <summary>The text as it shows, without rich-text tags.</summary>
 		public string GetParsedText() { return Regex.Replace(text ?? "", "<[^>]*>", ""); }
@@ -24,10 +23,8 @@ namespace TMPro
 				return new Bounds(Vector3.zero, new Vector3(visible.Length * fontSize * 0.6f, visible.Length > 0 ? fontSize * 1.2f : 0f, 0));
 			}
 		}
-		public Bounds textBounds { get { return bounds; } }
 		public float preferredWidth { get { return bounds.size.x; } }
 		public void ForceMeshUpdate() { }
-		public void SetText(string value) { text = value; }
 	}
 
 	public class TextMeshProUGUI : TMP_Text { }

@@ -69,7 +69,6 @@ namespace UnityEngine
 		internal readonly List<EngineHost.Invocation> invokes = new List<EngineHost.Invocation>();
 		internal bool _started;
 
-		public bool useGUILayout = true;
 
 		internal override void EngineEnable() { EngineHost.Call(this, "OnEnable", null, false); }
 		internal override void EngineDisable() { EngineHost.Call(this, "OnDisable", null, false); }
@@ -113,6 +112,5 @@ namespace UnityEngine
 		public bool IsInvoking() { return invokes.Count > 0; }
 		public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 5f;
 		public bool orthographic = true;
-		public Color backgroundColor;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		private float? _aspect;
 
 		public static Camera main
@@ -26,9 +24,6 @@ namespace UnityEngine
 		}
 
 		public float aspect { get { return _aspect ?? (float)Screen.width / Screen.height; } set { _aspect = value; } }
-		public void ResetAspect() { _aspect = null; }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		private float HalfHeight { get { return orthographicSize; } }
 		private float HalfWidth { get { return orthographicSize * aspect; } }
@@ -49,21 +44,13 @@ namespace UnityEngine
 			var v = WorldToViewportPoint(w);
 			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		}
-		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
 	}
 
-	public class AudioListener : Behaviour { public static float volume = 1f; }
 
-	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
 
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Shader shader;
-		public Material() { }
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { color = source.color; shader = source.shader; }
 	}
 
 	public class Texture : Object
@@ -114,12 +101,8 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public int sortingLayerID;
 		private Material _material;
 		public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(Vector3.one, transform.lossyScale)); } }
 	}
 
@@ -146,7 +129,6 @@ namespace UnityEngine
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum TextAlignment { Left, Center, Right }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public class Font : Object { }
 
@@ -155,7 +137,6 @@ namespace UnityEngine
 		public string text = "";
 		public Color color = Color.white;
 		public int fontSize;
-		public float characterSize = 1f;
 		public TextAnchor anchor;
 		public TextAlignment alignment;
 		public Font font;
@@ -185,7 +166,6 @@ namespace UnityEngine
 		public void Play() { _startedAt = Time.time; }
 		public void Stop() { _startedAt = -1f; }
 		public void Pause() { _startedAt = -1f; }
-		public void UnPause() { Play(); }
 		public void PlayOneShot(AudioClip shot) { oneShots.Add(shot); }
 		public void PlayOneShot(AudioClip shot, float volumeScale) { oneShots.Add(shot); }
 	}
@@ -205,7 +185,6 @@ namespace UnityEngine
 			public bool loop;
 			public MinMaxCurve startDelay;
 			public MinMaxCurve startLifetime = 1f;
-			public Color startColor = Color.white;
 		}
 
 		private readonly MainModule _main = new MainModule();
@@ -230,7 +209,6 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public Vector2 offset;
-		public bool isTrigger;
 
 		public virtual Bounds bounds
 		{
@@ -263,7 +241,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
 
 	public class Animator : Behaviour
 	{
@@ -313,12 +290,10 @@ namespace UnityEngine
 		}
 		public bool GetBool(string name) { return _parameters.TryGetValue(name, out var v) && v is bool b && b; }
 		public void SetInteger(string name, int value) { _parameters[name] = value; Fire(name); }
-		public int GetInteger(string name) { return _parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
 		public void SetFloat(string name, float value) { _parameters[name] = value; }
 		public float GetFloat(string name) { return _parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
 		public void Play(string stateName) { Fire(stateName); }
 		public void Play(string stateName, int layer) { Fire(stateName); }
 		public void Play(string stateName, int layer, float normalizedTime) { Fire(stateName); }
-		public void Rebind() { _parameters.Clear(); }
 	}
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
 		private static readonly List<Timer> _timers = new List<Timer>();
 		private static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
 		private static readonly Dictionary<string, Action> _sceneBuilders = new Dictionary<string, Action>();
-		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 
 		/// <summary>Errors and exceptions the scripts logged, in order.</summary>
 		public static readonly List<string> Errors = new List<string>();
@@ -33,10 +32,7 @@ namespace UnityEngine
 
 		/// <summary>Registers the code that builds a scene; SceneManager calls it by the scene's name.</summary>
 		public static void RegisterScene(string sceneName, Action build) { _sceneBuilders[sceneName] = build; }
-		public static bool HasScene(string sceneName) { return _sceneBuilders.ContainsKey(sceneName); }
 
-		/// <summary>Registers what Resources.Load returns for a path (prefabs that Unity keeps in Resources).</summary>
-		public static void RegisterResource(string path, Object asset) { resources[path] = asset; }
 
 		/// <summary>Takes a built object out of the scene: it becomes a prefab that only Instantiate copies run.</summary>
 		public static T MakePrefab<T>(T obj) where T : Object
@@ -102,8 +98,6 @@ namespace UnityEngine
 			return toggle != null && toggle.Press();
 		}
 
-		/// <summary>Version string that Application.version reports.</summary>
-		public static void SetVersion(string version) { Application.version = version; }
 
 		/// <summary>All live objects of the running scenes (DontDestroyOnLoad ones too), for the host's show.</summary>
 		public static IEnumerable<GameObject> RootObjects()

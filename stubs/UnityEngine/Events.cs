@@ -16,8 +16,6 @@ namespace UnityEngine.Events
 
 		protected void Add(Delegate d) { listeners.Add(d); }
 		protected void Remove(Delegate d) { listeners.Remove(d); }
-		public void RemoveAllListeners() { listeners.Clear(); }
-		public int GetPersistentEventCount() { return listeners.Count; }
 
 		protected void InvokeAll(params object[] args)
 		{

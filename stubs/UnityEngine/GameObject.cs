@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 		public int layer;
-		public HideFlags hideFlags;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, typeof(Transform), true) { }
@@ -47,7 +46,6 @@ namespace UnityEngine
 				return !transform.root.gameObject._asset;
 			}
 		}
-		public bool isStatic { get; set; }
 
 		internal void SetActiveSilently(bool value) { _activeSelf = value; }
 
@@ -197,12 +195,6 @@ namespace UnityEngine
 			if (slash < 0) return root;
 			var t = root.transform.Find(path.Substring(slash + 1));
 			return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (var c in EngineHost.AllComponents(false)) if (c is Transform && c.gameObject.tag == tag) return c.gameObject;
-			return null;
 		}
 	}
 }

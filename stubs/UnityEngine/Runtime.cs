@@ -13,10 +13,7 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 
 		internal static void Advance(float dt)
 		{
@@ -40,15 +37,12 @@ namespace UnityEngine
 	{
 		public static int width { get; internal set; } = 1080;
 		public static int height { get; internal set; } = 1920;
-		public static float dpi { get { return 401f; } }
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 		public static ScreenOrientation orientation
 		{
 			get { return width > height ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait; }
 			set { }
 		}
-		public static Rect safeArea { get { return new Rect(0, 0, width, height); } }
-		public static int sleepTimeout { get; set; }
 	}
 
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
@@ -63,13 +57,11 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static DeviceOrientation deviceOrientation { get; internal set; } = DeviceOrientation.Portrait;
-		public static int touchCount { get { return 0; } }
 
 		public static bool GetMouseButton(int button) { return button == 0 && _button; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && _up; }
 		public static bool GetKeyDown(KeyCode key) { return _keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return _keysDown.Contains(key); }
 
 		internal static void SetMouse(Vector3 position, bool pressed)
 		{
@@ -83,9 +75,6 @@ namespace UnityEngine
 		internal static void Reset() { _button = false; EndFrame(); mousePosition = Vector3.zero; }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17 }
-	public enum SystemLanguage { English = 10, Russian = 30, Unknown = 42 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -94,12 +83,6 @@ namespace UnityEngine
 
 		public static string version { get; internal set; } = "1.0";
 		public static int targetFrameRate { get; set; } = -1;
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		public static string persistentDataPath { get { return PlayerPrefs.Folder; } }
 		public static string productName { get { return "Game"; } }
 		public static string identifier { get { return "com.game"; } }
 		public static bool isPlaying { get { return true; } }
@@ -117,7 +100,6 @@ namespace UnityEngine
 		public static void LogError(object message) { EngineHost.Errors.Add("" + message); Console.Error.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { EngineHost.LogException(e); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 	}
 
 	public class YieldInstruction { }

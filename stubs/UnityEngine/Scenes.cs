@@ -12,9 +12,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-		public bool IsValid() { return name != null; }
-		public bool isLoaded { get { return name != null; } }
 	}
 
 	public enum LoadSceneMode { Single, Additive }
@@ -29,7 +26,6 @@ namespace UnityEngine.SceneManagement
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
 		public static Scene GetActiveScene() { return _active; }
-		public static int sceneCount { get { return 1; } }
 
 		public static void LoadScene(string sceneName) { pending = sceneName; }
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { pending = sceneName; }
@@ -152,7 +148,6 @@ namespace UnityEngine
 
 		public static Object Load(string path)
 		{
-			if (EngineHost.resources.TryGetValue(path, out var registered)) return registered;
 			if (_cache.TryGetValue(path, out var cached)) return cached;
 			var folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
 			if (!Directory.Exists(folder)) return null;
@@ -166,6 +161,5 @@ namespace UnityEngine
 		}
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 		public static Object Load(string path, Type type) { var o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
-		public static void UnloadUnusedAssets() { }
 	}
 }

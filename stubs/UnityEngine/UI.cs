@@ -7,21 +7,10 @@ using UnityEngine.Events;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
 	public class Canvas : Behaviour
 	{
-		public RenderMode renderMode;
-		public Camera worldCamera;
 		public int sortingOrder;
-		public float scaleFactor = 1f;
-		public bool overrideSorting;
-	}
-
-	public class CanvasGroup : Behaviour
-	{
-		public float alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true;
 	}
 
 	public class GUIStyleState { public Color textColor = Color.black; }
@@ -78,24 +67,14 @@ namespace UnityEngine.UI
 
 	public class CanvasScaler : UIBehaviour
 	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-		public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
-		public ScaleMode uiScaleMode = ScaleMode.ScaleWithScreenSize;
-		public ScreenMatchMode screenMatchMode;
-		public Vector2 referenceResolution = new Vector2(1080, 1920);
 		public float matchWidthOrHeight;
-		public float scaleFactor = 1f;
 	}
 
 	public class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
 		public Material material;
-		public bool raycastTarget = true;
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
-		public void SetAllDirty() { }
 		public void SetNativeSize() { }
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
 	}
 
 	public class MaskableGraphic : Graphic { public bool maskable = true; }
@@ -106,8 +85,6 @@ namespace UnityEngine.UI
 		public int fontSize = 14;
 		public Font font;
 		public TextAnchor alignment;
-		public FontStyle fontStyle;
-		public bool resizeTextForBestFit;
 		public float preferredWidth { get { return text.Length * fontSize * 0.5f; } }
 		public float preferredHeight { get { return fontSize * 1.2f; } }
 	}
@@ -117,10 +94,7 @@ namespace UnityEngine.UI
 		public enum Type { Simple, Sliced, Tiled, Filled }
 		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 		public enum Origin90 { BottomLeft, TopLeft, TopRight, BottomRight }
-		public enum Origin180 { Bottom, Left, Top, Right }
 		public enum Origin360 { Bottom, Right, Top, Left }
-		public enum OriginHorizontal { Left, Right }
-		public enum OriginVertical { Bottom, Top }
 
 		public Sprite sprite;
 		public Sprite overrideSprite { get { return _override ?? sprite; } set { _override = value; } }
@@ -130,17 +104,14 @@ namespace UnityEngine.UI
 		public float fillAmount = 1f;
 		public bool fillClockwise = true;
 		public int fillOrigin;
-		public bool preserveAspect;
 	}
 
-	public class RawImage : MaskableGraphic { public Texture texture; }
 
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
 		public Graphic targetGraphic;
 		public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } }
-		public bool IsInteractable() { return interactable; }
 	}
 
 	public class Button : Selectable
@@ -184,7 +155,7 @@ namespace UnityEngine.UI
 	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
 	{
 		public float spacing;
-		public bool childControlWidth, childControlHeight, childForceExpandWidth = true, childForceExpandHeight = true;
+		public bool childControlHeight;
 	}
 
 	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
@@ -193,14 +164,11 @@ namespace UnityEngine.UI
 	public class LayoutElement : UIBehaviour
 	{
 		public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
-		public bool ignoreLayout;
 	}
 
-	public class ContentSizeFitter : UIBehaviour { }
 
 	public static class LayoutRebuilder
 	{
 		public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-		public static void MarkLayoutForRebuild(RectTransform rect) { }
 	}
 }
