@@ -181,36 +181,33 @@ namespace DG.Tweening
 			return n;
 		}
 
-		internal static Tweener Float(object target, float duration, Func<float> get, Action<float> set, float end)
+		// begin captures the start and end values when the tween starts (or at once for From);
+		// relative adds the end value to the start, where the type can add.
+		private static Tweener To<T>(object target, float duration, Func<T> get, Action<T> set, T end, Func<T, T, T> add, Func<T, T, float, T> lerp)
 		{
-			float from = 0, to = 0;
+			T from = default(T), to = default(T);
 			return new Tweener(target, duration, (relative, isFrom) =>
 			{
-				float current = get(), other = relative ? current + end : end;
+				T current = get(), other = relative && add != null ? add(current, end) : end;
 				from = isFrom ? other : current;
 				to = isFrom ? current : other;
-			}, t => set(Mathf.LerpUnclamped(from, to, t)));
+			}, t => set(lerp(from, to, t)));
+		}
+
+		internal static Tweener Float(object target, float duration, Func<float> get, Action<float> set, float end)
+		{
+			return To(target, duration, get, set, end, (a, b) => a + b, Mathf.LerpUnclamped);
 		}
 
 		internal static Tweener Vector(object target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 end)
 		{
-			Vector3 from = Vector3.zero, to = Vector3.zero;
-			return new Tweener(target, duration, (relative, isFrom) =>
-			{
-				Vector3 current = get(), other = relative ? current + end : end;
-				from = isFrom ? other : current;
-				to = isFrom ? current : other;
-			}, t => set(Vector3.LerpUnclamped(from, to, t)));
+			return To(target, duration, get, set, end, (a, b) => a + b, Vector3.LerpUnclamped);
 		}
 
 		internal static Tweener Color(object target, float duration, Func<Color> get, Action<Color> set, Color end)
 		{
-			Color from = default(Color), to = default(Color);
-			return new Tweener(target, duration, (relative, isFrom) =>
-			{
-				from = isFrom ? end : get();
-				to = isFrom ? get() : end;
-			}, t => set(new Color(Mathf.LerpUnclamped(from.r, to.r, t), Mathf.LerpUnclamped(from.g, to.g, t), Mathf.LerpUnclamped(from.b, to.b, t), Mathf.LerpUnclamped(from.a, to.a, t))));
+			return To(target, duration, get, set, end, null, (a, b, t) =>
+				new Color(Mathf.LerpUnclamped(a.r, b.r, t), Mathf.LerpUnclamped(a.g, b.g, t), Mathf.LerpUnclamped(a.b, b.b, t), Mathf.LerpUnclamped(a.a, b.a, t)));
 		}
 	}
 
