@@ -13,13 +13,20 @@ namespace UnityEngine
 		public bool orthographic = true;
 		private float? _aspect;
 
+		private static Camera _main;
+		private static int _mainFrame = -1;
+
+		/// <summary>The enabled camera tagged MainCamera, looked up once a frame.</summary>
 		public static Camera main
 		{
 			get
 			{
+				if (_mainFrame == Time.frameCount && _main != null && _main.isActiveAndEnabled) return _main;
+				_mainFrame = Time.frameCount;
+				_main = null;
 				foreach (var c in EngineHost.AllComponents(false))
-					if (c is Camera cam && cam.enabled && cam.CompareTag("MainCamera")) return cam;
-				return null;
+					if (c is Camera cam && cam.enabled && cam.CompareTag("MainCamera")) { _main = cam; break; }
+				return _main;
 			}
 		}
 
