@@ -247,7 +247,6 @@ namespace UnityEngine
 				if (current is IEnumerator nested && !(current is CustomYieldInstruction)) { co.stack.Push(nested); continue; }
 				if (current is WaitForSeconds w) w.due = Time.time + w.seconds;
 				co.waitingOn = current ?? new NextFrame { frame = Time.frameCount };
-				if (current is WaitForEndOfFrame) co.waitingOn = new NextFrame { frame = Time.frameCount };
 				return;
 			}
 			co.done = true;
