@@ -725,7 +725,7 @@ public class MainGameManager : MonoBehaviour {
 			int l = _sp.CurrentLevel;
 			// Localization keys count words backwards, so the last word uses key 0.
 			int n = (_positionsOnThisLevel.Count-1) - i;
-			string term = "Tutorial/LvlWordNew" + p +"-" + l + "-" + n;
+			string term = "Tutorial/LvlWord" + p +"-" + l + "-" + n;
 			MyDebug.Log ("MGM: Tutorial term " + term);
 			string strToAdd = LocalizationManager.GetTranslation (term).ToUpper();
 			_wordsOnThisLevel.Add (strToAdd);

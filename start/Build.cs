@@ -103,5 +103,40 @@ namespace Start
 			sr.transform.localPosition = localPosition;
 			return sr;
 		}
+
+		/// <summary>Blank sprites, one a slot of an inspector array (colours, states, art variants).</summary>
+		public static UnityEngine.Sprite[] Blanks(int count)
+		{
+			var sprites = new UnityEngine.Sprite[count];
+			for (int i = 0; i < count; i++) sprites[i] = Blank();
+			return sprites;
+		}
+
+		public static T Tmp<T>(string name, Transform parent, string text = "", Vector2 position = default(Vector2)) where T : TMPro.TMP_Text
+		{
+			var t = UI<T>(name, parent, position);
+			t.text = text;
+			return t;
+		}
+
+		/// <summary>A prefab: built like a scene object, kept out of the scene for Instantiate to copy.</summary>
+		public static GameObject Prefab(string name, bool ui = false)
+		{
+			return EngineHost.MakePrefab(ui ? UI(name, null) : Object(name));
+		}
+
+		/// <summary>Records the object's rect as both its portrait and landscape place, as a RectPosition field is saved in the inspector.</summary>
+		public static void Positions(Component target, params string[] fields)
+		{
+			var rt = (RectTransform)target.transform;
+			foreach (var field in fields)
+			{
+				var f = target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+				var pos = Activator.CreateInstance(f.FieldType);
+				foreach (var name in new[] { "anchoredPosition", "anchorMin", "anchorMax", "offsetMin", "offsetMax", "pivot", "sizeDelta" })
+					f.FieldType.GetField(name).SetValue(pos, typeof(RectTransform).GetProperty(name).GetValue(rt));
+				f.SetValue(target, pos);
+			}
+		}
 	}
 }

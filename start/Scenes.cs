@@ -59,7 +59,7 @@ namespace Start
 			switcher.leavesCurtain = Build.UI<Image>("LeavesCurtain", curtainCanvas.transform, Vector2.zero, new Vector2(Screen.width, Screen.height)).gameObject;
 			switcher.leavesCurtain.SetActive(false);
 			toolbox.gameObject.AddComponent<LevelsDBManager>();
-			toolbox.gameObject.AddComponent<TutorialManager>();
+			Tutorial(toolbox.gameObject.AddComponent<TutorialManager>());
 			var parse = toolbox.gameObject.AddComponent<ParseManager>();
 			toolbox.gameObject.AddComponent<InAppManager>();
 			toolbox.gameObject.AddComponent<MissionsManager>();
@@ -74,16 +74,40 @@ namespace Start
 			return switcher;
 		}
 
+		/// <summary>The tutorial's comment bubbles (tail up and down), its moving hand and the light on a button.</summary>
+		private static void Tutorial(TutorialManager tutorial)
+		{
+			tutorial.commentUpPrefab = CommentPrefab("CommentUp", CommentController.Hvost.Up);
+			tutorial.commentDownPrefab = CommentPrefab("CommentDown", CommentController.Hvost.Down);
+			tutorial.movingHandPrefab = Build.Prefab("TutorialHand");
+			tutorial.movingHandPrefab.AddComponent<SpriteRenderer>().sprite = Build.Blank();
+			Build.Set(tutorial.movingHandPrefab.AddComponent<TutorialMovingHandController>(), "_selfAnimator", tutorial.movingHandPrefab.AddComponent<Animator>());
+			tutorial.lightPrefab = Build.Prefab("TutorialLight", true);
+			tutorial.lightPrefab.AddComponent<Image>().sprite = Build.Blank();
+		}
+
+		/// <summary>A comment bubble; a tap on it shows its next string, and on the last one closes it.</summary>
+		private static GameObject CommentPrefab(string name, CommentController.Hvost tail)
+		{
+			var go = Build.Prefab(name, true);
+			var comment = go.AddComponent<CommentController>();
+			go.AddComponent<Button>().onClick.AddListener(comment.ShowNextString);
+			Build.Set(comment, "_hvostPos", tail);
+			Build.Set(comment, "_commentPicTr", (RectTransform)Build.UI<Image>("Picture", go.transform).transform);
+			var container = Build.UI("TextContainer", go.transform);
+			Build.Set(comment, "_textContainer", container);
+			Build.Set(comment, "_textObject", Build.Text("Text", container.transform, ""));
+			Build.Set(comment, "_dotsImage", Build.UI<Image>("Dots", go.transform).gameObject);
+			Build.Set(comment, "_crossImage", Build.UI<Image>("Cross", go.transform).gameObject);
+			comment.onCommentDestroy = new UnityEngine.Events.UnityEvent();
+			comment.onStartCommentDestroy = new UnityEngine.Events.UnityEvent();
+			return go;
+		}
+
 		private static void LevelsScene()
 		{
 			Build.Camera();
 			Build.Canvas("LevelsCanvas");
-		}
-
-		private static void MainScene()
-		{
-			Build.Camera();
-			Build.Canvas("MainCanvas");
 		}
 	}
 }

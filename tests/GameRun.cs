@@ -29,6 +29,22 @@ namespace Game.Tests
 
 		public string Show() { return _player.Show(); }
 
+		/// <summary>A private field of a script, as the inspector's debug view reads it.</summary>
+		public static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
+		}
+
+		/// <summary>The names of the bones that spell the level's word number i, in order.</summary>
+		public static string[] BonesOfWord(int i)
+		{
+			var manager = UnityEngine.Object.FindObjectOfType<MainGameManager>();
+			var positions = Field<System.Collections.Generic.List<System.Collections.Generic.List<SerializableVector3>>>(manager, "_positionsOnThisLevel")[i];
+			var bones = UnityEngine.Object.FindObjectsOfType<BoneController>();
+			return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(positions, p =>
+				System.Linq.Enumerable.First(bones, b => b.gameFieldCoords == (UnityEngine.Vector3)p).name));
+		}
+
 		public void Dispose() { _player.Quit(); }
 	}
 }

@@ -1,0 +1,372 @@
+// MainScene as its scene file would hold it: the game manager, the bones' container and the canvas
+// of words, buttons and screens around them, with the prefabs that the scripts instantiate.
+using EZObjectPools;
+using I2.Loc;
+using Spine.Unity;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Start
+{
+	public static partial class Scenes
+	{
+		const int kBoneColors = 5;
+
+		private static void MainScene()
+		{
+			var cam = Build.Camera();
+			var manager = Build.Object<MainGameManager>("GameManager");
+			manager.bonesContainer = Build.Object("BonesContainer").transform;
+			manager.bonePrefab = BonePrefab();
+			manager.flyingOnlyBonePrefab = FlyingBonePrefab();
+			manager.lightArrowPrefab = LightArrowPrefab();
+			manager.referenceBackgroundImage = Build.Blank();
+			Background();
+			FontSprites();
+
+			var canvas = Build.Canvas("MainCanvas");
+			var canvasRt = (RectTransform)canvas.transform;
+			var popups = Toolbox.Instance.popupManager;
+			popups.mainCanvas = popups.portraitCanvas = popups.landscapeCanvas = canvasRt;
+
+			manager.wordsView = WordsView(canvas.transform, manager);
+			manager.waterdropPrefab = Build.Prefab("Waterdrop", true);
+			manager.waterdropPrefab.AddComponent<Image>().sprite = Build.Blank();
+
+			var score = Build.UI<TextField>("ScoreText", canvas.transform, new Vector2(0, 880), new Vector2(400, 80));
+			score.charsContainer = Build.UI("Chars", score.transform).transform;
+			score.charWidth = 40;
+			RotationChanger<UIRectRotationChangerButton>(score.gameObject, canvasRt);
+			Build.Set(manager, "scoreText", score);
+			var star = Build.UI<Image>("ScoreStar", canvas.transform, new Vector2(250, 880));
+			Build.Set(manager, "scoreStar", star.gameObject);
+			manager.scoreLightingsController = ScoreLightings(canvas.transform);
+			Build.Set(manager, "_charsStackViewController", CharsStack(canvas.transform, canvasRt));
+
+			var buttons = Build.Object<MainSceneButtonsManager>("ButtonsManager");
+			manager.buttonsManager = buttons;
+			buttons.mainSceneMainCanvas = canvas.gameObject;
+			buttons.homebookButton = Build.Button("HomeButton", canvas.transform, manager.StopLevel, new Vector2(-450, 880)).gameObject;
+			manager.hintButton = buttons.hintsButton = HintButton(canvas.transform, manager);
+			manager.restartButtonContainer = Build.UI("RestartButtonContainer", canvas.transform, new Vector2(-420, -850));
+			manager.restartButtonContainer.AddComponent<Animator>();
+			manager.restartButton = Build.Button("RestartButton", manager.restartButtonContainer.transform, manager.RestartLevel).gameObject;
+			var pot = PotButton(canvas.transform, canvasRt, buttons);
+			Build.Set(manager, "_potTr", pot.transform);
+			Build.Set(manager, "_potCtrl", pot);
+			Build.Set(manager, "leafPrefab", LeafPrefab());
+			Build.Set(buttons.gameObject.AddComponent<RewardPotButtonAppearVer1_1>(), "_potButton", pot.gameObject);
+			buttons.buttonsToHideForWinScreen = new[] { buttons.homebookButton, manager.restartButtonContainer, buttons.hintsButton.gameObject };
+			buttons.buttonsAfterTutorial = new[] { buttons.homebookButton, manager.restartButtonContainer };
+
+			Build.Set(manager, "_blackRestartPanel", BlackRestartPanel(canvas.transform, manager));
+			Build.Set(manager, "winLevelScreen", WinScreen(canvas.transform, manager));
+			manager.unlockLevelScreen = Build.UI("UnlockLevelScreen", canvas.transform, Vector2.zero, new Vector2(Screen.width, Screen.height));
+			Build.Button("UnlockOkButton", manager.unlockLevelScreen.transform, manager.HideUnlockLevelScreen, new Vector2(0, -500));
+			manager.unlockLevelScreen.SetActive(false);
+		}
+
+		/// <summary>A letter tile: its sprite and collider, the letter, shadows, fog, ice, the bomb timer and the wood corner.</summary>
+		private static GameObject BonePrefab()
+		{
+			var go = Build.Prefab("Bone");
+			go.AddComponent<SpriteRenderer>().sprite = Build.Blank();
+			go.AddComponent<BoxCollider2D>();
+			var anim = go.AddComponent<Animator>();
+			anim.AddClipEvent("Boom", 1f, "BangEnded");
+			var bc = go.AddComponent<BoneController>();
+			ColorSprites(go.AddComponent<ChangeSpriteController>());
+
+			var shadow = BoneSprite("Shadow", go.transform);
+			ColorSprites(shadow.gameObject.AddComponent<ChangeSpriteController>());
+			bc.shadow = shadow.gameObject;
+			var lightBox = BoneSprite("LightBox", go.transform);
+			ColorSprites(lightBox.gameObject.AddComponent<ChangeSpriteController>());
+			lightBox.enabled = false;
+			bc.lightBox = lightBox.gameObject;
+			bc.bigShadow = BoneSprite("BigShadow", go.transform).gameObject;
+			bc.bigShadow.GetComponent<SpriteRenderer>().enabled = false;
+			bc.hotspot = Build.Object("Hotspot", go.transform);
+			bc.hotspot.AddComponent<Animator>();
+			bc.centerObject = Build.Object("Center", go.transform).transform;
+			bc.pyhParticle = Build.Object<ParticleSystem>("PyhParticle", go.transform).gameObject;
+			bc.pyhParticle.SetActive(false);
+			bc.explosionParticle = Effect("Explosion", false);
+			Build.Set(bc, "_mainChar", Build.Tmp<TextMeshPro>("Letter", go.transform));
+			bc.fogRenderer = BoneSprite("Fog", go.transform);
+			bc.fogRenderer.color = new Color(1, 1, 1, 0);
+			bc.fogSpriteRegular = Build.Blank();
+			bc.fogSpriteGem = Build.Blank();
+
+			var ice = Build.Object<Animator>("Ice", go.transform);
+			ice.gameObject.AddComponent<SpriteRenderer>().sprite = Build.Blank();
+			ice.gameObject.SetActive(false);
+			bc.boneIce = ice.gameObject;
+
+			var bomb = Build.Object<BombTimerController>("BombTimer", go.transform);
+			bomb.gameObject.AddComponent<Animator>();
+			Build.Set(bomb, "bgSprite", BoneSprite("BombBack", bomb.transform));
+			var timerText = Build.Object<TextMesh>("Time", bomb.transform);
+			timerText.gameObject.AddComponent<Animator>();
+			Build.Set(bomb, "timerText", timerText);
+			var onTimeEnd = new UnityEngine.Events.UnityEvent();
+			onTimeEnd.AddListener(bc.BombBang);
+			Build.Set(bomb, "onTimeEnd", onTimeEnd);
+			bomb.gameObject.SetActive(false);
+			bc.bombTimerController = bomb;
+
+			var corner = Build.Object<WoodCornerController>("WoodCorner", go.transform);
+			corner.gameObject.AddComponent<Animator>();
+			corner.woodCorner = BoneSprite("Corner", corner.transform).gameObject;
+			corner.numberShadow = Build.Object<TextMesh>("NumberShadow", corner.transform);
+			corner.numberWhite = Build.Object<TextMesh>("Number", corner.transform);
+			bc.woodCornerCtrl = corner;
+			return go;
+		}
+
+		/// <summary>A sprite child that keeps its sorting order beside its bone's.</summary>
+		private static SpriteRenderer BoneSprite(string name, Transform parent)
+		{
+			var sr = Build.Sprite(name, parent);
+			sr.gameObject.AddComponent<SortOrderMover>();
+			return sr;
+		}
+
+		private static void ColorSprites(ChangeSpriteController csc)
+		{
+			csc.colorSprites = Build.Blanks(kBoneColors);
+			csc.filledColorSprites = Build.Blanks(kBoneColors);
+			csc.charColors = new Color[kBoneColors];
+			csc.filledCharColors = new Color[kBoneColors];
+			csc.charObjects = new TextMeshPro[0];
+		}
+
+		/// <summary>A particle effect that removes itself once played.</summary>
+		private static GameObject Effect(string name, bool ui)
+		{
+			var go = Build.Prefab(name, ui);
+			go.AddComponent<ParticleSystem>();
+			Build.Set(go.AddComponent<DestroyAfter>(), "timeToDestroy", 1f);
+			return go;
+		}
+
+		/// <summary>The copy of a multi-letter bone's letter that flies to the frames.</summary>
+		private static GameObject FlyingBonePrefab()
+		{
+			var go = Build.Prefab("FlyingBone");
+			go.AddComponent<SpriteRenderer>().sprite = Build.Blank();
+			go.AddComponent<Animator>();
+			go.AddComponent<AudioSource>();
+			ColorSprites(go.AddComponent<ChangeSpriteController>());
+			var fbc = go.AddComponent<FlyingBoneController>();
+			fbc.shSound = new AudioClip { name = "sh" };
+			Build.Set(fbc, "_mainChar", Build.Tmp<TextMeshPro>("Letter", go.transform));
+			return go;
+		}
+
+		private static GameObject LightArrowPrefab()
+		{
+			var go = Build.Prefab("LightArrow");
+			go.AddComponent<SpriteRenderer>();
+			var la = go.AddComponent<LightArrowController>();
+			la.leftSprite = la.rightSprite = la.upSprite = la.downSprite = Build.Blank();
+			la.leftUpSprite = la.leftDownSprite = la.rightUpSprite = la.rightDownSprite = Build.Blank();
+			return go;
+		}
+
+		private static void Background()
+		{
+			var bg = Build.Object<BackgroundController>("Background");
+			Build.Set(bg, "_upBGRenderer", Build.Sprite("UpBG", bg.transform, new Vector3(0, 2.5f, 5)));
+			Build.Set(bg, "_downBGRenderer", Build.Sprite("DownBG", bg.transform, new Vector3(0, -2.5f, 5)));
+			foreach (var field in new[] { "_upBGSprites", "_downBGSprites", "_upBGDailySprites", "_downBGDailySprites" })
+				Build.Set(bg, field, Build.Blanks(3));
+		}
+
+		/// <summary>The sprite font that TextField draws the score with, one sprite a character.</summary>
+		private static void FontSprites()
+		{
+			var cash = Build.Object<SpritesCash>("SpritesCash");
+			var chars = "0123456789*#+-/";
+			var sprites = Build.Blanks(chars.Length);
+			for (int i = 0; i < chars.Length; i++) sprites[i].name = chars[i].ToString();
+			Build.Set(cash, "spritesFonts", sprites);
+		}
+
+		/// <summary>The frames of the floor's words: three lines in a container that slides in and out.</summary>
+		private static WordsViewController WordsView(Transform canvas, MainGameManager manager)
+		{
+			var view = Build.UI<WordsViewController>("WordsView", canvas, new Vector2(0, 600), new Vector2(1000, 420));
+			var moving = Build.UI("MovingContainer", view.transform, Vector2.zero, new Vector2(1000, 420));
+			Build.Set(view, "_movingContainer", moving.transform);
+			var lines = new GameObject[3];
+			for (int i = 0; i < lines.Length; i++)
+			{
+				lines[i] = Build.UI("Line" + i, moving.transform, new Vector2(0, 140 - 140 * i), new Vector2(1000, 130));
+				lines[i].AddComponent<HorizontalLayoutGroup>();
+			}
+			Build.Set(view, "_lineObjects", lines);
+			var word = Build.Prefab("Word", true);
+			word.AddComponent<HorizontalLayoutGroup>();
+			word.AddComponent<WordFrameControllerVer1_1>();
+			Build.Set(view, "_wordPrefab", word);
+			Build.Set(view, "_framePrefab", FramePrefab());
+			var particles = new GameObject[kBoneColors];
+			for (int i = 0; i < particles.Length; i++) particles[i] = Effect("WordParticle" + i, true);
+			Build.Set(view, "_particles", particles);
+			Build.Set(view, "_mainGameManager", manager);
+			Build.Set(view, "_timeToHide", 0.3f);
+			Build.Set(view, "_timeToPauseHide", 0.3f);
+			view.OnWordsShowAnimationEnded = new UnityEngine.Events.UnityEvent();
+			view.OnWordsShowAnimationEnded.AddListener(manager.OnWordsShowAnimationEnded);
+			return view;
+		}
+
+		/// <summary>One letter's frame: the hint letter, the solved letter and the ice over it.</summary>
+		private static GameObject FramePrefab()
+		{
+			var go = Build.Prefab("Frame", true);
+			go.AddComponent<Image>().sprite = Build.Blank();
+			go.AddComponent<Animator>();
+			var frame = go.AddComponent<EmptyFrameControllerUIVer1_1>();
+			var hint = Build.Tmp<TextMeshProUGUI>("HintChar", go.transform);
+			var regular = Build.Tmp<TextMeshProUGUI>("Char", go.transform);
+			frame.hintCharObject = hint.gameObject;
+			frame.regularCharObject = regular.gameObject;
+			var csc = go.AddComponent<ChangeSpriteControllerUI>();
+			csc.colorSprites = Build.Blanks(kBoneColors);
+			csc.filledColorSprites = Build.Blanks(kBoneColors);
+			csc.charColors = new Color[kBoneColors];
+			csc.filledCharColors = new Color[kBoneColors];
+			csc.charObjects = new Text[0];
+			csc.charTMPObjects = new[] { hint, regular };
+			var ice = Build.UI<Image>("Ice", go.transform);
+			ice.gameObject.SetActive(false);
+			Build.Set(csc, "_iceSprites", Build.Blanks(3));
+			Build.Set(csc, "_iceImg", ice);
+			return go;
+		}
+
+		private static ScoreLightingsController ScoreLightings(Transform canvas)
+		{
+			var lightings = Build.UI<ScoreLightingsController>("ScoreLightings", canvas, Vector2.zero, new Vector2(Screen.width, Screen.height));
+			Build.Set(lightings, "parent", (RectTransform)lightings.transform);
+			var template = Build.Prefab("ScoreLighting", true);
+			template.AddComponent<Image>().sprite = Build.Blank();
+			template.AddComponent<TimedDisable>().DisableTime = 2f;
+			lightings.objectPool = lightings.gameObject.AddComponent<EZObjectPool>();
+			lightings.objectPool.Template = template;
+			lightings.objectPool.AutoResize = true;
+			lightings.flyDistance = 300f;
+			lightings.flyDistanceGap = 100f;
+			return lightings;
+		}
+
+		/// <summary>The bar that shows the selected letters, in portrait or beside the field in landscape.</summary>
+		private static CharsStackViewController CharsStack(Transform canvas, RectTransform canvasRt)
+		{
+			var stack = Build.UI<CharsStackViewController>("CharsStack", canvas, new Vector2(0, 300), new Vector2(600, 120));
+			foreach (var back in new[] { "_landscapeBackLeft", "_landscapeBackRight", "_portraitLeftBack", "_portraitRightBack" })
+			{
+				var img = Build.UI<Image>(back.TrimStart('_'), stack.transform);
+				img.sprite = Build.Blank();
+				img.gameObject.SetActive(false);
+				Build.Set(stack, back, (RectTransform)img.transform);
+			}
+			foreach (var text in new[] { "_portraitTextObject", "_landscapeLeftTextObject", "_landscapeRightTextObject" })
+			{
+				var tmp = Build.Tmp<TextMeshProUGUI>(text.TrimStart('_').Replace("Object", ""), stack.transform);
+				tmp.gameObject.SetActive(false);
+				Build.Set(stack, text, tmp);
+			}
+			Build.Set(stack, "_mainCanvas", canvasRt);
+			Build.Positions(stack, "_landscapeLeftPosition", "_landscapeRightPosition", "_portraitPosition");
+			return stack;
+		}
+
+		private static HintsButtonManagerUI HintButton(Transform canvas, MainGameManager manager)
+		{
+			var button = Build.Button("HintButton", canvas, manager.HintButtonPressed, new Vector2(420, -850));
+			var hints = button.gameObject.AddComponent<HintsButtonManagerUI>();
+			hints.kolvoText = Build.Tmp<TextMeshProUGUI>("HintsNumber", button.transform);
+			hints.sprToChange = button.GetComponent<Image>();
+			hints.particleToShow = Build.Object<ParticleSystem>("HintEffect", button.transform);
+			hints.plusSign = Build.UI("Plus", button.transform);
+			hints.stateSprites = Build.Blanks(4);
+			return hints;
+		}
+
+		private static PotButtonController PotButton(Transform canvas, RectTransform canvasRt, MainSceneButtonsManager buttons)
+		{
+			var button = Build.Button("PotButton", canvas, null, new Vector2(-420, -650));
+			var pot = button.gameObject.AddComponent<PotButtonController>();
+			button.onClick.AddListener(pot.PotButtonPressed);
+			Build.Set(pot, "_spineAnim", Build.UI<SkeletonGraphic>("PotAnimation", button.transform));
+			Build.Set(pot, "_kolvoText", Build.Tmp<TextMeshProUGUI>("LeavesNumber", button.transform));
+			Build.Set(pot, "_hintsButtonSpr", buttons.hintsButton.transform);
+			Build.Set(pot, "_hintsButtonContainer", buttons.hintsButton.transform);
+			var potion = Build.Prefab("Potion", true);
+			potion.AddComponent<Image>().sprite = Build.Blank();
+			potion.AddComponent<Animator>();
+			potion.AddComponent<RemoveObject>().startTimerFromStart = false;
+			Build.Set(pot, "_potionPrefab", potion);
+			Build.Set(pot, "_btnManager", buttons);
+			RotationChanger<UIRectRotationChangerButton>(button.gameObject, canvasRt);
+			return pot;
+		}
+
+		private static GameObject LeafPrefab()
+		{
+			var go = Build.Prefab("Leaf");
+			var leaf = go.AddComponent<LeafController>();
+			Build.Set(leaf, "_sr", go.AddComponent<SpriteRenderer>());
+			Build.Set(leaf, "_sprites", Build.Blanks(3));
+			return go;
+		}
+
+		private static T RotationChanger<T>(GameObject go, RectTransform canvasRt) where T : UIRectRotationChanger
+		{
+			var changer = go.AddComponent<T>();
+			changer.mainCanvas = canvasRt;
+			Build.Positions(changer, "landscapePosition", "portraitPosition");
+			return changer;
+		}
+
+		/// <summary>The panel that tells how to restart a level that can't be solved, with its two example words.</summary>
+		private static GameObject BlackRestartPanel(Transform canvas, MainGameManager manager)
+		{
+			var panel = Build.UI<BlackRestartPanelController>("BlackRestartPanel", canvas, Vector2.zero, new Vector2(Screen.width, Screen.height));
+			var text = Build.Tmp<TextMeshProUGUI>("RestartText", panel.transform, "", new Vector2(0, 300));
+			Build.Set(panel, "_text2LocalizationParamsManager", text.gameObject.AddComponent<LocalizationParamsManager>());
+			foreach (var word in new[] { "_charsLeftWord1", "_charsLeftWord2", "_charsRightWord1", "_charsRightWord2" })
+			{
+				var chars = new TextMeshProUGUI[4];
+				for (int i = 0; i < chars.Length; i++) chars[i] = Build.Tmp<TextMeshProUGUI>(word.TrimStart('_') + "_" + i, panel.transform);
+				Build.Set(panel, word, chars);
+			}
+			Build.Button("BlackRestartButton", panel.transform, manager.RestartLevel, new Vector2(0, -500));
+			panel.gameObject.SetActive(false);
+			return panel.gameObject;
+		}
+
+		/// <summary>The win screen: the cheer word, the level count of the pack and the next level button.</summary>
+		private static GameObject WinScreen(Transform canvas, MainGameManager manager)
+		{
+			var screen = Build.UI("WinLevelScreen", canvas, Vector2.zero, new Vector2(Screen.width, Screen.height));
+			var win = screen.AddComponent<WinSceneButtonsManager>();
+			win.mainGameManager = manager;
+			win.royallyObject = Build.Object("CheerWord", screen.transform);
+			win.royallyObject.AddComponent<TextMesh>();
+			var cheer = win.royallyObject.AddComponent<WinScreenCheerWordController>();
+			cheer.leftBullet = Build.Object("LeftBullet", win.royallyObject.transform).transform;
+			cheer.rightBullet = Build.Object("RightBullet", win.royallyObject.transform).transform;
+			win.textLevelsInPack = Build.Object<TextMesh>("LevelsInPack", screen.transform);
+			Build.Set(win, "_levelPackFlashes", Build.UI("LevelPackFlashes", screen.transform));
+			win._objectsToAppear = new ObjectAppear[0];
+			Build.Button("NextLevelButton", screen.transform, win.NextLevelButtonPressed, new Vector2(0, -600));
+			screen.SetActive(false);
+			return screen;
+		}
+	}
+}
