@@ -33,6 +33,13 @@ public class LevelsSceneManager : MonoBehaviour
         _sp = Toolbox.Instance.statePersister;
         // The book opens on the page of the pack played last.
         _page = Mathf.Clamp(_sp.CurrentLevelPack, 0, _sp.NumberOfAllDownloadedLevelPacks - 1) / packViews.Length;
+
+        // A press on a tile's play block plays its pack.
+        foreach (LevelPackViewController view in packViews)
+        {
+            LevelPackViewController pressed = view;
+            view.GetComponentInChildren<LevelPackViewBlockPlayButtonController>().OnClickHandler += block => pressed.PressHandler();
+        }
     }
 
     void OnEnable()

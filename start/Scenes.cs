@@ -103,11 +103,5 @@ namespace Start
 			comment.onStartCommentDestroy = new UnityEngine.Events.UnityEvent();
 			return go;
 		}
-
-		private static void LevelsScene()
-		{
-			Build.Camera();
-			Build.Canvas("LevelsCanvas");
-		}
 	}
 }

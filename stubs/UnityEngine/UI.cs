@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine.UI (Canvas, CanvasScaler, Text, Image, Button, Toggle, layout groups)
-// and IMGUI (GUI, GUIStyle): the components hold their values, a Button's onClick and a Toggle's
-// onValueChanged run when the start program taps them, and GUI.Button answers a tap on its text.
+// Stand-in for UnityEngine.UI (Canvas, CanvasScaler, Text, Image, Button, Toggle, layout groups),
+// IMGUI (GUI, GUIStyle) and the EventSystem's EventTrigger: the components hold their values, a Button's onClick and a Toggle's
+// onValueChanged run when the start program taps them, GUI.Button answers a tap on its text.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -170,5 +170,19 @@ namespace UnityEngine.UI
 	public static class LayoutRebuilder
 	{
 		public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	/// <summary>Stand-in for the EventSystem's EventTrigger on a 2D collider: the scene's pointer
+	/// handlers run on a press and a release over the object.</summary>
+	public class EventTrigger : MonoBehaviour
+	{
+		public UnityEvent pointerDown = new UnityEvent();
+		public UnityEvent pointerUp = new UnityEvent();
+
+		private void OnMouseDown() { pointerDown.Invoke(); }
+		private void OnMouseUp() { pointerUp.Invoke(); }
 	}
 }
