@@ -7,33 +7,95 @@ namespace Game.Tests
 {
 	public class MainSceneTests
 	{
+		/// <summary>A player past the tutorial, on the level book's page of the pack, who plays it.</summary>
 		static MainGameManager Level(GameRun run, int pack)
 		{
 			run.Do("wait 3");
-			Toolbox.Instance.statePersister.CurrentLevelPack = pack;
-			run.Do("tap PlayButton", "wait 6");
+			var sp = Toolbox.Instance.statePersister;
+			for (int level = 0; level < 10; level++) sp.SetLevelAsPassed(0, level);
+			while (sp.LastOpenedLevelPack < pack) sp.UnlockNewLevelPack();
+			sp.CurrentLevelPack = pack;
+			run.Do("tap PlayButton", "wait 3", "tap PlayPack" + pack % 4, "wait 8");
 			return Object.FindObjectOfType<MainGameManager>();
 		}
 
+		static List<string> Words(MainGameManager manager) { return GameRun.Field<List<string>>(manager, "_wordsOnThisLevel"); }
+		static List<string> Floor(MainGameManager manager) { return GameRun.Field<List<string>>(manager, "_wordsOnFloor"); }
+
+		static string Drag(MainGameManager manager, string word) { return "drag " + string.Join(" ", GameRun.BonesOfWord(Words(manager).IndexOf(word))); }
+
 		[Fact]
-		public void DragOverAWordsBonesSolvesItAndScores()
+		public void DragOverAWordsBonesSolvesItAndAWrongOneDropsBack()
 		{
 			using (var run = new GameRun())
 			{
 				var manager = Level(run, 1);
-				var words = GameRun.Field<List<string>>(manager, "_wordsOnThisLevel");
-				var floor = GameRun.Field<List<string>>(manager, "_wordsOnFloor");
-				Assert.All(words, w => Assert.True(Toolbox.Instance.wordsDBManager.IsWordInDB(w)));
+				var word = Floor(manager)[0];
+				Assert.All(Words(manager), w => Assert.True(Toolbox.Instance.wordsDBManager.IsWordInDB(w)));
 				int score = Toolbox.Instance.statePersister.AllScore;
-				var bones = GameRun.BonesOfWord(words.IndexOf(floor[0]));
-				Assert.Contains(bones[0], run.Show());
+				var bones = GameRun.BonesOfWord(Words(manager).IndexOf(word));
 
-				run.Do("drag " + string.Join(" ", bones), "wait 3");
+				run.Do("drag " + string.Join(" ", bones.Reverse()), "wait 1");
+				Assert.Equal(Constants.GameState.WaitingTurn, Toolbox.Instance.statePersister.gameState);
+				Assert.Contains("  " + bones[0] + "\n", run.Show());
+				Assert.DoesNotContain("ScoreText", run.Show());
+
+				run.Do(Drag(manager, word), "wait 3");
 				var show = run.Show();
-				Assert.DoesNotContain(bones[0] + "\n", show);
-				Assert.Contains(string.Concat(floor[0].Select(c => "Char \"" + c + "\"")), string.Concat(show.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Char \""))));
-				Assert.Contains("ScoreText \"* " + (score + floor[0].Length) + "\"", show);
+				Assert.DoesNotContain("  " + bones[0] + "\n", show);
+				var opened = string.Concat(show.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Char \"")));
+				Assert.Contains(string.Concat(word.Select(c => "Char \"" + c + "\"")), opened);
+				Assert.Contains("ScoreText \"* " + (score + word.Length) + "\"", show);
 				Assert.Empty(EngineHost.Errors);
+			}
+		}
+
+		[Fact]
+		public void IceThawsAsWordsAreSolvedAndABombEndsTheLevel()
+		{
+			using (var run = new GameRun())
+			{
+				var manager = Level(run, 13);
+				var bones = Object.FindObjectsOfType<BoneController>();
+				int iced = bones.Count(b => b.underIce);
+				Assert.True(iced > 0);
+				var free = Floor(manager).First(w => !manager.wordsView.IfWordIsUnderIce(Floor(manager).IndexOf(w)));
+				run.Do(Drag(manager, free), "wait 2");
+				Assert.True(Object.FindObjectsOfType<BoneController>().Count(b => b.underIce) < iced);
+
+				var bomb = Object.FindObjectsOfType<BombTimerController>().First();
+				Assert.True(bomb.gameObject.activeInHierarchy);
+				run.Do("wait 120");
+				Assert.Equal(Constants.GameState.WaitingRestart, Toolbox.Instance.statePersister.gameState);
+				Assert.Contains("A BOMB WENT OFF", run.Show());
+				run.Do("tap RestartButton", "wait 6");
+				Assert.Equal(Constants.GameState.WaitingTurn, Toolbox.Instance.statePersister.gameState);
+				Assert.Contains("  Bone_0\n", run.Show());
+			}
+		}
+
+		[Fact]
+		public void AClearedFloorRevealsTheNextAndComesBackAfterARestart()
+		{
+			string saveDir;
+			List<string> words;
+			using (var run = new GameRun())
+			{
+				saveDir = run.SaveDir;
+				var manager = Level(run, 4);
+				words = new List<string>(Words(manager));
+				int top = GameRun.Field<int>(manager, "_currentFloor");
+				foreach (var word in Floor(manager).ToList()) run.Do(Drag(manager, word), "wait 3");
+				Assert.Equal(top - 1, GameRun.Field<int>(manager, "_currentFloor"));
+			}
+			using (var run = new GameRun(saveDir))
+			{
+				run.Do("wait 3", "tap PlayButton", "wait 3", "tap PlayPack0", "wait 8");
+				var manager = Object.FindObjectOfType<MainGameManager>();
+				Assert.Equal(words, Words(manager));
+				int floor = GameRun.Field<int>(manager, "_currentFloor");
+				Assert.Equal(GameRun.Field<List<List<SerializableVector3>>>(manager, "_posList").Count - 2, floor);
+				Assert.Equal(floor, Object.FindObjectsOfType<BoneController>().Max(b => (int)b.gameFieldCoords.z));
 			}
 		}
 	}
