@@ -119,8 +119,9 @@ public class PotButtonController : MonoBehaviour {
 	}
 
 	public void PotButtonPressed() {
-		// The pot popup opens only from the menu state; taps during play are ignored.
-		if(_sp.gameState != Constants.GameState.InMenu) {
+		// The pot popup opens while the level waits for a turn, the state it goes back to on close;
+		// taps while bones are selected or fly are ignored.
+		if(_sp.gameState != Constants.GameState.WaitingTurn) {
 			return;
 		}
 

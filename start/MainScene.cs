@@ -29,6 +29,7 @@ namespace Start
 			var canvasRt = (RectTransform)canvas.transform;
 			var popups = Toolbox.Instance.popupManager;
 			popups.mainCanvas = popups.portraitCanvas = popups.landscapeCanvas = canvasRt;
+			popups.potPopupPrefab = PotPopupPrefab();
 
 			manager.wordsView = WordsView(canvas.transform, manager);
 			manager.waterdropPrefab = Build.Prefab("Waterdrop", true);
@@ -367,6 +368,52 @@ namespace Start
 			Build.Button("NextLevelButton", screen.transform, win.NextLevelButtonPressed, new Vector2(0, -600));
 			screen.SetActive(false);
 			return screen;
+		}
+
+		/// <summary>A popup's animator: it raises JustAppeared as it comes in and DisappearAnimationComplete once its Disappear clip ends.</summary>
+		private static void PopupAnimator(GameObject popup)
+		{
+			var anim = popup.AddComponent<Animator>();
+			anim.AddClipEvent(Animator.Entry, 0.3f, "JustAppeared");
+			anim.AddClipEvent("Disappear", 0.3f, "DisappearAnimationComplete");
+		}
+
+		/// <summary>The pot popup: leaves gathered, Yes turns them into hints, two info pages with arrows, close and the friends' gifts.</summary>
+		private static GameObject PotPopupPrefab()
+		{
+			var go = Build.Prefab("PotPopup", true);
+			PopupAnimator(go);
+			var pot = go.AddComponent<PotPopupController>();
+			pot.popupType = PopupManager.PopupType.Pot;
+			var yes = Build.Button("PotYesButton", go.transform, pot.YesPressed, new Vector2(0, -300));
+			var yesText = Build.Text("PotYesText", yes.transform, "OK");
+			var mover = yes.gameObject.AddComponent<ButtonObjectsMover>();
+			mover.objectsToMove = new[] { yesText.gameObject };
+			mover.offset = new Vector2(0, -5);
+			Build.Set(pot, "_yesButton", yes);
+			Build.Set(pot, "_yesButtonText", yesText);
+			Build.Set(pot, "_yesButtonTextMover", mover);
+			Build.Button("PotCloseButton", go.transform, pot.ClosePressed, new Vector2(350, 450));
+			Build.Button("PotGiftsButton", go.transform, pot.SwapButtonPressed, new Vector2(0, -450));
+			Build.Set(pot, "_numberText", Build.Tmp<TextMeshProUGUI>("PotLeaves", go.transform, "", new Vector2(0, 100)));
+			Build.Set(pot, "_bonusReadyText", Build.Text("BonusReady", go.transform, "BONUS READY", new Vector2(0, 200)).gameObject);
+			Build.Set(pot, "_bonusFilledText", Build.Text("BonusFilling", go.transform, "FILL THE POT", new Vector2(0, 200)).gameObject);
+			Build.Set(pot, "_leftButtonController", PageButton("PotLeftButton", go.transform, pot.LeftButtonPressed, new Vector2(-400, 0)));
+			Build.Set(pot, "_rightButtonController", PageButton("PotRightButton", go.transform, pot.RightButtonPressed, new Vector2(400, 0)));
+			Build.Set(pot, "_disk", Build.UI<Image>("PotDisk", go.transform).gameObject);
+			Build.Set(pot, "_page1", Build.Text("PotPage1", go.transform, "EXTRA WORDS FILL THE POT WITH LEAVES", new Vector2(0, 300)).gameObject);
+			Build.Set(pot, "_page2", Build.Text("PotPage2", go.transform, "A FULL POT GIVES A HINT", new Vector2(0, 300)).gameObject);
+			return go;
+		}
+
+		/// <summary>A popup's page arrow with the mark that shows while it can be pressed.</summary>
+		private static LeftRightButtonUIController PageButton(string name, Transform parent, UnityEngine.Events.UnityAction onClick, Vector2 position)
+		{
+			var button = Build.Button(name, parent, onClick, position);
+			var arrow = button.gameObject.AddComponent<LeftRightButtonUIController>();
+			Build.Set(arrow, "_button", button);
+			Build.Set(arrow, "_buttonMark", Build.UI<Image>("Mark", button.transform).gameObject);
+			return arrow;
 		}
 	}
 }

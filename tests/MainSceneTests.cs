@@ -8,7 +8,7 @@ namespace Game.Tests
 	public class MainSceneTests
 	{
 		/// <summary>A player past the tutorial, on the level book's page of the pack, who plays it.</summary>
-		static MainGameManager Level(GameRun run, int pack)
+		internal static MainGameManager Level(GameRun run, int pack)
 		{
 			run.Do("wait 3");
 			var sp = Toolbox.Instance.statePersister;
@@ -19,13 +19,13 @@ namespace Game.Tests
 			return Object.FindObjectOfType<MainGameManager>();
 		}
 
-		static List<string> Words(MainGameManager manager) { return GameRun.Field<List<string>>(manager, "_wordsOnThisLevel"); }
-		static List<string> Floor(MainGameManager manager) { return GameRun.Field<List<string>>(manager, "_wordsOnFloor"); }
+		internal static List<string> Words(MainGameManager manager) { return GameRun.Field<List<string>>(manager, "_wordsOnThisLevel"); }
+		internal static List<string> Floor(MainGameManager manager) { return GameRun.Field<List<string>>(manager, "_wordsOnFloor"); }
 
 		static string Drag(MainGameManager manager, string word) { return "drag " + string.Join(" ", GameRun.BonesOfWord(Words(manager).IndexOf(word))); }
 
 		[Fact]
-		public void DragOverAWordsBonesSolvesItAndAWrongOneDropsBack()
+		public void DragOverAWordsBonesSolvesItAWrongOneDropsBackAndRestartBringsItBack()
 		{
 			using (var run = new GameRun())
 			{
@@ -46,6 +46,9 @@ namespace Game.Tests
 				var opened = string.Concat(show.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Char \"")));
 				Assert.Contains(string.Concat(word.Select(c => "Char \"" + c + "\"")), opened);
 				Assert.Contains("ScoreText \"* " + (score + word.Length) + "\"", show);
+
+				run.Do("tap RestartButton", "wait 5");
+				Assert.Contains("  " + bones[0] + "\n", run.Show());
 				Assert.Empty(EngineHost.Errors);
 			}
 		}
