@@ -63,9 +63,7 @@ namespace Start
 
 			Build.Set(manager, "_blackRestartPanel", BlackRestartPanel(canvas.transform, manager));
 			Build.Set(manager, "winLevelScreen", WinScreen(canvas.transform, manager));
-			manager.unlockLevelScreen = Build.UI("UnlockLevelScreen", canvas.transform, Vector2.zero, new Vector2(Screen.width, Screen.height));
-			Build.Button("UnlockOkButton", manager.unlockLevelScreen.transform, manager.HideUnlockLevelScreen, new Vector2(0, -500));
-			manager.unlockLevelScreen.SetActive(false);
+			manager.unlockLevelScreen = UnlockScreen(canvas.transform, manager);
 		}
 
 		/// <summary>A letter tile: its sprite and collider, the letter, shadows, fog, ice, the bomb timer and the wood corner.</summary>
@@ -363,8 +361,15 @@ namespace Start
 			cheer.leftBullet = Build.Object("LeftBullet", win.royallyObject.transform).transform;
 			cheer.rightBullet = Build.Object("RightBullet", win.royallyObject.transform).transform;
 			win.textLevelsInPack = Build.Object<TextMesh>("LevelsInPack", screen.transform);
-			Build.Set(win, "_levelPackFlashes", Build.UI("LevelPackFlashes", screen.transform));
-			win._objectsToAppear = new ObjectAppear[0];
+			var flashes = Flashes(screen.transform);
+			Build.Set(win, "_levelPackFlashes", flashes);
+			var panel = Build.Object<ObjectAppear>("WinPanel", screen.transform);
+			panel.normPosInPortrait = new Vector2(0.5f, 0.6f);
+			panel.normPosInLanscape = new Vector2(0.5f, 0.6f);
+			panel.whatToEnable = new MonoBehaviour[0];
+			panel.onAppearEnd = new UnityEngine.Events.UnityEvent();
+			panel.onAppearEnd.AddListener(() => flashes.SetActive(true));
+			win._objectsToAppear = new[] { panel };
 			Build.Button("NextLevelButton", screen.transform, win.NextLevelButtonPressed, new Vector2(0, -600));
 			screen.SetActive(false);
 			return screen;
@@ -414,6 +419,32 @@ namespace Start
 			Build.Set(arrow, "_button", button);
 			Build.Set(arrow, "_buttonMark", Build.UI<Image>("Mark", button.transform).gameObject);
 			return arrow;
+		}
+
+		/// <summary>The pack's ten zippers, coloured up to the level just won, with the flash on the last.</summary>
+		private static GameObject Flashes(Transform parent)
+		{
+			var flashes = Build.Object<LevelPackFlashesController>("LevelPackFlashes", parent);
+			flashes.zippers = new GameObject[10];
+			for (int i = 0; i < flashes.zippers.Length; i++) flashes.zippers[i] = Build.Sprite("Zipper" + i, flashes.transform).gameObject;
+			flashes.coloredSprite = Build.Blank();
+			flashes.flashParticle = Effect("Flash", false);
+			Build.Set(flashes, "selfAnim", flashes.gameObject.AddComponent<Animator>());
+			Build.Set(flashes, "mageAnim", Build.Object<Animator>("Mage", flashes.transform));
+			flashes.gameObject.SetActive(false);
+			return flashes.gameObject;
+		}
+
+		/// <summary>The screen of a pack unlocked by its keyword: the scroll with the next pack's logo and name.</summary>
+		private static GameObject UnlockScreen(Transform canvas, MainGameManager manager)
+		{
+			var screen = Build.UI("UnlockLevelScreen", canvas, Vector2.zero, new Vector2(Screen.width, Screen.height));
+			var scroll = Build.UI<ScrollAnimator>("Scroll", screen.transform);
+			scroll.packLogo = Build.UI<Image>("PackLogo", scroll.transform, new Vector2(0, 200));
+			scroll.packName = Build.Tmp<TextMeshProUGUI>("PackName", scroll.transform);
+			Build.Button("UnlockOkButton", screen.transform, manager.HideUnlockLevelScreen, new Vector2(0, -500));
+			screen.SetActive(false);
+			return screen;
 		}
 	}
 }

@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+using UnityEngine;
+
+namespace Game.Tests
+{
+	public class ProgressTests
+	{
+		static void SolveLevel(GameRun run, MainGameManager manager)
+		{
+			for (int guard = 0; guard < 12 && !run.Show().Contains("NextLevelButton"); guard++)
+			{
+				var floor = MainSceneTests.Floor(manager);
+				var solved = GameRun.Field<List<int>>(manager, "_solvedWordsOnTheFloorIndexes");
+				var word = floor.Where((w, i) => !solved.Contains(i) && !manager.wordsView.IfWordIsUnderIce(i)).First();
+				run.Do("drag " + string.Join(" ", GameRun.BonesOfWord(MainSceneTests.Words(manager).IndexOf(word))), "wait 4");
+			}
+		}
+
+		[Fact]
+		public void TheTenthLevelUnlocksTheNextPackShownInTheBook()
+		{
+			using (var run = new GameRun())
+			{
+				run.Do("wait 3");
+				var sp = Toolbox.Instance.statePersister;
+				for (int level = 0; level < 9; level++) sp.SetLevelAsPassed(1, level);
+				var manager = MainSceneTests.Level(run, 1);
+				Assert.Equal(9, sp.CurrentLevel);
+				SolveLevel(run, manager);
+				Assert.Contains("LevelsInPack \"10/10 LEVELS DONE\"", run.Show());
+				Assert.Equal(2, sp.LastOpenedLevelPack);
+				Assert.Equal(2, sp.CurrentLevelPack);
+
+				run.Do("tap NextLevelButton", "wait 3");
+				Assert.StartsWith("scene LevelsScene", run.Show());
+				var tiles = Object.FindObjectsOfType<LevelPackViewController>().OrderBy(v => v.LevelPackNumber).ToArray();
+				Assert.Equal(LevelPackViewController.LPState.Active, tiles[1].LevelPackState);
+				Assert.Equal(LevelPackViewController.LPState.Selected, tiles[2].LevelPackState);
+				Assert.Equal(LevelPackViewController.LPState.Passive, tiles[3].LevelPackState);
+			}
+		}
+
+		[Fact]
+		public void TheBookTurnsPagesAndStartsAPack()
+		{
+			using (var run = new GameRun())
+			{
+				run.Do("wait 3");
+				var sp = Toolbox.Instance.statePersister;
+				for (int level = 0; level < 10; level++) sp.SetLevelAsPassed(0, level);
+				for (int pack = 0; pack < 5; pack++) sp.UnlockNewLevelPack();
+				sp.SetLevelAsPassed(5, 0);
+				sp.CurrentLevelPack = 1;
+				run.Do("tap PlayButton", "wait 3");
+				Assert.Contains("PageText \"1/5\"", run.Show());
+				run.Do("tap LeftArrow", "wait 1");
+				Assert.Contains("PageText \"1/5\"", run.Show());
+				run.Do("tap RightArrow", "wait 1");
+				Assert.Contains("PageText \"2/5\"", run.Show());
+				Assert.Contains("Number \"6\"", run.Show());
+				run.Do("drag SwipeArea StartPoint", "wait 1");
+				Assert.Contains("PageText \"1/5\"", run.Show());
+
+				run.Do("tap BookmarkButton", "wait 3");
+				Assert.Contains("Percent \"6%\"", run.Show());
+				run.Do("tap CloseBookmark", "wait 1");
+				Assert.DoesNotContain("Percent", run.Show());
+
+				run.Do("tap RightArrow", "wait 1", "tap PlayPack1", "wait 4");
+				Assert.StartsWith("scene MainScene", run.Show());
+				Assert.Equal(new[] { 5, 1 }, new[] { sp.CurrentLevelPack, sp.CurrentLevel });
+				Assert.Empty(EngineHost.Errors);
+			}
+		}
+	}
+}
