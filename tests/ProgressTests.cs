@@ -11,6 +11,12 @@ namespace Game.Tests
 		{
 			for (int guard = 0; guard < 12 && !run.Show().Contains("NextLevelButton"); guard++)
 			{
+				if (run.Show().Contains("UnlockOkButton"))
+				{
+					Assert.Contains("PackName \"Quiet\\nForest\"", run.Show());
+					run.Do("tap UnlockOkButton", "wait 1");
+					continue;
+				}
 				var floor = MainSceneTests.Floor(manager);
 				var solved = GameRun.Field<List<int>>(manager, "_solvedWordsOnTheFloorIndexes");
 				var word = floor.Where((w, i) => !solved.Contains(i) && !manager.wordsView.IfWordIsUnderIce(i)).First();
