@@ -12,7 +12,7 @@ namespace Start
 
 		private static void LevelsScene()
 		{
-			Build.Camera();
+			var cam = Build.Camera();
 			var canvas = Build.Canvas("LevelsCanvas");
 			var popups = Toolbox.Instance.popupManager;
 			popups.mainCanvas = popups.portraitCanvas = popups.landscapeCanvas = (RectTransform)canvas.transform;
@@ -42,6 +42,7 @@ namespace Start
 			manager.peopleIndicator = people;
 			manager.pageListAnimator = PageTurn();
 			Bookmark();
+			BookPages(cam, manager);
 		}
 
 		/// <summary>A pack's tile: its play block, number, name, logo, ten stars, selection and friends' avatars.</summary>
@@ -185,6 +186,35 @@ namespace Start
 			Press(close.gameObject, closeButton.PointerDown, closeButton.PointerUp);
 			close.GetComponent<EventTrigger>().pointerDown.AddListener(() => bookmark.SendMessage("GoingStart"));
 			buttons.SetActive(false);
+		}
+
+		/// <summary>The book's page blocks and edges, that the rebuilder lays out for the screen's aspect
+		/// and whose edges change as the page turns.</summary>
+		private static void BookPages(Camera cam, LevelsSceneManager manager)
+		{
+			var book = Build.Object<LevelsBookRebuilder>("Book");
+			Build.Set(book, "_mainCamera", cam);
+			book.sceneManager = manager;
+			book.useAutoPos = true;
+			book.posDelay = 0.1f;
+			book.leftPageButton = manager.leftPageButton.gameObject;
+			book.rightPageButton = manager.rightPageButton.gameObject;
+			book.pagesIndicator = manager.pagesIndicator.transform;
+			foreach (var field in new[] { "upRightRightPage", "upLeftRightPage", "downRightRightPage", "downLeftRightPage", "rightRightPage", "leftRightPage",
+				"downRightPage", "upRightPage", "unmoveableElementsRightPage", "upRightLeftPage", "upLeftLeftPage", "downRightLeftPage", "downLeftLeftPage",
+				"rightLeftPage", "leftLeftPage", "downLeftPage", "upLeftPage", "unmoveableElementsLeftPage" })
+				Build.Set(book, field, Build.Sprite(char.ToUpper(field[0]) + field.Substring(1), book.transform).transform);
+			book.pageListCtrlPUp = Build.Object("PageListUp", book.transform).transform;
+			book.pageListCtrlPUp.localPosition = new Vector3(0, -3.2f, 0);
+			book.pageListCtrlPDown = Build.Object("PageListDown", book.transform).transform;
+			book.pageListCtrlPDown.localPosition = new Vector3(0, -4f, 0);
+			book.posPortraitLeftPage = new Vector2(-10, 0);
+			book.upOffsetPortrait = book.downOffsetPortrait = 0.12f;
+			book.leftOffsetPortrait = book.rightOffsetPortrait = 0.05f;
+			foreach (var edges in new[] { "upRightEdges", "downRightEdges", "upLeftEdges", "downLeftEdges", "pageDownEdges" })
+				Build.Set(book, edges, Build.Blanks(2));
+			manager.pageListAnimator.RightPageMoveFinised.AddListener(book.ChangeEdgesRightLeftNow);
+			manager.pageListAnimator.LeftPageMoveFinised.AddListener(book.ChangeEdgesLeftRightNow);
 		}
 	}
 }
