@@ -7,6 +7,8 @@ namespace Game.Tests
 {
 	public class HintsAndPotTests
 	{
+		static int HintChars(GameRun run) { return run.Show().Split('\n').Count(l => l.Trim().StartsWith("HintChar \"")); }
+
 		[Fact]
 		public void AHintOpensALetterAndCostsOneAndNoneOpensNothing()
 		{
@@ -15,14 +17,15 @@ namespace Game.Tests
 				MainSceneTests.Level(run, 1);
 				var sp = Toolbox.Instance.statePersister;
 				sp.NumberOfHints = 2;
+				int opened = HintChars(run);
 				run.Do("tap HintButton", "wait 2");
 				Assert.Equal(1, sp.NumberOfHints);
 				Assert.Contains("HintsNumber \"1\"", run.Show());
-				Assert.Single(run.Show().Split('\n'), l => l.Trim().StartsWith("HintChar \""));
+				Assert.Equal(opened + 1, HintChars(run));
 
 				sp.NumberOfHints = 0;
 				run.Do("tap HintButton", "wait 2");
-				Assert.Single(run.Show().Split('\n'), l => l.Trim().StartsWith("HintChar \""));
+				Assert.Equal(opened + 1, HintChars(run));
 			}
 		}
 
