@@ -182,6 +182,7 @@ public class LevelsSceneManager : MonoBehaviour
         PopupManager popupManager = Toolbox.Instance.popupManager;
         popupManager.ShowVipPopupOnLevelsSceneWhenPossible();
         popupManager.ShowFacebookSignInPopupIfNeededWhenPossible();
+        popupManager.ShowNewsPopupWhenPossible(1);
         popupManager.ShowNextPopupFromQueue();
     }
 

@@ -484,9 +484,9 @@ public class StatePersister
     #endregion
 
     #region Settings
-    public bool SoundEnabled { get { return GetBool("SoundEnabled", true); } }
-    public bool MusicEnabled { get { return GetBool("MusicEnabled", true); } }
-    public bool TapticEnabledByUser { get { return GetBool("TapticEnabledByUser", true); } }
+    public bool SoundEnabled { get { return GetBool("SoundEnabled", true); } set { SetBool("SoundEnabled", value); } }
+    public bool MusicEnabled { get { return GetBool("MusicEnabled", true); } set { SetBool("MusicEnabled", value); } }
+    public bool TapticEnabledByUser { get { return GetBool("TapticEnabledByUser", true); } set { SetBool("TapticEnabledByUser", value); } }
     public bool NotificationPermissionsAsked { get { return GetBool("NotificationPermissionsAsked"); } }
 
     public void AskForNotificationsPermission()

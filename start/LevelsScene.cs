@@ -43,6 +43,7 @@ namespace Start
 			manager.pageListAnimator = PageTurn();
 			Bookmark();
 			BookPages(cam, manager);
+			Settings(canvas.transform);
 		}
 
 		/// <summary>A pack's tile: its play block, number, name, logo, ten stars, selection and friends' avatars.</summary>
@@ -215,6 +216,36 @@ namespace Start
 				Build.Set(book, edges, Build.Blanks(2));
 			manager.pageListAnimator.RightPageMoveFinised.AddListener(book.ChangeEdgesRightLeftNow);
 			manager.pageListAnimator.LeftPageMoveFinised.AddListener(book.ChangeEdgesLeftRightNow);
+		}
+
+		/// <summary>The settings button and its panel: music, sound and haptics toggles, language, rate us and reset progress.</summary>
+		private static void Settings(Transform canvas)
+		{
+			var popups = Toolbox.Instance.popupManager;
+			var panel = Build.UI<SettingsController>("SettingsPanel", canvas, Vector2.zero, new Vector2(800, 1000));
+			Build.Button("SettingsButton", canvas, () => panel.gameObject.SetActive(!panel.gameObject.activeSelf), new Vector2(-450, 850));
+			panel.musicToggle = Toggle("MusicToggle", panel, "MusicOn", "MusicOff", new Vector2(0, 300));
+			panel.soundToggle = Toggle("SoundToggle", panel, "SoundOn", "SoundOff", new Vector2(0, 150));
+			panel.hapticsToggle = Toggle("HapticsToggle", panel, "HapticsOn", "HapticsOff", new Vector2(0, 0));
+			Build.Button("LanguageButton", panel.transform, popups.ShowLanguagePopup, new Vector2(0, -150));
+			Build.Button("RateButton", panel.transform, popups.ShowRateUsPopupNow, new Vector2(0, -300));
+			Build.Button("ResetProgressButton", panel.transform, popups.ShowResetProgressPopup, new Vector2(0, -450));
+			panel.gameObject.SetActive(false);
+		}
+
+		/// <summary>An on/off button that sends its message to the settings panel.</summary>
+		private static UISwitchedButtonController Toggle(string name, SettingsController panel, string on, string off, Vector2 position)
+		{
+			var button = Build.Button(name, panel.transform, null, position);
+			var toggle = button.gameObject.AddComponent<UISwitchedButtonController>();
+			button.onClick.AddListener(toggle.OnClick);
+			toggle.spr = Build.UI<Image>("Icon", button.transform).gameObject;
+			toggle.outerOnSprite = toggle.innerOnSprite = Build.Blank();
+			toggle.outerOffSprite = toggle.innerOffSprite = Build.Blank();
+			toggle.targetObject = panel.gameObject;
+			toggle.targetMessageOn = on;
+			toggle.targetMessageOff = off;
+			return toggle;
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // The scenes, built in code as Unity's scene files would hold them: the objects the scripts look
 // up, their serialized fields, button handlers and the events the Animator clips raise.
 using HM.TimeManagerSingleton;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -68,7 +69,7 @@ namespace Start
 			Build.Object<WordsDBManager>("WordsDBManager");
 			Build.Assets<InAudioNode>(Build.Object<SoundManagerController>("SoundManager"));
 			Build.Assets<InMusicGroup>(Object.FindObjectOfType<SoundManagerController>());
-			Build.Object<PopupManager>("PopupManager");
+			Popups(Build.Object<PopupManager>("PopupManager"));
 			Build.Object<FacebookManager>("FacebookManager").parseManager = parse;
 			Build.Object<SpecialOfferManager>("SpecialOfferManager");
 			return switcher;
@@ -101,6 +102,85 @@ namespace Start
 			Build.Set(comment, "_crossImage", Build.UI<Image>("Cross", go.transform).gameObject);
 			comment.onCommentDestroy = new UnityEngine.Events.UnityEvent();
 			comment.onStartCommentDestroy = new UnityEngine.Events.UnityEvent();
+			return go;
+		}
+
+		/// <summary>The popups both scenes show, each with its Yes and Close buttons.</summary>
+		private static void Popups(PopupManager popups)
+		{
+			popups.notifyPopupPrefab = Popup("NotifyPopup", PopupManager.PopupType.Notification, "Turn on notifications?");
+			popups.ratePopupPrefab = Popup("RatePopup", PopupManager.PopupType.Rate, "Do you like the game? Rate us!");
+			popups.resetProgressPopupPrefab = Popup("ResetProgressPopup", PopupManager.PopupType.ResetProgress, "Reset all progress?");
+			popups.languagePopupPrefab = LanguagePopup();
+			popups.newsPopupPrefab = NewsPopup();
+			popups.vipPopupPrefab = VipPopup("VipPopup");
+			popups.vipPopupFramePrefab = VipPopup("VipPopupFrame");
+		}
+
+		/// <summary>A PopupController popup: its text, Yes and Close, and the animator that ends its Disappear clip.</summary>
+		private static GameObject Popup(string name, PopupManager.PopupType type, string text)
+		{
+			var go = Build.Prefab(name, true);
+			PopupAnimator(go);
+			var popup = go.AddComponent<PopupController>();
+			popup.popupType = type;
+			popup.upText = Build.Text("UpText", go.transform, text, new Vector2(0, 200)).gameObject;
+			popup.downText = Build.UI("DownText", go.transform);
+			popup.str10Text = Build.Text("Str10", go.transform, "");
+			var yes = Build.Button("YesButton", go.transform, popup.YesPressed, new Vector2(0, -300));
+			popup.yesButtonText = Build.Text("YesText", yes.transform, "YES");
+			Build.Button("CloseButton", go.transform, popup.ClosePressed, new Vector2(350, 450));
+			return go;
+		}
+
+		/// <summary>The language popup: arrows through the languages, whose name shows in the language itself.</summary>
+		private static GameObject LanguagePopup()
+		{
+			var go = Build.Prefab("LanguagePopup", true);
+			PopupAnimator(go);
+			var language = go.AddComponent<LanguagePopupController>();
+			language.popupType = PopupManager.PopupType.Language;
+			Build.Set(language, "_leftButton", PageButton("LanguageLeft", go.transform, language.LeftButtonPressed, new Vector2(-400, 0)));
+			Build.Set(language, "_rightButton", PageButton("LanguageRight", go.transform, language.RightButtonPressed, new Vector2(400, 0)));
+			Build.Text("LanguageName", go.transform, "").gameObject.AddComponent<I2.Loc.Localize>().mTerm = "Popups/LanguageName";
+			Build.Button("LanguageOk", go.transform, language.YesPressed, new Vector2(0, -300));
+			Build.Button("LanguageClose", go.transform, language.ClosePressed, new Vector2(350, 450));
+			return go;
+		}
+
+		private static GameObject NewsPopup()
+		{
+			var go = Build.Prefab("NewsPopup", true);
+			PopupAnimator(go);
+			var news = go.AddComponent<NewsPopupController>();
+			news.popupType = PopupManager.PopupType.News;
+			Build.Set(news, "mainText", Build.Text("NewsText", go.transform, "", new Vector2(0, 200)));
+			Build.Button("NewsOk", go.transform, news.YesPressed, new Vector2(0, -300));
+			Build.Button("NewsClose", go.transform, news.ClosePressed, new Vector2(350, 450));
+			return go;
+		}
+
+		/// <summary>The VIP subscription popup: week, month and year plans with their prices, and close.</summary>
+		private static GameObject VipPopup(string name)
+		{
+			var go = Build.Prefab(name, true);
+			PopupAnimator(go);
+			var vip = go.AddComponent<VipPopupController>();
+			Build.Set(vip, "_hintsPerDayParams", Build.Text("VipHintsPerDay", go.transform, "", new Vector2(0, 350)).gameObject.AddComponent<I2.Loc.LocalizationParamsManager>());
+			var plans = Build.UI<VerticalLayoutGroup>("VipPlans", go.transform);
+			Build.Set(vip, "_buttonsContainerLayoutGroup", plans);
+			foreach (var plan in new[] { "week", "month", "year" })
+			{
+				UnityEngine.Events.UnityAction buy = plan == "week" ? vip.BuyWeeekPressed : plan == "month" ? (UnityEngine.Events.UnityAction)vip.BuyMonthPressed : vip.BuyYearPressed;
+				var button = Build.Button("Vip" + char.ToUpper(plan[0]) + plan.Substring(1), plans.transform, buy);
+				Build.Set(vip, "_" + plan + "SubscrButton", button);
+				Build.Set(vip, "_" + plan + "ButtonText", Build.Tmp<TextMeshProUGUI>("Price", button.transform));
+			}
+			var trial = Build.Tmp<TextMeshProUGUI>("VipTrial", go.transform, "", new Vector2(0, -400));
+			Build.Set(vip, "_weekButtonSubText", trial);
+			Build.Set(vip, "_weekButtonSubtextLocalization", trial.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>());
+			Build.Set(vip, "_ded", Build.UI<Image>("VipWizard", go.transform).gameObject);
+			Build.Button("VipClose", go.transform, vip.ClosePressed, new Vector2(350, 450));
 			return go;
 		}
 	}
