@@ -13,6 +13,7 @@ public class MainSceneButtonsManager : MonoBehaviour
     public GameObject[] buttonsToHideForWinScreen;
     public GameObject[] buttonsAfterTutorial;
     public GameObject sharingAwardSign;
+    public GameObject shopPrefab;
 
     [HideInInspector]
     public bool ShowingUnlockLevelScreen;
@@ -69,6 +70,19 @@ public class MainSceneButtonsManager : MonoBehaviour
         {
             sharingAwardSign.SetActive(false);
         }
+    }
+
+    /// <summary>
+    /// Opens the shop over the game field, unless a finished level or the unlock screen is shown.
+    /// </summary>
+    public void ShopButtonPressed()
+    {
+        if (levelFinishedCantPress || ShowingUnlockLevelScreen)
+        {
+            return;
+        }
+        Toolbox.Instance.soundManager.PlayButtonSound();
+        Instantiate(shopPrefab, mainSceneMainCanvas.transform, false);
     }
 
     /// <summary>

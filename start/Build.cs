@@ -138,5 +138,25 @@ namespace Start
 				f.SetValue(target, pos);
 			}
 		}
+
+		/// <summary>A button's onClick that calls a method with an int argument, as the inspector saves it.</summary>
+		public static void OnClick(Button button, MonoBehaviour target, string method, int argument)
+		{
+			var call = button.gameObject.AddComponent<PersistentCall>();
+			call.target = target;
+			call.method = method;
+			call.argument = argument;
+			button.onClick.AddListener(call.Call);
+		}
+	}
+
+	/// <summary>A persistent call with an argument: copied with its prefab, it calls the copy's method.</summary>
+	public class PersistentCall : MonoBehaviour
+	{
+		public MonoBehaviour target;
+		public string method;
+		public int argument;
+
+		public void Call() { target.GetType().GetMethod(method).Invoke(target, new object[] { argument }); }
 	}
 }

@@ -58,8 +58,10 @@ namespace Start
 			Build.Set(manager, "_potCtrl", pot);
 			Build.Set(manager, "leafPrefab", LeafPrefab());
 			Build.Set(buttons.gameObject.AddComponent<RewardPotButtonAppearVer1_1>(), "_potButton", pot.gameObject);
-			buttons.buttonsToHideForWinScreen = new[] { buttons.homebookButton, manager.restartButtonContainer, buttons.hintsButton.gameObject };
-			buttons.buttonsAfterTutorial = new[] { buttons.homebookButton, manager.restartButtonContainer };
+			buttons.shopPrefab = ShopPrefab();
+			var shopButton = Build.Button("ShopButton", canvas.transform, buttons.ShopButtonPressed, new Vector2(450, 700)).gameObject;
+			buttons.buttonsToHideForWinScreen = new[] { buttons.homebookButton, manager.restartButtonContainer, buttons.hintsButton.gameObject, shopButton };
+			buttons.buttonsAfterTutorial = new[] { buttons.homebookButton, manager.restartButtonContainer, shopButton };
 
 			Build.Set(manager, "_blackRestartPanel", BlackRestartPanel(canvas.transform, manager));
 			Build.Set(manager, "winLevelScreen", WinScreen(canvas.transform, manager));
@@ -445,6 +447,64 @@ namespace Start
 			Build.Button("UnlockOkButton", screen.transform, manager.HideUnlockLevelScreen, new Vector2(0, -500));
 			screen.SetActive(false);
 			return screen;
+		}
+
+		/// <summary>The shop: four hint packs and the big one with their prices, discounts and timers, restore, VIP and back.</summary>
+		private static GameObject ShopPrefab()
+		{
+			var go = Build.Prefab("Shop", true);
+			((RectTransform)go.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+			go.AddComponent<Animator>();
+			var shop = go.AddComponent<ShopCanvasController>();
+			shop.bottlesText = Build.Text("ShopHints", go.transform, "", new Vector2(0, 800));
+			shop.sprToScale = shop.bottlesText.gameObject;
+			var table = Build.UI<VerticalLayoutGroup>("ShopTable", go.transform);
+			Build.Set(shop, "_tableLayoutGroup", table);
+			shop.regularElementControllers = new ShopTableElementController[4];
+			shop.regularElementButtons = new GameObject[4];
+			for (int i = 0; i < 4; i++)
+			{
+				var element = Build.UI<ShopTableElementController>("ShopPack" + i, table.transform, new Vector2(0, 500 - 250 * i));
+				element.hintsNumberText = Build.Text("Hints", element.transform, "");
+				element.hintsText = Build.Text("HintsWord", element.transform, "");
+				element.commentText = Build.Text("Comment", element.transform, "");
+				element.discountText = Build.Text("Discount", element.transform, "");
+				element.centerElement = Build.UI("Center", element.transform);
+				element.specialOfferBlock = Build.UI("SpecialOffer", element.transform);
+				element.specialOfferHintsNumberText = Build.Text("Plus", element.specialOfferBlock.transform, "");
+				var timerHolder = Build.UI("TimerHolder", Build.UI("TimerBlock", element.specialOfferBlock.transform).transform);
+				element.specialOfferTimerText = Build.Text("Timer", timerHolder.transform, "");
+				element.specialOfferBlock.SetActive(false);
+				element.TimerZero = new UnityEngine.Events.UnityEvent();
+				element.TimerZero.AddListener(shop.TimerFinishedOnElement);
+				var buy = Build.Button("BuyPack" + i, element.transform, null);
+				Build.OnClick(buy, shop, "BuyHintsPressed", i);
+				element.priceText = Build.Text("Price", buy.transform, "");
+				shop.regularElementControllers[i] = element;
+				shop.regularElementButtons[i] = buy.gameObject;
+			}
+			var big = Build.Button("BuyBigPack", go.transform, null, new Vector2(0, -550));
+			Build.OnClick(big, shop, "BuyHintsPressed", 4);
+			Build.Set(shop, "_hintsOnFlag", Build.Text("BigHints", big.transform, ""));
+			Build.Set(shop, "_bigInappPrice", Build.Text("BigPrice", big.transform, ""));
+			Build.Set(shop, "_bigInappDiscount", Build.Text("BigDiscount", big.transform, ""));
+			Build.Set(shop, "_spinsBigInappLoc", Build.Text("BigSpins", big.transform, "").gameObject.AddComponent<LocalizationParamsManager>());
+			shop.restoreButton = Build.Button("RestoreButton", go.transform, shop.RestorePurchasesPressed, new Vector2(-350, -800)).gameObject;
+			shop.nowFreeBlock = Build.UI("NowFree", go.transform);
+			shop.purchaseRemovesAds = Build.Text("RemovesAds", go.transform, "A purchase removes the ads", new Vector2(0, -700)).gameObject;
+			Build.Set(shop, "_vipButton", Build.Button("VipButton", go.transform, shop.VIPButtonPressed, new Vector2(350, -800)).transform);
+			Build.Set(shop, "_backButton", Build.Button("ShopBackButton", go.transform, shop.BackButtonPressed, new Vector2(-450, 850)).transform);
+			Build.Set(shop, "_linesToDisableInLandscape", new GameObject[0]);
+			Build.Set(shop, "_roulettePicAnimator", Build.UI<Animator>("RoulettePic", go.transform));
+			foreach (var flying in new[] { "_potionPrefab", "_chipPrefab" })
+			{
+				var prefab = Build.Prefab(flying.TrimStart('_'), true);
+				prefab.AddComponent<Image>().sprite = Build.Blank();
+				prefab.AddComponent<Animator>();
+				prefab.AddComponent<RemoveObject>().startTimerFromStart = false;
+				Build.Set(shop, flying, prefab);
+			}
+			return go;
 		}
 	}
 }

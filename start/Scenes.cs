@@ -71,7 +71,10 @@ namespace Start
 			Build.Assets<InMusicGroup>(Object.FindObjectOfType<SoundManagerController>());
 			Popups(Build.Object<PopupManager>("PopupManager"));
 			Build.Object<FacebookManager>("FacebookManager").parseManager = parse;
-			Build.Object<SpecialOfferManager>("SpecialOfferManager");
+			var offers = Build.Object<SpecialOfferManager>("SpecialOfferManager");
+			offers.onNewDiscountStarted = new UnityEngine.Events.UnityEvent();
+			offers.onNewDiscountStarted.AddListener(Object.FindObjectOfType<PopupManager>().OnDiscountStarted);
+			offers.onDiscountEnded = new UnityEngine.Events.UnityEvent();
 			return switcher;
 		}
 
@@ -115,6 +118,7 @@ namespace Start
 			popups.newsPopupPrefab = NewsPopup();
 			popups.vipPopupPrefab = VipPopup("VipPopup");
 			popups.vipPopupFramePrefab = VipPopup("VipPopupFrame");
+			popups.offerPopupPrefab = OfferPopup();
 		}
 
 		/// <summary>A PopupController popup: its text, Yes and Close, and the animator that ends its Disappear clip.</summary>
@@ -181,6 +185,28 @@ namespace Start
 			Build.Set(vip, "_weekButtonSubtextLocalization", trial.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>());
 			Build.Set(vip, "_ded", Build.UI<Image>("VipWizard", go.transform).gameObject);
 			Build.Button("VipClose", go.transform, vip.ClosePressed, new Vector2(350, 450));
+			return go;
+		}
+
+		/// <summary>The special offer: the discounted pack's hints, its price and the offer's countdown.</summary>
+		private static GameObject OfferPopup()
+		{
+			var go = Build.Prefab("OfferPopup", true);
+			PopupAnimator(go);
+			var offer = go.AddComponent<OfferPopupController>();
+			offer.popupType = PopupManager.PopupType.Offer;
+			Build.Set(offer, "_discountText", Build.Text("OfferDiscount", go.transform, "", new Vector2(0, 300)));
+			Build.Set(offer, "_numberOfHintsText", Build.Text("OfferHints", go.transform, "", new Vector2(0, 150)));
+			Build.Set(offer, "_plusText", Build.Text("OfferPlus", go.transform, "", new Vector2(150, 150)));
+			var buy = Build.Button("OfferBuy", go.transform, offer.BuyButtonPressed, new Vector2(0, -300));
+			Build.Set(offer, "_buyButton", buy);
+			Build.Set(offer, "_buyButtonText", Build.Text("OfferPrice", buy.transform, ""));
+			var timer = Build.UI<TimerController>("OfferTimer", go.transform, new Vector2(0, 0));
+			timer.timerText = Build.Text("OfferTimeLeft", timer.transform, "");
+			timer.TimerZero = new UnityEngine.Events.UnityEvent();
+			timer.TimerZero.AddListener(offer.OnTimerEnded);
+			Build.Set(offer, "_timerController", timer);
+			Build.Button("OfferClose", go.transform, offer.ClosePressed, new Vector2(350, 450));
 			return go;
 		}
 	}
