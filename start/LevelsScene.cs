@@ -15,7 +15,12 @@ namespace Start
 			var cam = Build.Camera();
 			var canvas = Build.Canvas("LevelsCanvas");
 			var popups = Toolbox.Instance.popupManager;
-			popups.mainCanvas = popups.portraitCanvas = popups.landscapeCanvas = (RectTransform)canvas.transform;
+			Canvases(popups, canvas);
+			popups.newHintsPopupPrefabPortrait = NewHintsPopup("NewHintsPopup");
+			popups.newHintsPopupPrefabLandscape = NewHintsPopup("NewHintsPopupLandscape");
+			popups.dailyPuzzlePortraitPopupPrefab = DailyPuzzlePopup("DailyPuzzlePopup", popups);
+			popups.dailyPuzzleLandscapePopupPrefab = DailyPuzzlePopup("DailyPuzzlePopupLandscape", popups);
+			popups.roulettePopupPrefab = RoulettePopup();
 
 			var manager = Build.Object<LevelsSceneManager>("LevelsSceneManager");
 			manager.packViews = new LevelPackViewController[kPacksOnPage];
@@ -44,6 +49,10 @@ namespace Start
 			Bookmark();
 			BookPages(cam, manager);
 			Settings(canvas.transform);
+			BottomMenu(canvas);
+			var roulette = Build.Button("RouletteButton", canvas.transform, () => popups.ShowRoulettePopupNow(), new Vector2(450, 850));
+			popups.currentRouletteButton = (RectTransform)roulette.transform;
+			Build.Set(roulette.gameObject.AddComponent<RouletteButtonIndicator>(), "indicator", Build.UI<Image>("SpinsBadge", roulette.transform).gameObject);
 		}
 
 		/// <summary>A pack's tile: its play block, number, name, logo, ten stars, selection and friends' avatars.</summary>
@@ -246,6 +255,167 @@ namespace Start
 			toggle.targetMessageOn = on;
 			toggle.targetMessageOff = off;
 			return toggle;
+		}
+
+		/// <summary>The scene's canvas for popups, with its portrait and landscape halves for the popups made twice.</summary>
+		private static void Canvases(PopupManager popups, Canvas canvas)
+		{
+			popups.mainCanvas = (RectTransform)canvas.transform;
+			popups.portraitCanvas = (RectTransform)Build.UI("PortraitCanvas", canvas.transform, Vector2.zero, new Vector2(Screen.width, Screen.height)).transform;
+			popups.landscapeCanvas = (RectTransform)Build.UI("LandscapeCanvas", canvas.transform, Vector2.zero, new Vector2(Screen.height, Screen.width)).transform;
+			popups.landscapeCanvas.gameObject.SetActive(false);
+		}
+
+		/// <summary>The bottom menu: the daily puzzle, the free bag, the rewarded video with their cooldowns, and the hints count.</summary>
+		private static void BottomMenu(Canvas canvas)
+		{
+			var down = Build.Object<DownUIBlockController>("DownUIBlock");
+			down.transform.position = new Vector3(0, -4.4f, -1);
+			down.mainCanvas = canvas;
+			down.bonusPuzzleButton = MenuButton("DailyPuzzleButton", down, "BonusPuzzleButtonPressed", -2.1f, out down.bonusPuzzleButtonTimer, "BonusPuzzleButtonTimerFinished");
+			down.bagButton = MenuButton("BagButton", down, "BagButtonPressed", -0.7f, out down.bagButtonTimer, "BagButtonTimerFinished");
+			down.videoADButton = MenuButton("VideoButton", down, "VideoADButtonPressed", 0.7f, out down.videoADButtonTimer, "VideoADButtonTimerFinished");
+			down.videoAdButtonSign = Build.Object("NoVideoSign", down.videoADButton.transform);
+			down.videoSAnim = Build.Object<Spine.Unity.SkeletonAnimation>("VideoAnimation", down.videoADButton.transform);
+			down.buyHintsButton = MenuButton("HintsCountButton", down, null, 2.1f, out ButtonTimerController noTimer, null);
+			var hints = down.buyHintsButton.AddComponent<ShopHintsButtonController>();
+			hints.hintsNumberText = Build.Object<TextMesh>("HintsCount", down.buyHintsButton.transform);
+			hints.buttonSpineAnim = Build.Object<Spine.Unity.SkeletonAnimation>("HintsAnimation", down.buyHintsButton.transform);
+			hints.bgLight = Build.Object("Light", down.buyHintsButton.transform);
+			hints.bgLight2 = Build.Object("Light2", down.buyHintsButton.transform);
+			hints.bgParticle = Build.Object("Particle", down.buyHintsButton.transform);
+			down.sprToScale = down.buyHintsButton;
+			down.leftDevider = Build.Sprite("LeftDivider", down.transform).gameObject;
+			down.middleDevider = Build.Sprite("MiddleDivider", down.transform).gameObject;
+			down.rightDevider = Build.Sprite("RightDivider", down.transform).gameObject;
+			down.potionPrefab = Potion(false);
+			down.potionPrefabUI = Potion(true);
+		}
+
+		/// <summary>A bottom-menu button: a sprite that reacts to a press, with its cooldown timer.</summary>
+		private static GameObject MenuButton(string name, DownUIBlockController down, string handler, float x, out ButtonTimerController timer, string timerFinished)
+		{
+			var button = Build.Sprite(name, down.transform, new Vector3(x, 0, 0)).gameObject;
+			var reaction = button.AddComponent<ButtonReaction>();
+			reaction.onClick = new UnityEngine.Events.UnityEvent();
+			if (handler != null) reaction.onClick.AddListener((UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), down, handler));
+			timer = Build.Object<ButtonTimerController>("Timer", button.transform);
+			timer.timerBlock = Build.Object("TimerBlock", timer.transform);
+			timer.timerText = Build.Object<TextMesh>("TimeLeft", timer.timerBlock.transform);
+			timer.timerBlock.SetActive(false);
+			timer.onTimerFinished = new UnityEngine.Events.UnityEvent();
+			if (timerFinished != null) timer.onTimerFinished.AddListener((UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), down, timerFinished));
+			return button;
+		}
+
+		/// <summary>A potion that flies into the hints count, in the world or on the canvas.</summary>
+		private static GameObject Potion(bool ui)
+		{
+			var potion = Build.Prefab(ui ? "PotionUI" : "Potion", ui);
+			if (ui) potion.AddComponent<Image>().sprite = Build.Blank(); else potion.AddComponent<SpriteRenderer>().sprite = Build.Blank();
+			potion.AddComponent<Animator>();
+			potion.AddComponent<RemoveObject>().startTimerFromStart = false;
+			return potion;
+		}
+
+		/// <summary>The popup of hints or spins received (bag, video, roulette, missions), with its bottles and the video's steps.</summary>
+		private static GameObject NewHintsPopup(string name)
+		{
+			var go = Build.Prefab(name, true);
+			var anim = go.AddComponent<Animator>();
+			var popup = go.AddComponent<NewHintsCanvasController>();
+			popup.freeHints = Build.Text("NewHintsCaption", go.transform, "", new Vector2(0, 300));
+			popup.subCaption = Build.Text("NewHintsText", go.transform, "", new Vector2(0, 200));
+			popup.freeHintsBlock = Build.UI("FreeHints", go.transform);
+			popup.okButton = Build.Button("NewHintsOk", go.transform, popup.OkButtonPressed, new Vector2(0, -300)).gameObject;
+			popup.backButton = Build.Button("NewHintsBack", go.transform, popup.BackButtonPressed, new Vector2(350, 450)).gameObject;
+			popup.sandClockImage = Build.UI<Image>("SandClock", go.transform).gameObject;
+			popup.timerText = Build.Text("NewHintsTimer", popup.sandClockImage.transform, "");
+			var bottles = Build.UI("Bottles", go.transform);
+			Build.Set(popup, "bottlesContainer", bottles);
+			Build.Set(popup, "chipsContainer", Build.UI<Image>("Chips", go.transform).gameObject);
+			foreach (var field in new[] { "bottle1Controller", "bottle2Controller" })
+			{
+				var bottle = Build.UI<NewHintsBottleController>(field.Substring(0, 7), bottles.transform);
+				Build.Set(bottle, "fluidImage", Build.UI<Image>("Fluid", bottle.transform));
+				Build.Set(bottle, "fluidImagesArray", Build.Blanks(5));
+				Build.Set(popup, field, bottle);
+			}
+			popup.videoLabelContainer = Build.UI("VideoSteps", go.transform);
+			popup.videoLabelsControllers = new WeekElementController[5];
+			popup.dropsText = new Text[5];
+			for (int i = 0; i < 5; i++)
+			{
+				popup.videoLabelsControllers[i] = WeekElement("VideoStep" + i, popup.videoLabelContainer.transform);
+				popup.dropsText[i] = popup.videoLabelsControllers[i].dropText;
+			}
+			popup.videoLabelContainer.SetActive(false);
+			return go;
+		}
+
+		/// <summary>One day (or video step) of a week row: its reward drop, opened when reached.</summary>
+		private static WeekElementController WeekElement(string name, Transform parent)
+		{
+			var day = Build.UI<WeekElementController>(name, parent);
+			day.selfImage = day.gameObject.AddComponent<Image>();
+			day.drop = Build.UI("Drop", day.transform);
+			day.dropText = Build.Text("Reward", day.drop.transform, "");
+			day.particle = Effect("DayParticle", true);
+			day.openedPic = Build.Blank();
+			return day;
+		}
+
+		/// <summary>The daily puzzle popup: the seven days with their rewards, the day's caption, OK for the reward and close.</summary>
+		private static GameObject DailyPuzzlePopup(string name, PopupManager popups)
+		{
+			var go = Build.Prefab(name, true);
+			go.AddComponent<Animator>();
+			var daily = go.AddComponent<DailyPuzzleViewController>();
+			daily.caption = Build.Text("DailyCaption", go.transform, "", new Vector2(0, 300)).gameObject.AddComponent<I2.Loc.Localize>();
+			daily.days = new WeekElementController[7];
+			for (int i = 0; i < 7; i++) daily.days[i] = WeekElement("Day" + i, go.transform);
+			Build.Button("DailyOk", go.transform, popups.PopupDailyPuzzleClose, new Vector2(0, -300));
+			Build.Button("DailyClose", go.transform, popups.PopupClosePressed, new Vector2(350, 450));
+			return go;
+		}
+
+		/// <summary>The roulette: a strip of prizes (hints, nothing, spins) that a spin turns, the spins left and the refill timer.</summary>
+		private static GameObject RoulettePopup()
+		{
+			var go = Build.Prefab("RoulettePopup", true);
+			PopupAnimator(go);
+			var roulette = go.AddComponent<PopupRouletteController>();
+			roulette.startSpeed = 4000f;
+			roulette.speedToStop = 300f;
+			roulette.drag = 1.5f;
+			roulette.container = Build.UI("Strip", go.transform).transform;
+			var prizes = new[] { 0, 1, 2, 0, 3, 0, 0 };
+			roulette.rouletteElements = new RectTransform[prizes.Length];
+			for (int i = 0; i < prizes.Length; i++)
+			{
+				var element = Build.UI<ElementController>("Prize" + i, roulette.container, new Vector2(i * 380, 0));
+				element.hints = prizes[i];
+				element.elementPic = Build.UI<Image>("Picture", element.transform).transform;
+				Build.Set(element, "_drop", Build.UI<Image>("Drop", element.transform));
+				Build.Set(element, "_dropText", Build.Text("Hints", element.transform, prizes[i] > 0 ? "+" + prizes[i] : ""));
+				roulette.rouletteElements[i] = (RectTransform)element.transform;
+			}
+			roulette.coin1controller = roulette.rouletteElements[5].GetComponent<ElementController>();
+			roulette.coin2controller = roulette.rouletteElements[6].GetComponent<ElementController>();
+			roulette.coin1text = roulette.coin1controller.transform.Find("Hints").GetComponent<Text>();
+			roulette.coin2text = roulette.coin2controller.transform.Find("Hints").GetComponent<Text>();
+			roulette.spinButton = Build.Button("SpinButton", go.transform, roulette.SpinButtonPressed, new Vector2(0, -300));
+			roulette.spinText = Build.Text("Spin", roulette.spinButton.transform, "SPIN").gameObject;
+			roulette.sandClock = Build.UI<Image>("SandClock", roulette.spinButton.transform).gameObject;
+			roulette.timerText = Build.Text("SpinTimer", roulette.spinButton.transform, "");
+			roulette.closeButton = Build.Button("RouletteClose", go.transform, roulette.CloseButtonPressed, new Vector2(350, 450)).gameObject;
+			var spinsLeft = Build.Text("SpinsLeft", go.transform, "", new Vector2(0, 300));
+			spinsLeft.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>();
+			spinsLeft.gameObject.AddComponent<I2.Loc.Localize>().mTerm = "Popups/SpinsLeft";
+			roulette.youHaveText = spinsLeft.gameObject;
+			roulette.youDontHaveText = Build.Text("NoSpins", go.transform, "NO SPINS LEFT", new Vector2(0, 300)).gameObject;
+			roulette.chipPrefab = Potion(true);
+			return go;
 		}
 	}
 }
