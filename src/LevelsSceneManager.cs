@@ -69,6 +69,7 @@ public class LevelsSceneManager : MonoBehaviour
             Toolbox.Instance.tutorialManager.currentTutorialStep = Constants.TutorialStep.BeforeNormalGameplay;
         }
         Toolbox.Instance.soundManager.PlayStartScreenMusic();
+        Toolbox.Instance.missionsManager.CheckMissionsForCompletition(false);
         UpdateLevelPackViewsOnPages(false);
     }
 

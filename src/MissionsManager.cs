@@ -17,6 +17,15 @@ public class MissionsManager : MonoBehaviour
         get { return _newMissionsSolved; }
     }
 
+    /// <summary>
+    /// The missions in play: the first unclaimed one of each multi-mission line, then the
+    /// unclaimed one-time missions.
+    /// </summary>
+    public List<MissionsDB.MissionStruct> ActiveMissions
+    {
+        get { return _activeMissions; }
+    }
+
     void Start()
     {
         CheckMissionsForCompletition(false);
@@ -74,6 +83,19 @@ public class MissionsManager : MonoBehaviour
     /// Works out every active mission's progress; a mission at 1 or more is solved and waits to be
     /// claimed.
     /// </summary>
+    /// <summary>
+    /// Marks the mission claimed and returns the one that follows it in its line, or null when the
+    /// line has no more.
+    /// </summary>
+    public MissionsDB.MissionStruct Claim(MissionsDB.MissionStruct mission)
+    {
+        List<string> claimed = Claimed();
+        claimed.Add(mission.id);
+        PlayerPrefs.SetString(kClaimedKey, string.Join(",", claimed.ToArray()));
+        CheckMissionsForCompletition(true);
+        return _activeMissions.Find(m => m.taskType == mission.taskType);
+    }
+
     public void CheckMissionsForCompletition(bool afterReward)
     {
         UpdateActiveMissions();

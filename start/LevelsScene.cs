@@ -50,6 +50,7 @@ namespace Start
 			BookPages(cam, manager);
 			Settings(canvas.transform);
 			BottomMenu(canvas);
+			Missions(canvas.transform);
 			var roulette = Build.Button("RouletteButton", canvas.transform, () => popups.ShowRoulettePopupNow(), new Vector2(450, 850));
 			popups.currentRouletteButton = (RectTransform)roulette.transform;
 			Build.Set(roulette.gameObject.AddComponent<RouletteButtonIndicator>(), "indicator", Build.UI<Image>("SpinsBadge", roulette.transform).gameObject);
@@ -416,6 +417,43 @@ namespace Start
 			roulette.youDontHaveText = Build.Text("NoSpins", go.transform, "NO SPINS LEFT", new Vector2(0, 300)).gameObject;
 			roulette.chipPrefab = Potion(true);
 			return go;
+		}
+
+		/// <summary>The missions button with its badge, and the missions screen it opens: a card a mission, with progress or a claim button.</summary>
+		private static void Missions(Transform canvas)
+		{
+			var screen = Build.UI<MissionsScreenController>("MissionsScreen", canvas, Vector2.zero, new Vector2(900, 1400));
+			var button = Build.Button("MissionsButton", canvas, () => screen.gameObject.SetActive(true), new Vector2(450, 700));
+			Build.Set(button.gameObject.AddComponent<MissionsButtonIndicator>(), "indicator", Build.UI<Image>("MissionsBadge", button.transform).gameObject);
+			screen.cards = new MissionContainerController[MissionsDB.onetimeMissions.Length + 6];
+			for (int i = 0; i < screen.cards.Length; i++)
+			{
+				var card = screen.cards[i] = Build.UI<MissionContainerController>("Mission" + i, screen.transform, new Vector2(0, 600 - 100 * i));
+				var anim = card.gameObject.AddComponent<Animator>();
+				anim.AddClipEvent("ChangeByLeft", 0.3f, "OnOutOfScreen");
+				anim.AddClipEvent("ChangeByRight", 0.3f, "OnOutOfScreen");
+				var task = Build.Text("Task", card.transform, "");
+				Build.Set(card, "taskText", task);
+				Build.Set(card, "taskLocParams", task.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>());
+				Build.Set(card, "taskLocalize", task.gameObject.AddComponent<I2.Loc.Localize>());
+				var progress = Build.UI("Progress", card.transform);
+				Build.Set(card, "progressContainer", progress);
+				Build.Set(card, "progressBar", Build.UI<Image>("Bar", progress.transform));
+				Build.Set(card, "progressText", Build.Text("Percent", progress.transform, ""));
+				var claim = Build.Button("Claim" + i, card.transform, null);
+				Build.OnClick(claim, screen, "ClaimPressed", i);
+				Build.Set(card, "claimButtonContainer", claim.gameObject);
+				Build.Set(card, "selectSign", Build.UI<Image>("Done", card.transform).gameObject);
+				foreach (var reward in new[] { "hints", "spins" })
+				{
+					var text = Build.Text(reward == "hints" ? "RewardHints" : "RewardSpins", card.transform, "");
+					text.gameObject.AddComponent<I2.Loc.Localize>().mTerm = reward == "hints" ? "Missions/RewardHints" : "Missions/RewardSpins";
+					Build.Set(card, reward + "RewardText", text);
+					Build.Set(card, reward + "LocParams", text.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>());
+				}
+			}
+			Build.Button("MissionsClose", screen.transform, () => screen.gameObject.SetActive(false), new Vector2(400, 650));
+			screen.gameObject.SetActive(false);
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace Game.Tests
 	public class BottomMenuTests
 	{
 		/// <summary>The book of a player past the tutorial, its first popups closed.</summary>
-		static StatePersister Book(GameRun run)
+		internal static StatePersister Book(GameRun run)
 		{
 			run.Do("wait 3");
 			var sp = Toolbox.Instance.statePersister;
