@@ -13,6 +13,7 @@ public class LevelsSceneManager : MonoBehaviour
     public LeftRightBookButtonController rightPageButton;
     public SwipeDetector swipeDetector;
     public PageListAnimator pageListAnimator;
+    public GameObject leaderboardPrefab;
 
     private bool _startingLevel;
     private int _page;
@@ -184,12 +185,28 @@ public class LevelsSceneManager : MonoBehaviour
         popupManager.ShowVipPopupOnLevelsSceneWhenPossible();
         popupManager.ShowFacebookSignInPopupIfNeededWhenPossible();
         popupManager.ShowNewsPopupWhenPossible(1);
+        FacebookManager facebookManager = Toolbox.Instance.facebookManager;
+        if (facebookManager.PendingSendRequests || facebookManager.PendingAskForRequests)
+        {
+            int leaves;
+            string[] sendIds = facebookManager.GetFriendsSendIds(out leaves);
+            popupManager.ShowGotFriendsLeavesAndAskForPopupWhenPossible(sendIds, facebookManager.GetFriendsAskForIds(), leaves);
+        }
         popupManager.ShowNextPopupFromQueue();
     }
 
     /// <summary>
     /// Plays the pack from its first level not yet passed, or from the start when all are.
     /// </summary>
+    /// <summary>
+    /// Opens the friends' leaderboard over the book.
+    /// </summary>
+    public void LeadersButtonPressed()
+    {
+        Toolbox.Instance.facebookManager.RegisterEventBookmarkLeadersFB();
+        Instantiate(leaderboardPrefab, Toolbox.Instance.popupManager.mainCanvas, false);
+    }
+
     public void StartLevelPack(int pack)
     {
         if (_startingLevel)

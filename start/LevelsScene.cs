@@ -46,7 +46,8 @@ namespace Start
 			Build.Set(people, "_image", people.gameObject.AddComponent<Image>());
 			manager.peopleIndicator = people;
 			manager.pageListAnimator = PageTurn();
-			Bookmark();
+			Bookmark(manager);
+			manager.leaderboardPrefab = Leaderboard();
 			BookPages(cam, manager);
 			Settings(canvas.transform);
 			BottomMenu(canvas);
@@ -144,7 +145,7 @@ namespace Start
 		}
 
 		/// <summary>The bookmark: its button opens it on the completion circle, the score and a close button.</summary>
-		private static void Bookmark()
+		private static void Bookmark(LevelsSceneManager manager)
 		{
 			var bookmark = Build.Object<BookmarkController>("Bookmark");
 			bookmark.normPosInPortrait = new Vector2(0.85f, 0.93f);
@@ -188,6 +189,13 @@ namespace Start
 			Build.Set(bookmark, "_leadersContainer", Build.Object("Leaders", buttons.transform));
 			Build.Set(bookmark, "_leadersText", Build.Object("LeadersText", buttons.transform));
 			Build.Set(bookmark, "_webGlLeaderButton", Build.Object("WebLeaderButton", buttons.transform));
+			var leaders = Build.Sprite("LeadersButton", buttons.transform, new Vector3(0, -2, -1));
+			leaders.gameObject.AddComponent<BoxCollider2D>();
+			var leadersButton = leaders.gameObject.AddComponent<SimpleButtonController>();
+			leadersButton.whoToNotify = manager.gameObject;
+			leadersButton.messageString = "LeadersButtonPressed";
+			leadersButton.animatePressing = false;
+			Press(leaders.gameObject, leadersButton.PointerDown, leadersButton.PointerUp);
 			var close = Build.Sprite("CloseBookmark", buttons.transform, new Vector3(0, -3, -1));
 			close.gameObject.AddComponent<BoxCollider2D>();
 			var closeButton = close.gameObject.AddComponent<SimpleButtonController>();
@@ -454,6 +462,50 @@ namespace Start
 			}
 			Build.Button("MissionsClose", screen.transform, () => screen.gameObject.SetActive(false), new Vector2(400, 650));
 			screen.gameObject.SetActive(false);
+		}
+
+		/// <summary>The friends' leaderboard: sign in while signed out; the top three and the rest of the friends with their scores.</summary>
+		private static GameObject Leaderboard()
+		{
+			var go = Build.Prefab("Leaderboard", true);
+			((RectTransform)go.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+			go.AddComponent<Animator>();
+			var board = go.AddComponent<FBLeaderboardCanvasController>();
+			var connect = Build.UI("ConnectView", go.transform);
+			Build.Set(board, "_connectCanvas", connect);
+			board.fbHintsText = Build.Text("SignInHints", connect.transform, "");
+			board.fbConnectButtonRedLine = Build.Button("FacebookConnect", connect.transform, board.FbConnectButtonPressed, new Vector2(0, -200)).gameObject;
+			var top = Build.UI("TopList", go.transform);
+			Build.Set(board, "_topListCanvas", top);
+			board.leaders = new GameObject[3];
+			board.leaderNames = new Text[3];
+			board.leaderUserpics = new AsyncImageLoader[3];
+			board.leaderScore = new Text[3];
+			for (int i = 0; i < 3; i++)
+			{
+				board.leaders[i] = Build.UI("Leader" + (i + 1), top.transform, new Vector2(0, 600 - 150 * i));
+				board.leaderNames[i] = Build.Text("Name", board.leaders[i].transform, "");
+				board.leaderUserpics[i] = Build.UI<AsyncImageLoader>("Picture", board.leaders[i].transform);
+				board.leaderUserpics[i].gameObject.AddComponent<Image>();
+				board.leaderScore[i] = Build.Text("Score", board.leaders[i].transform, "");
+			}
+			board.scrollContentTopList = Build.UI("Others", top.transform);
+			board.scrollTopListContentLayout = board.scrollContentTopList.AddComponent<LayoutElement>();
+			var row = Build.Prefab("LeaderRow", true);
+			var user = row.AddComponent<ScrollFBUserController>();
+			user.imageLoader = Build.UI<AsyncImageLoader>("Picture", row.transform);
+			user.imageLoader.gameObject.AddComponent<Image>();
+			user.lpIndex = Build.Text("Place", row.transform, "");
+			user.scoreText = Build.Text("Score", row.transform, "");
+			user.samePackFrame = Build.UI("Me", row.transform);
+			user.samePackFrame.SetActive(false);
+			user.lpIndexBG = row.AddComponent<Image>();
+			board.scrollTopListUserPrefab = row;
+			board.scrollContentInviteList = Build.UI("InviteList", top.transform);
+			board.scrollInviteContentLayout = board.scrollContentInviteList.AddComponent<LayoutElement>();
+			Build.Button("InviteFriends", top.transform, board.InviteMoreFriendsButtonPressed, new Vector2(0, -700));
+			Build.Button("LeaderboardBack", go.transform, board.BackButtonPressed, new Vector2(-450, 850));
+			return go;
 		}
 	}
 }

@@ -119,6 +119,11 @@ namespace Start
 			popups.vipPopupPrefab = VipPopup("VipPopup");
 			popups.vipPopupFramePrefab = VipPopup("VipPopupFrame");
 			popups.offerPopupPrefab = OfferPopup();
+			popups.facebookSignInPopupPrefab = Popup("FacebookSignInPopup", PopupManager.PopupType.FacebookSignIn, "Sign in with Facebook and play with your friends");
+			popups.failedToConnectPopupPrefab = Popup("FailedToConnectPopup", PopupManager.PopupType.FailedToConnectToFB, "Could not connect to Facebook");
+			popups.friendsMessageSentPopupPrefab = Popup("FriendsMessageSentPopup", PopupManager.PopupType.FriendsMessageSent, "Your leaves are on their way");
+			popups.friendsMesssageNotSendPopupPrefab = Popup("FriendsMessageNotSentPopup", PopupManager.PopupType.FriendsMessageNotSent, "The leaves could not be sent");
+			popups.gotFriendsLeavesAndAskForPopupPrefab = GiftsPopup();
 		}
 
 		/// <summary>A PopupController popup: its text, Yes and Close, and the animator that ends its Disappear clip.</summary>
@@ -207,6 +212,47 @@ namespace Start
 			timer.TimerZero.AddListener(offer.OnTimerEnded);
 			Build.Set(offer, "_timerController", timer);
 			Build.Button("OfferClose", go.transform, offer.ClosePressed, new Vector2(350, 450));
+			return go;
+		}
+
+		/// <summary>The friends' gifts: the leaves they sent and the ones they ask for, with their avatars; Yes takes and sends.</summary>
+		private static GameObject GiftsPopup()
+		{
+			var go = Popup("GiftsPopup", PopupManager.PopupType.GotFriendsLeavesAndAskFor, "Gifts from your friends");
+			var popup = go.GetComponent<PopupController>();
+			var gifts = go.AddComponent<GotFriendsLeavesAndAskForController>();
+			Build.Set(gifts, "_popupController", popup);
+			var yes = go.transform.Find("YesButton").GetComponent<Button>();
+			yes.onClick.RemoveListener(popup.YesPressed);
+			yes.onClick.AddListener(gifts.YesButtonPressed);
+			Build.Set(gifts, "_yesButton", yes);
+			Build.Set(gifts, "_closeButton", go.transform.Find("CloseButton").GetComponent<Button>());
+			foreach (var block in new[] { "ask", "send" })
+			{
+				var layout = Build.UI<HorizontalLayoutGroup>(block == "ask" ? "AskedFor" : "Sent", go.transform, new Vector2(0, block == "ask" ? 0 : 100));
+				Build.Set(gifts, "_" + block + "Block", layout.gameObject);
+				Build.Set(gifts, "_" + block + "BlockLay", layout);
+				Build.Set(gifts, "_" + block + "Number", Build.Tmp<TextMeshProUGUI>("Number", layout.transform));
+			}
+			var avas = Build.UI<FBPopupLeavesAvasContainerController>("Avas", go.transform, new Vector2(0, -150));
+			var avaObjects = new GameObject[4];
+			for (int i = 0; i < avaObjects.Length; i++)
+			{
+				var ava = Build.UI<PopupFBAvaController>("Ava" + i, avas.transform);
+				var loader = ava.gameObject.AddComponent<AsyncImageLoader>();
+				ava.gameObject.AddComponent<Image>();
+				loader.placeHolder = Build.Blank();
+				Build.Set(ava, "_loader", loader);
+				Build.Set(ava, "_sendPic", Build.UI("Sends", ava.transform));
+				Build.Set(ava, "_askPic", Build.UI("Asks", ava.transform));
+				Build.Set(ava, "_sendaskPic", Build.UI("SendsAndAsks", ava.transform));
+				ava.gameObject.SetActive(false);
+				avaObjects[i] = ava.gameObject;
+			}
+			Build.Set(avas, "_avas", avaObjects);
+			Build.Set(avas, "_layGroup", avas.gameObject.AddComponent<HorizontalLayoutGroup>());
+			Build.Set(avas, "_spacings", new float[] { 0, 10, 20, 30 });
+			Build.Set(gifts, "_avasContainerCtrl", avas);
 			return go;
 		}
 	}

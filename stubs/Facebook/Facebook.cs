@@ -60,14 +60,15 @@ namespace Facebook.Unity
 		public static readonly List<string> loggedEvents = new List<string>();
 
 		public static bool IsInitialized { get; private set; }
-		public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
+		/// <summary>Signed in on this device: the login is kept with the player's saved data.</summary>
+		public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null && PlayerPrefs.GetInt(kLoggedInKey, 0) == 1; } }
 
 		private static JsonElement Data
 		{
 			get
 			{
 				var path = Environment.GetEnvironmentVariable("GAME_FACEBOOK_DATA");
-				string text = path != null && File.Exists(path) ? File.ReadAllText(path) : (Resources.Load("FacebookData") as TextAsset)?.text ?? "{}";
+				string text = path != null ? (File.Exists(path) ? File.ReadAllText(path) : "{}") : (Resources.Load("FacebookData") as TextAsset)?.text ?? "{}";
 				using (var doc = JsonDocument.Parse(text)) return doc.RootElement.Clone();
 			}
 		}

@@ -14,7 +14,9 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			_task = _client.GetByteArrayAsync(url);
+			// As Unity's WWW, a bad address ends the request with an error instead of throwing.
+			try { _task = _client.GetByteArrayAsync(url); }
+			catch (Exception e) { _task = Task.FromException<byte[]>(e); }
 		}
 
 		public string url { get; }
