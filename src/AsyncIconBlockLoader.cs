@@ -64,7 +64,7 @@ public class AsyncIconBlockLoader : MonoBehaviour
 				_gameName = _gameName.ToUpper ();
 				_gamePrice = (float) tempJson ["results"][0]["price"].AsFloat;
 				_gameIconUrl = (string) tempJson ["results"][0]["artworkUrl512"];
-				_gameURL = (string) tempJson ["results"][0]["trackViewUrl"];
+				goURL = (string) tempJson ["results"][0]["trackViewUrl"];
 
 
 			}

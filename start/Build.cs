@@ -139,13 +139,14 @@ namespace Start
 			}
 		}
 
-		/// <summary>A button's onClick that calls a method with an int argument, as the inspector saves it.</summary>
-		public static void OnClick(Button button, MonoBehaviour target, string method, int argument)
+		/// <summary>A button's onClick that calls a method with an int or string argument, as the inspector saves it.</summary>
+		public static void OnClick(Button button, MonoBehaviour target, string method, int argument, string text = null)
 		{
 			var call = button.gameObject.AddComponent<PersistentCall>();
 			call.target = target;
 			call.method = method;
 			call.argument = argument;
+			call.text = text;
 			button.onClick.AddListener(call.Call);
 		}
 	}
@@ -157,6 +158,8 @@ namespace Start
 		public string method;
 		public int argument;
 
-		public void Call() { target.GetType().GetMethod(method).Invoke(target, new object[] { argument }); }
+		public string text;
+
+		public void Call() { target.GetType().GetMethod(method).Invoke(target, new object[] { text != null ? (object)text : argument }); }
 	}
 }

@@ -52,6 +52,7 @@ namespace Start
 			Settings(canvas.transform);
 			BottomMenu(canvas);
 			Missions(canvas.transform);
+			Rotation(popups, GameObject.Find("Book"), GameObject.Find("Bookmark"), manager.swipeDetector.gameObject, manager.pageListAnimator.gameObject, GameObject.Find("DownUIBlock"));
 			var roulette = Build.Button("RouletteButton", canvas.transform, () => popups.ShowRoulettePopupNow(), new Vector2(450, 850));
 			popups.currentRouletteButton = (RectTransform)roulette.transform;
 			Build.Set(roulette.gameObject.AddComponent<RouletteButtonIndicator>(), "indicator", Build.UI<Image>("SpinsBadge", roulette.transform).gameObject);
@@ -72,7 +73,9 @@ namespace Start
 			view.shadow = Build.Sprite("Shadow", go.transform).gameObject;
 			view.selectionFrame = Build.Sprite("SelectionFrame", go.transform).gameObject;
 			view.selectionAnimation = Build.Sprite("SelectionAnimation", go.transform).gameObject;
+			view.selectionAnimation.AddComponent<RotateInfinit>();
 			view.packLogo = Build.Sprite("Logo", go.transform).gameObject;
+			view.packLogo.AddComponent<RotateObject>();
 			view.stars = Build.Object("Stars", go.transform);
 			for (int i = 0; i < 10; i++) Build.Sprite("star" + i, view.stars.transform);
 			view.activeStarsSprites = Build.Blanks(2);
@@ -248,6 +251,8 @@ namespace Start
 			Build.Button("LanguageButton", panel.transform, popups.ShowLanguagePopup, new Vector2(0, -150));
 			Build.Button("RateButton", panel.transform, popups.ShowRateUsPopupNow, new Vector2(0, -300));
 			Build.Button("ResetProgressButton", panel.transform, popups.ShowResetProgressPopup, new Vector2(0, -450));
+			Build.Button("DebugButton", panel.transform, () => UnityEngine.SceneManagement.SceneManager.LoadScene(kDebugScene), new Vector2(-250, -450));
+			CrossPromoTile(panel.transform);
 			panel.gameObject.SetActive(false);
 		}
 
@@ -506,6 +511,20 @@ namespace Start
 			Build.Button("InviteFriends", top.transform, board.InviteMoreFriendsButtonPressed, new Vector2(0, -700));
 			Build.Button("LeaderboardBack", go.transform, board.BackButtonPressed, new Vector2(-450, 850));
 			return go;
+		}
+
+		/// <summary>The cross-promo tile: More games looks the game up at the tile's address, a local answer here, and the tile opens its store link.</summary>
+		private static void CrossPromoTile(Transform parent)
+		{
+			var tile = Build.UI<AsyncIconBlockLoader>("CrossPromoTile", parent, new Vector2(250, -450));
+			tile.iTunesURL = new System.Uri(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "CrossPromo") + "/").AbsoluteUri;
+			tile.imageLoader = Build.UI<AsyncImageLoader>("Icon", tile.transform);
+			tile.imageLoader.gameObject.AddComponent<Image>();
+			tile.gameName = Build.Text("GameName", tile.transform, "");
+			tile.priceBlock = (RectTransform)Build.UI("PriceBlock", tile.transform).transform;
+			tile.gamePrice = Build.Text("GamePrice", tile.priceBlock, "");
+			Build.OnClick(Build.Button("MoreGamesButton", parent, null, new Vector2(250, -300)), tile, "LoadIconBlockIOS", 0, "1.json");
+			tile.gameObject.AddComponent<Button>().onClick.AddListener(tile.OpenAppURL);
 		}
 	}
 }

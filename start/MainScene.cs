@@ -28,7 +28,7 @@ namespace Start
 			var canvas = Build.Canvas("MainCanvas");
 			var canvasRt = (RectTransform)canvas.transform;
 			var popups = Toolbox.Instance.popupManager;
-			popups.mainCanvas = popups.portraitCanvas = popups.landscapeCanvas = canvasRt;
+			Canvases(popups, canvas);
 			popups.potPopupPrefab = PotPopupPrefab();
 
 			manager.wordsView = WordsView(canvas.transform, manager);
@@ -66,6 +66,7 @@ namespace Start
 			Build.Set(manager, "_blackRestartPanel", BlackRestartPanel(canvas.transform, manager));
 			Build.Set(manager, "winLevelScreen", WinScreen(canvas.transform, manager));
 			manager.unlockLevelScreen = UnlockScreen(canvas.transform, manager);
+			Rotation(popups, manager.gameObject, manager.wordsView.gameObject, score.gameObject, pot.gameObject);
 		}
 
 		/// <summary>A letter tile: its sprite and collider, the letter, shadows, fog, ice, the bomb timer and the wood corner.</summary>
@@ -181,6 +182,14 @@ namespace Start
 			var bg = Build.Object<BackgroundController>("Background");
 			Build.Set(bg, "_upBGRenderer", Build.Sprite("UpBG", bg.transform, new Vector3(0, 2.5f, 5)));
 			Build.Set(bg, "_downBGRenderer", Build.Sprite("DownBG", bg.transform, new Vector3(0, -2.5f, 5)));
+			var cloud = Build.Sprite("Cloud", bg.transform, new Vector3(-1, 4, 4)).gameObject.AddComponent<ObjectMover>();
+			cloud.direction = ObjectMover.MoveDirection.Horizontal;
+			cloud.xSpeed = 0.2f;
+			cloud.xAmpl = 0.5f;
+			Build.Sprite("Twinkle", bg.transform, new Vector3(1.5f, 3.5f, 4)).gameObject.AddComponent<SpriteRandomEnabler>();
+			var lights = Build.Sprite("Lights", bg.transform, new Vector3(0, 0, 4));
+			lights.gameObject.AddComponent<Animator>();
+			lights.gameObject.AddComponent<BGLightsController>();
 			foreach (var field in new[] { "_upBGSprites", "_downBGSprites", "_upBGDailySprites", "_downBGDailySprites" })
 				Build.Set(bg, field, Build.Blanks(3));
 		}
@@ -505,6 +514,20 @@ namespace Start
 				Build.Set(shop, flying, prefab);
 			}
 			return go;
+		}
+
+		/// <summary>The scene's rotation manager: it fits the camera to the screen's aspect, switches the portrait and
+		/// landscape canvases and tells the objects that re-lay themselves.</summary>
+		private static void Rotation(PopupManager popups, params GameObject[] targets)
+		{
+			var rotation = Build.Object<RotationManager>("RotationManager");
+			rotation.referenceBackgroundImage = Build.Blank(1125, 1000);
+			rotation.repositionTargets = targets;
+			rotation.repositionMessage = "RepositionNow";
+			rotation.onRotateNow = new UnityEngine.Events.UnityEvent();
+			rotation.portraitCanvas = popups.portraitCanvas.gameObject;
+			rotation.landscapeCanvas = popups.landscapeCanvas.gameObject;
+			popups.mainCanvas.gameObject.AddComponent<AspectCanvasScaler>();
 		}
 	}
 }

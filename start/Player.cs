@@ -72,7 +72,8 @@ namespace Start
 			var go = Find(name);
 			if (go == null)
 			{
-				if (GUI.drawn.Contains("[" + name + "]")) { EngineHost.ClickGUI(name); EngineHost.Frame(); }
+				var label = GUI.drawn.Find(d => d.StartsWith("[") && d.EndsWith("]") && d.Substring(1, d.Length - 2).Trim() == name);
+				if (label != null) { EngineHost.ClickGUI(label.Substring(1, label.Length - 2)); EngineHost.Frame(); }
 				else _out.WriteLine("no such object: " + name);
 				return;
 			}

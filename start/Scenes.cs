@@ -15,6 +15,19 @@ namespace Start
 			EngineHost.RegisterScene(SceneSwitcher.kStartScene, StartScene);
 			EngineHost.RegisterScene(SceneSwitcher.kLevelsScene, LevelsScene);
 			EngineHost.RegisterScene(SceneSwitcher.kMainScene, MainScene);
+			EngineHost.RegisterScene(kDebugScene, DebugScene);
+		}
+
+		/// <summary>The debug screens a tester opens from the settings: the ad test buttons and the FPS overlay.</summary>
+		public const string kDebugScene = "DebugScene";
+
+		private static void DebugScene()
+		{
+			Build.Camera();
+			Build.Object<TestAdmob>("TestAdmob");
+			if (Object.FindObjectOfType<FPSCounter>() == null) Build.Object<FPSCounter>("FPSCounter");
+			var canvas = Build.Canvas("DebugCanvas");
+			Build.Button("DebugBack", canvas.transform, () => Toolbox.Instance.sceneSwitcher.SwitchToLevelsScene(false), new Vector2(-450, 850));
 		}
 
 		/// <summary>The loader: NextSceneLoader loads StartScene while the progress element animates.</summary>

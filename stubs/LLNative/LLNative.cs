@@ -28,10 +28,12 @@ public static class LLAdmobSettings
 
 public static class LLAdmobManager
 {
-	private static bool _initialized, _shown;
+	private static bool _initialized;
 
+	/// <summary>Whether a banner is on screen.</summary>
+	public static bool BannerShown { get; private set; }
 	public static bool IsBannerAvailable { get { return _initialized; } }
 	public static void Initialize() { _initialized = true; }
-	public static void ShowBanner() { _shown = _initialized; }
-	public static void HideBanner() { _shown = false; }
+	public static void ShowBanner() { BannerShown = _initialized; }
+	public static void HideBanner() { BannerShown = false; }
 }

@@ -82,6 +82,13 @@ namespace UnityEngine
 		{
 			Screen.width = width; Screen.height = height;
 			Input.deviceOrientation = orientation;
+			// A screen-space canvas follows the screen's size.
+			foreach (var go in roots)
+				if (go.GetComponent<Canvas>() != null && go.transform is RectTransform rt)
+				{
+					rt.sizeDelta = new Vector2(width, height);
+					rt.position = new Vector3(width / 2f, height / 2f, 0);
+				}
 		}
 
 		public static void SetMouse(Vector3 screenPoint, bool pressed) { Input.SetMouse(screenPoint, pressed); }
