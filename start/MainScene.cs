@@ -66,7 +66,17 @@ namespace Start
 			Build.Set(manager, "_blackRestartPanel", BlackRestartPanel(canvas.transform, manager));
 			Build.Set(manager, "winLevelScreen", WinScreen(canvas.transform, manager));
 			manager.unlockLevelScreen = UnlockScreen(canvas.transform, manager);
-			Rotation(popups, manager.gameObject, manager.wordsView.gameObject, score.gameObject, pot.gameObject);
+			canvas.gameObject.AddComponent<iPhoneXUIScaler>();
+			buttons.homebookButton.AddComponent<iPhoneXAutoMove>();
+			buttons.hintsButton.gameObject.AddComponent<iPhoneXAutoScale>();
+			Build.Set(buttons.hintsButton.kolvoText.gameObject.AddComponent<iPhoneXTextSize>(), "_text", buttons.hintsButton.kolvoText);
+			Build.Set(buttons.hintsButton.kolvoText.gameObject.AddComponent<iPhoneXTMProMargins>(), "_text", buttons.hintsButton.kolvoText);
+			var wordsPlace = manager.wordsView.gameObject.AddComponent<UIRectPositionChanger>();
+			Build.Positions(wordsPlace, "_positionIpad", "_positionIphone");
+			wordsPlace.OnRepositionStart = new UnityEngine.Events.UnityEvent();
+			wordsPlace.OnRepositionEnd = new UnityEngine.Events.UnityEvent();
+			Rotation(popups, manager.gameObject, manager.wordsView.gameObject, score.gameObject, pot.gameObject, canvas.gameObject,
+				buttons.homebookButton, buttons.hintsButton.gameObject, buttons.hintsButton.kolvoText.gameObject);
 		}
 
 		/// <summary>A letter tile: its sprite and collider, the letter, shadows, fog, ice, the bomb timer and the wood corner.</summary>
@@ -186,6 +196,7 @@ namespace Start
 			cloud.direction = ObjectMover.MoveDirection.Horizontal;
 			cloud.xSpeed = 0.2f;
 			cloud.xAmpl = 0.5f;
+			bg.transform.Find("UpBG").gameObject.AddComponent<ChangeSpriteByDevice>().newSprite = Build.Blank();
 			Build.Sprite("Twinkle", bg.transform, new Vector3(1.5f, 3.5f, 4)).gameObject.AddComponent<SpriteRandomEnabler>();
 			var lights = Build.Sprite("Lights", bg.transform, new Vector3(0, 0, 4));
 			lights.gameObject.AddComponent<Animator>();

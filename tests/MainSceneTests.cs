@@ -46,6 +46,7 @@ namespace Game.Tests
 				var opened = string.Concat(show.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Char \"")));
 				Assert.Contains(string.Concat(word.Select(c => "Char \"" + c + "\"")), opened);
 				Assert.Contains("ScoreText \"* " + (score + word.Length) + "\"", show);
+				Assert.Contains("Notification Success", TapticManager.played);
 
 				run.Do("tap RestartButton", "wait 5");
 				Assert.Contains("  " + bones[0] + "\n", run.Show());
