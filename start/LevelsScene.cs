@@ -100,16 +100,24 @@ namespace Start
 		/// <summary>A page arrow: a pressable sprite that sends its message to the scene manager.</summary>
 		private static LeftRightBookButtonController PageArrow(string name, Vector3 position, LevelsSceneManager manager, string message)
 		{
-			var sr = Build.Sprite(name, null, position);
+			var button = SpriteButton(name, null, position, manager.gameObject, message);
+			var arrow = button.gameObject.AddComponent<LeftRightBookButtonController>();
+			arrow.shadow = Build.Sprite("Shadow", button.transform);
+			arrow.activeColor = Build.Sprite("ActiveColor", button.transform);
+			return arrow;
+		}
+
+		/// <summary>A pressable sprite that sends its message to the target on a press.</summary>
+		private static SimpleButtonController SpriteButton(string name, Transform parent, Vector3 position, GameObject target, string message)
+		{
+			var sr = Build.Sprite(name, parent, position);
+			sr.gameObject.AddComponent<BoxCollider2D>();
 			var button = sr.gameObject.AddComponent<SimpleButtonController>();
-			button.whoToNotify = manager.gameObject;
+			button.whoToNotify = target;
 			button.messageString = message;
 			button.animatePressing = false;
 			Press(sr.gameObject, button.PointerDown, button.PointerUp);
-			var arrow = sr.gameObject.AddComponent<LeftRightBookButtonController>();
-			arrow.shadow = Build.Sprite("Shadow", sr.transform);
-			arrow.activeColor = Build.Sprite("ActiveColor", sr.transform);
-			return arrow;
+			return button;
 		}
 
 		/// <summary>Pointer handlers on a sprite, as an EventTrigger in the scene holds them.</summary>
@@ -156,13 +164,8 @@ namespace Start
 			bookmark.openedButtonSprite = Build.Blank();
 			bookmark.closedButtonSprite = Build.Blank();
 			Build.Set(bookmark, "_andrGCSprite", Build.Blank());
-			bookmark.bmSprite = Build.Sprite("BookmarkButton", bookmark.transform, new Vector3(0, 0, -1));
-			bookmark.bmSprite.gameObject.AddComponent<BoxCollider2D>();
-			var open = bookmark.bmSprite.gameObject.AddComponent<SimpleButtonController>();
-			open.whoToNotify = bookmark.gameObject;
-			open.messageString = "BMDown";
-			open.animatePressing = false;
-			Press(open.gameObject, open.PointerDown, open.PointerUp);
+			var open = SpriteButton("BookmarkButton", bookmark.transform, new Vector3(0, 0, -1), bookmark.gameObject, "BMDown");
+			bookmark.bmSprite = open.GetComponent<SpriteRenderer>();
 			open.GetComponent<EventTrigger>().pointerDown.AddListener(() => bookmark.SendMessage("GoingDown"));
 			bookmark.upPart = Build.Sprite("UpPart", bookmark.transform).gameObject;
 			bookmark.middlePart = Build.Sprite("MiddlePart", bookmark.transform, new Vector3(0, -1, 0)).gameObject;
@@ -192,20 +195,8 @@ namespace Start
 			Build.Set(bookmark, "_leadersContainer", Build.Object("Leaders", buttons.transform));
 			Build.Set(bookmark, "_leadersText", Build.Object("LeadersText", buttons.transform));
 			Build.Set(bookmark, "_webGlLeaderButton", Build.Object("WebLeaderButton", buttons.transform));
-			var leaders = Build.Sprite("LeadersButton", buttons.transform, new Vector3(0, -2, -1));
-			leaders.gameObject.AddComponent<BoxCollider2D>();
-			var leadersButton = leaders.gameObject.AddComponent<SimpleButtonController>();
-			leadersButton.whoToNotify = manager.gameObject;
-			leadersButton.messageString = "LeadersButtonPressed";
-			leadersButton.animatePressing = false;
-			Press(leaders.gameObject, leadersButton.PointerDown, leadersButton.PointerUp);
-			var close = Build.Sprite("CloseBookmark", buttons.transform, new Vector3(0, -3, -1));
-			close.gameObject.AddComponent<BoxCollider2D>();
-			var closeButton = close.gameObject.AddComponent<SimpleButtonController>();
-			closeButton.whoToNotify = bookmark.gameObject;
-			closeButton.messageString = "BMUp";
-			closeButton.animatePressing = false;
-			Press(close.gameObject, closeButton.PointerDown, closeButton.PointerUp);
+			SpriteButton("LeadersButton", buttons.transform, new Vector3(0, -2, -1), manager.gameObject, "LeadersButtonPressed");
+			var close = SpriteButton("CloseBookmark", buttons.transform, new Vector3(0, -3, -1), bookmark.gameObject, "BMUp");
 			close.GetComponent<EventTrigger>().pointerDown.AddListener(() => bookmark.SendMessage("GoingStart"));
 			buttons.SetActive(false);
 		}

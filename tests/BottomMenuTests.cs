@@ -56,14 +56,7 @@ namespace Game.Tests
 				int hints = sp.NumberOfHints;
 				run.Do("tap DailyPuzzleButton", "wait 6");
 				Assert.True(sp.playingDailyPuzzle);
-				var manager = Object.FindObjectOfType<MainGameManager>();
-				for (int guard = 0; guard < 12 && Object.FindObjectOfType<MainGameManager>() != null; guard++)
-				{
-					var floor = MainSceneTests.Floor(manager);
-					var solved = GameRun.Field<List<int>>(manager, "_solvedWordsOnTheFloorIndexes");
-					var word = floor.Where((w, i) => !solved.Contains(i) && !manager.wordsView.IfWordIsUnderIce(i)).First();
-					run.Do("drag " + string.Join(" ", GameRun.BonesOfWord(MainSceneTests.Words(manager).IndexOf(word))), "wait 4");
-				}
+				ProgressTests.SolveLevel(run, Object.FindObjectOfType<MainGameManager>());
 				run.Do("wait 2");
 				Assert.StartsWith("scene LevelsScene", run.Show());
 				Assert.Contains("DailyCaption \"Daily puzzle solved!\"", run.Show());

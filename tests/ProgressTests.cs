@@ -7,9 +7,10 @@ namespace Game.Tests
 {
 	public class ProgressTests
 	{
-		static void SolveLevel(GameRun run, MainGameManager manager)
+		/// <summary>Solves the level's words one by one, until the win screen shows or the level is left.</summary>
+		internal static void SolveLevel(GameRun run, MainGameManager manager)
 		{
-			for (int guard = 0; guard < 12 && !run.Show().Contains("NextLevelButton"); guard++)
+			for (int guard = 0; guard < 12 && !run.Show().Contains("NextLevelButton") && Object.FindObjectOfType<MainGameManager>() != null; guard++)
 			{
 				if (run.Show().Contains("UnlockOkButton"))
 				{
