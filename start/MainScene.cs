@@ -137,6 +137,14 @@ namespace Start
 			return go;
 		}
 
+		/// <summary>Blank art for the bone colours, named by colour so that show tells them.</summary>
+		private static UnityEngine.Sprite[] ColorBlanks()
+		{
+			var sprites = Build.Blanks(kBoneColors);
+			for (int i = 0; i < kBoneColors; i++) sprites[i].name = ((Constants.BoneColor)i).ToString();
+			return sprites;
+		}
+
 		/// <summary>A sprite child that keeps its sorting order beside its bone's.</summary>
 		private static SpriteRenderer BoneSprite(string name, Transform parent)
 		{
@@ -147,8 +155,8 @@ namespace Start
 
 		private static void ColorSprites(ChangeSpriteController csc)
 		{
-			csc.colorSprites = Build.Blanks(kBoneColors);
-			csc.filledColorSprites = Build.Blanks(kBoneColors);
+			csc.colorSprites = ColorBlanks();
+			csc.filledColorSprites = ColorBlanks();
 			csc.charColors = new Color[kBoneColors];
 			csc.filledCharColors = new Color[kBoneColors];
 			csc.charObjects = new TextMeshPro[0];
@@ -256,8 +264,8 @@ namespace Start
 			frame.hintCharObject = hint.gameObject;
 			frame.regularCharObject = regular.gameObject;
 			var csc = go.AddComponent<ChangeSpriteControllerUI>();
-			csc.colorSprites = Build.Blanks(kBoneColors);
-			csc.filledColorSprites = Build.Blanks(kBoneColors);
+			csc.colorSprites = ColorBlanks();
+			csc.filledColorSprites = ColorBlanks();
 			csc.charColors = new Color[kBoneColors];
 			csc.filledCharColors = new Color[kBoneColors];
 			csc.charObjects = new Text[0];

@@ -170,6 +170,9 @@ namespace Start
 			if (c is UnityEngine.UI.Toggle t) return t.isOn ? " [on]" : " [off]";
 			if (c is Behaviour be && !be.enabled) return "";
 			if (c is Renderer r && !r.enabled) return "";
+			// A sprite that the scene code named (a bone's colour) shows its name; blank art shows nothing.
+			var sprite = c is SpriteRenderer sr ? sr.sprite : c is UnityEngine.UI.Image img ? img.overrideSprite : null;
+			if (sprite != null && sprite.name != "blank" && sprite.name.Length > 0) return " <" + sprite.name + ">";
 			var flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase;
 			var text = c.GetType().GetProperty("text", flags);
 			var field = c.GetType().GetField("text", flags);
