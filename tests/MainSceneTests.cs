@@ -37,19 +37,19 @@ namespace Game.Tests
 
 				run.Do("drag " + string.Join(" ", bones.Reverse()), "wait 1");
 				Assert.Equal(Constants.GameState.WaitingTurn, Toolbox.Instance.statePersister.gameState);
-				Assert.Contains("  " + bones[0] + "\n", run.Show());
+				Assert.Contains("  " + bones[0] + " <", run.Show());
 				Assert.DoesNotContain("ScoreText", run.Show());
 
 				run.Do(Drag(manager, word), "wait 3");
 				var show = run.Show();
-				Assert.DoesNotContain("  " + bones[0] + "\n", show);
+				Assert.DoesNotContain("  " + bones[0] + " <", show);
 				var opened = string.Concat(show.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Char \"")));
 				Assert.Contains(string.Concat(word.Select(c => "Char \"" + c + "\"")), opened);
 				Assert.Contains("ScoreText \"* " + (score + word.Length) + "\"", show);
 				Assert.Contains("Notification Success", TapticManager.played);
 
 				run.Do("tap RestartButton", "wait 5");
-				Assert.Contains("  " + bones[0] + "\n", run.Show());
+				Assert.Contains("  " + bones[0] + " <", run.Show());
 				Assert.Empty(EngineHost.Errors);
 			}
 		}
@@ -74,7 +74,7 @@ namespace Game.Tests
 				Assert.Contains("A BOMB WENT OFF", run.Show());
 				run.Do("tap RestartButton", "wait 6");
 				Assert.Equal(Constants.GameState.WaitingTurn, Toolbox.Instance.statePersister.gameState);
-				Assert.Contains("  Bone_0\n", run.Show());
+				Assert.Contains("  Bone_0 <", run.Show());
 			}
 		}
 
