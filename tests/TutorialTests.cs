@@ -7,10 +7,12 @@ namespace Game.Tests
 	public class TutorialTests
 	{
 		[Fact]
-		public void FirstTutorialLevelIsGuidedAndLeadsToTheNext()
+		public void FirstTutorialLevelIsGuidedLeadsToTheNextAndARestartResumesThere()
 		{
+			string saveDir;
 			using (var run = new GameRun())
 			{
+				saveDir = run.SaveDir;
 				run.Do("wait 3", "tap PlayButton", "wait 5");
 				var manager = Object.FindObjectOfType<MainGameManager>();
 				Assert.Equal(new List<string> { "CAT" }, GameRun.Field<List<string>>(manager, "_wordsOnThisLevel"));
@@ -25,6 +27,12 @@ namespace Game.Tests
 				run.Do("tap NextLevelButton", "wait 5");
 				Assert.Equal(new List<string> { "SUN", "DOG" }, GameRun.Field<List<string>>(manager, "_wordsOnThisLevel"));
 				Assert.Contains("A COLOURED BONE GOES ONLY TO A FRAME OF ITS COLOUR", run.Show());
+				Assert.Equal(Constants.TutorialStep.Level_2_RunShowAllOneColored, Toolbox.Instance.tutorialManager.currentTutorialStep);
+			}
+			using (var run = new GameRun(saveDir))
+			{
+				run.Do("wait 3", "tap PlayButton", "wait 5");
+				Assert.Equal(new List<string> { "SUN", "DOG" }, GameRun.Field<List<string>>(Object.FindObjectOfType<MainGameManager>(), "_wordsOnThisLevel"));
 				Assert.Equal(Constants.TutorialStep.Level_2_RunShowAllOneColored, Toolbox.Instance.tutorialManager.currentTutorialStep);
 			}
 		}
