@@ -46,13 +46,13 @@ namespace Start
 			Build.Set(people, "_image", people.gameObject.AddComponent<Image>());
 			manager.peopleIndicator = people;
 			manager.pageListAnimator = PageTurn();
-			Bookmark(manager);
+			var bookmark = Bookmark(manager);
 			manager.leaderboardPrefab = Leaderboard();
-			BookPages(cam, manager);
+			var book = BookPages(cam, manager);
 			Settings(canvas.transform);
-			BottomMenu(canvas);
+			var bottomMenu = BottomMenu(canvas);
 			Missions(canvas.transform);
-			Rotation(popups, GameObject.Find("Book"), GameObject.Find("Bookmark"), manager.swipeDetector.gameObject, manager.pageListAnimator.gameObject, GameObject.Find("DownUIBlock"));
+			Rotation(popups, book.gameObject, bookmark.gameObject, manager.swipeDetector.gameObject, manager.pageListAnimator.gameObject, bottomMenu.gameObject);
 			var roulette = Build.Button("RouletteButton", canvas.transform, () => popups.ShowRoulettePopupNow(), new Vector2(450, 850));
 			popups.currentRouletteButton = (RectTransform)roulette.transform;
 			Build.Set(roulette.gameObject.AddComponent<RouletteButtonIndicator>(), "indicator", Build.UI<Image>("SpinsBadge", roulette.transform).gameObject);
@@ -156,7 +156,7 @@ namespace Start
 		}
 
 		/// <summary>The bookmark: its button opens it on the completion circle, the score and a close button.</summary>
-		private static void Bookmark(LevelsSceneManager manager)
+		private static BookmarkController Bookmark(LevelsSceneManager manager)
 		{
 			var bookmark = Build.Object<BookmarkController>("Bookmark");
 			bookmark.normPosInPortrait = new Vector2(0.85f, 0.93f);
@@ -199,11 +199,12 @@ namespace Start
 			var close = SpriteButton("CloseBookmark", buttons.transform, new Vector3(0, -3, -1), bookmark.gameObject, "BMUp");
 			close.GetComponent<EventTrigger>().pointerDown.AddListener(() => bookmark.SendMessage("GoingStart"));
 			buttons.SetActive(false);
+			return bookmark;
 		}
 
 		/// <summary>The book's page blocks and edges, that the rebuilder lays out for the screen's aspect
 		/// and whose edges change as the page turns.</summary>
-		private static void BookPages(Camera cam, LevelsSceneManager manager)
+		private static LevelsBookRebuilder BookPages(Camera cam, LevelsSceneManager manager)
 		{
 			var book = Build.Object<LevelsBookRebuilder>("Book");
 			Build.Set(book, "_mainCamera", cam);
@@ -228,6 +229,7 @@ namespace Start
 				Build.Set(book, edges, Build.Blanks(2));
 			manager.pageListAnimator.RightPageMoveFinised.AddListener(book.ChangeEdgesRightLeftNow);
 			manager.pageListAnimator.LeftPageMoveFinised.AddListener(book.ChangeEdgesLeftRightNow);
+			return book;
 		}
 
 		/// <summary>The settings button and its panel: music, sound and haptics toggles, language, rate us and reset progress.</summary>
@@ -272,14 +274,14 @@ namespace Start
 		}
 
 		/// <summary>The bottom menu: the daily puzzle, the free bag, the rewarded video with their cooldowns, and the hints count.</summary>
-		private static void BottomMenu(Canvas canvas)
+		private static DownUIBlockController BottomMenu(Canvas canvas)
 		{
 			var down = Build.Object<DownUIBlockController>("DownUIBlock");
 			down.transform.position = new Vector3(0, -4.4f, -1);
 			down.mainCanvas = canvas;
-			down.bonusPuzzleButton = MenuButton("DailyPuzzleButton", down, "BonusPuzzleButtonPressed", -2.1f, out down.bonusPuzzleButtonTimer, "BonusPuzzleButtonTimerFinished");
-			down.bagButton = MenuButton("BagButton", down, "BagButtonPressed", -0.7f, out down.bagButtonTimer, "BagButtonTimerFinished");
-			down.videoADButton = MenuButton("VideoButton", down, "VideoADButtonPressed", 0.7f, out down.videoADButtonTimer, "VideoADButtonTimerFinished");
+			down.bonusPuzzleButton = MenuButton("DailyPuzzleButton", down, down.BonusPuzzleButtonPressed, -2.1f, out down.bonusPuzzleButtonTimer, down.BonusPuzzleButtonTimerFinished);
+			down.bagButton = MenuButton("BagButton", down, down.BagButtonPressed, -0.7f, out down.bagButtonTimer, down.BagButtonTimerFinished);
+			down.videoADButton = MenuButton("VideoButton", down, down.VideoADButtonPressed, 0.7f, out down.videoADButtonTimer, down.VideoADButtonTimerFinished);
 			down.videoAdButtonSign = Build.Object("NoVideoSign", down.videoADButton.transform);
 			down.videoSAnim = Build.Object<Spine.Unity.SkeletonAnimation>("VideoAnimation", down.videoADButton.transform);
 			down.buyHintsButton = MenuButton("HintsCountButton", down, null, 2.1f, out ButtonTimerController noTimer, null);
@@ -295,21 +297,22 @@ namespace Start
 			down.rightDevider = Build.Sprite("RightDivider", down.transform).gameObject;
 			down.potionPrefab = Potion(false);
 			down.potionPrefabUI = Potion(true);
+			return down;
 		}
 
 		/// <summary>A bottom-menu button: a sprite that reacts to a press, with its cooldown timer.</summary>
-		private static GameObject MenuButton(string name, DownUIBlockController down, string handler, float x, out ButtonTimerController timer, string timerFinished)
+		private static GameObject MenuButton(string name, DownUIBlockController down, UnityEngine.Events.UnityAction handler, float x, out ButtonTimerController timer, UnityEngine.Events.UnityAction timerFinished)
 		{
 			var button = Build.Sprite(name, down.transform, new Vector3(x, 0, 0)).gameObject;
 			var reaction = button.AddComponent<ButtonReaction>();
 			reaction.onClick = new UnityEngine.Events.UnityEvent();
-			if (handler != null) reaction.onClick.AddListener((UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), down, handler));
+			if (handler != null) reaction.onClick.AddListener(handler);
 			timer = Build.Object<ButtonTimerController>("Timer", button.transform);
 			timer.timerBlock = Build.Object("TimerBlock", timer.transform);
 			timer.timerText = Build.Object<TextMesh>("TimeLeft", timer.timerBlock.transform);
 			timer.timerBlock.SetActive(false);
 			timer.onTimerFinished = new UnityEngine.Events.UnityEvent();
-			if (timerFinished != null) timer.onTimerFinished.AddListener((UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), down, timerFinished));
+			if (timerFinished != null) timer.onTimerFinished.AddListener(timerFinished);
 			return button;
 		}
 
