@@ -10,11 +10,7 @@ namespace Game.Tests
 		/// <summary>The book of a player past the tutorial, its first popups closed.</summary>
 		internal static StatePersister Book(GameRun run)
 		{
-			run.Do("wait 3");
-			var sp = Toolbox.Instance.statePersister;
-			for (int level = 0; level < 10; level++) sp.SetLevelAsPassed(0, level);
-			sp.UnlockNewLevelPack();
-			sp.CurrentLevelPack = 1;
+			var sp = run.PastTutorial(1);
 			sp.AskForNotificationsPermission();
 			run.Do("tap PlayButton", "wait 3", "tap NewsClose", "wait 1");
 			return sp;

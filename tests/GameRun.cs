@@ -29,6 +29,18 @@ namespace Game.Tests
 
 		public string Show() { return _player.Show(); }
 
+		/// <summary>Once the game has started: a player who has passed the tutorial and opened the packs up to
+		/// this one, and plays it.</summary>
+		public StatePersister PastTutorial(int pack)
+		{
+			Do("wait 3");
+			var sp = Toolbox.Instance.statePersister;
+			for (int level = 0; level < 10; level++) sp.SetLevelAsPassed(0, level);
+			while (sp.LastOpenedLevelPack < pack) sp.UnlockNewLevelPack();
+			sp.CurrentLevelPack = pack;
+			return sp;
+		}
+
 		/// <summary>A private field of a script, as the inspector's debug view reads it.</summary>
 		public static T Field<T>(object target, string name)
 		{

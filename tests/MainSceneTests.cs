@@ -10,11 +10,7 @@ namespace Game.Tests
 		/// <summary>A player past the tutorial, on the level book's page of the pack, who plays it.</summary>
 		internal static MainGameManager Level(GameRun run, int pack)
 		{
-			run.Do("wait 3");
-			var sp = Toolbox.Instance.statePersister;
-			for (int level = 0; level < 10; level++) sp.SetLevelAsPassed(0, level);
-			while (sp.LastOpenedLevelPack < pack) sp.UnlockNewLevelPack();
-			sp.CurrentLevelPack = pack;
+			run.PastTutorial(pack);
 			run.Do("tap PlayButton", "wait 3", "tap PlayPack" + pack % 4, "wait 8");
 			return Object.FindObjectOfType<MainGameManager>();
 		}

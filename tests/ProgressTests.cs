@@ -54,10 +54,7 @@ namespace Game.Tests
 		{
 			using (var run = new GameRun())
 			{
-				run.Do("wait 3");
-				var sp = Toolbox.Instance.statePersister;
-				for (int level = 0; level < 10; level++) sp.SetLevelAsPassed(0, level);
-				for (int pack = 0; pack < 5; pack++) sp.UnlockNewLevelPack();
+				var sp = run.PastTutorial(5);
 				sp.SetLevelAsPassed(5, 0);
 				sp.CurrentLevelPack = 1;
 				run.Do("tap PlayButton", "wait 3");

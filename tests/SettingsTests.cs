@@ -8,11 +8,7 @@ namespace Game.Tests
 	{
 		static StatePersister Book(GameRun run)
 		{
-			run.Do("wait 3");
-			var sp = Toolbox.Instance.statePersister;
-			for (int level = 0; level < 10; level++) sp.SetLevelAsPassed(0, level);
-			sp.UnlockNewLevelPack();
-			sp.CurrentLevelPack = 1;
+			var sp = run.PastTutorial(1);
 			run.Do("tap PlayButton", "wait 3");
 			return sp;
 		}

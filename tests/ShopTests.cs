@@ -39,8 +39,7 @@ namespace Game.Tests
 			using (var run = new GameRun())
 			{
 				saveDir = run.SaveDir;
-				run.Do("wait 3");
-				for (int level = 0; level < 10; level++) Toolbox.Instance.statePersister.SetLevelAsPassed(0, level);
+				run.PastTutorial(0);
 			}
 			using (var run = new GameRun(saveDir))
 			{
