@@ -1,5 +1,5 @@
 // The host side of the game: boots the first scene and carries out the start program's commands
-// (wait, tap, drag, key, rotate, show, quit). Tests drive the game through this class too.
+// (wait, tap, drag, key, rotate, pause, resume, show, quit). Tests drive the game through this class too.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -54,6 +54,11 @@ namespace Start
 					break;
 				case "rotate":
 					Rotate(words.Length > 1 && words[1] == "landscape");
+					break;
+				case "pause":
+				case "resume":
+					EngineHost.SetPaused(words[0] == "pause");
+					EngineHost.Frame();
 					break;
 				case "show":
 					_out.Write(Show());

@@ -31,6 +31,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LeavingTheAppSavesTheOfferStateAndComingBackRereadsTheTimersAndPlaysTheMusic()
+		{
+			using (var run = new GameRun())
+			{
+				BottomMenuTests.Book(run);
+				run.Do("tap BagButton", "wait 1", "tap NewHintsOk", "wait 40");
+				Assert.Contains("TimeLeft \"3:59:2", run.Show());
+				PlayerPrefs.DeleteKey("SOCurrentDiscountStateKey");
+				run.Do("pause");
+				Assert.True(PlayerPrefs.HasKey("SOCurrentDiscountStateKey"));
+				InAudio.Music.StopAll();
+				run.Do("resume");
+				Assert.Contains("TimeLeft \"3:59:5", run.Show());
+				Assert.True(InAudio.Music.IsPlaying(Toolbox.Instance.soundManager.startMusicTheme));
+			}
+		}
+
+		[Fact]
 		public void TheAdTestScreenTogglesTheBannerAndTheCrossPromoTileOpensItsLink()
 		{
 			using (var run = new GameRun())

@@ -77,6 +77,16 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 		}
 
+		/// <summary>The app leaves for the background (true) or comes back (false), as a phone tells every script:
+		/// OnApplicationPause(true) then OnApplicationFocus(false), or OnApplicationFocus(true) then OnApplicationPause(false).</summary>
+		public static void SetPaused(bool paused)
+		{
+			string first = paused ? "OnApplicationPause" : "OnApplicationFocus", second = paused ? "OnApplicationFocus" : "OnApplicationPause";
+			foreach (var message in new[] { first, second })
+				foreach (var c in RunningSnapshot())
+					if (c is MonoBehaviour mb && _running.Contains(mb)) Call(mb, message, message == "OnApplicationPause" ? paused : !paused, false);
+		}
+
 		/// <summary>Screen size and device orientation, as a device would report them.</summary>
 		public static void SetScreen(int width, int height, DeviceOrientation orientation)
 		{
