@@ -367,6 +367,7 @@ namespace Start
 		{
 			var panel = Build.UI<BlackRestartPanelController>("BlackRestartPanel", canvas, Vector2.zero, new Vector2(Screen.width, Screen.height));
 			var text = Build.Tmp<TextMeshProUGUI>("RestartText", panel.transform, "", new Vector2(0, 300));
+			text.gameObject.AddComponent<Localize>().mTerm = "Popups/RestartText";
 			Build.Set(panel, "_text2LocalizationParamsManager", text.gameObject.AddComponent<LocalizationParamsManager>());
 			foreach (var word in new[] { "_charsLeftWord1", "_charsLeftWord2", "_charsRightWord1", "_charsRightWord2" })
 			{
@@ -516,7 +517,9 @@ namespace Start
 			Build.Set(shop, "_hintsOnFlag", Build.Text("BigHints", big.transform, ""));
 			Build.Set(shop, "_bigInappPrice", Build.Text("BigPrice", big.transform, ""));
 			Build.Set(shop, "_bigInappDiscount", Build.Text("BigDiscount", big.transform, ""));
-			Build.Set(shop, "_spinsBigInappLoc", Build.Text("BigSpins", big.transform, "").gameObject.AddComponent<LocalizationParamsManager>());
+			var bigSpins = Build.Text("BigSpins", big.transform, "");
+			bigSpins.gameObject.AddComponent<Localize>().mTerm = "Popups/ShopBigSpins";
+			Build.Set(shop, "_spinsBigInappLoc", bigSpins.gameObject.AddComponent<LocalizationParamsManager>());
 			shop.restoreButton = Build.Button("RestoreButton", go.transform, shop.RestorePurchasesPressed, new Vector2(-350, -800)).gameObject;
 			shop.nowFreeBlock = Build.UI("NowFree", go.transform);
 			shop.purchaseRemovesAds = Build.Text("RemovesAds", go.transform, "A purchase removes the ads", new Vector2(0, -700)).gameObject;

@@ -188,7 +188,9 @@ namespace Start
 			var go = Build.Prefab(name, true);
 			PopupAnimator(go);
 			var vip = go.AddComponent<VipPopupController>();
-			Build.Set(vip, "_hintsPerDayParams", Build.Text("VipHintsPerDay", go.transform, "", new Vector2(0, 350)).gameObject.AddComponent<I2.Loc.LocalizationParamsManager>());
+			var hintsPerDay = Build.Text("VipHintsPerDay", go.transform, "", new Vector2(0, 350));
+			hintsPerDay.gameObject.AddComponent<I2.Loc.Localize>().mTerm = "Popups/VipHintsPerDay";
+			Build.Set(vip, "_hintsPerDayParams", hintsPerDay.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>());
 			var plans = Build.UI<VerticalLayoutGroup>("VipPlans", go.transform);
 			Build.Set(vip, "_buttonsContainerLayoutGroup", plans);
 			foreach (var plan in new[] { "week", "month", "year" })
@@ -200,6 +202,7 @@ namespace Start
 			}
 			var trial = Build.Tmp<TextMeshProUGUI>("VipTrial", go.transform, "", new Vector2(0, -400));
 			Build.Set(vip, "_weekButtonSubText", trial);
+			trial.gameObject.AddComponent<I2.Loc.Localize>().mTerm = "Popups/VipTrial";
 			Build.Set(vip, "_weekButtonSubtextLocalization", trial.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>());
 			Build.Set(vip, "_ded", Build.UI<Image>("VipWizard", go.transform).gameObject);
 			Build.Button("VipClose", go.transform, vip.ClosePressed, new Vector2(350, 450));

@@ -46,6 +46,13 @@ namespace Game.Tests
 
 				run.Do("tap RestartButton", "wait 5");
 				Assert.Contains("  " + bones[0] + " <", run.Show());
+
+				Object.FindObjectOfType<MainGameManager>().LevelCannotBeSolvedActions();
+				Assert.Contains("RestartText \"Stuck, as with BONE and STONE? Restart the level\"", run.Show());
+				run.Do("tap BlackRestartButton", "wait 5");
+				Toolbox.Instance.statePersister.ChangeLanguageTo(Constants.Languages.Russian);
+				Object.FindObjectOfType<MainGameManager>().LevelCannotBeSolvedActions();
+				Assert.Contains("RestartText \"Застрял, как с КОСТЬ и КАМЕНЬ? Начни уровень заново\"", run.Show());
 				Assert.Empty(EngineHost.Errors);
 			}
 		}

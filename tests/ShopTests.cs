@@ -15,6 +15,7 @@ namespace Game.Tests
 				run.Do("tap ShopButton", "wait 1");
 				Assert.Contains("Hints \"25\"", run.Show());
 				Assert.Contains("Price \"$1.99\"", run.Show());
+				Assert.Contains("BigSpins \"Spins of the wheel: 10\"", run.Show());
 
 				run.Do("tap BuyPack1", "wait 2");
 				Assert.Equal(hints, sp.NumberOfHints);
@@ -25,6 +26,12 @@ namespace Game.Tests
 
 				run.Do("tap VipButton", "wait 1");
 				Assert.Contains("VipWeek [button]", run.Show());
+				Assert.Contains("VipHintsPerDay \"Hints every day: " + sp.HintsPerDayForSubscribe + "\"", run.Show());
+				Assert.Matches("VipTrial \"Days free: 3, then \\$[\\d.]+ a week\"", run.Show());
+				sp.ChangeLanguageTo(Constants.Languages.Russian);
+				Assert.Contains("VipHintsPerDay \"Подсказок каждый день: " + sp.HintsPerDayForSubscribe + "\"", run.Show());
+				Assert.Matches("VipTrial \"Дней бесплатно: 3, затем \\$[\\d.]+ в неделю\"", run.Show());
+				Assert.Contains("BigSpins \"Вращений колеса: 10\"", run.Show());
 				run.Do("tap VipClose", "wait 1");
 				Assert.DoesNotContain("VipPopup", run.Show());
 				run.Do("tap ShopBackButton", "wait 1");
