@@ -10,6 +10,8 @@ public class DailyPuzzleViewController : MonoBehaviour
     public Localize caption;
     public WeekElementController[] days;
 
+    private bool _soon;
+
     void ShowRewards()
     {
         int[] rewards = Toolbox.Instance.statePersister.DailyPuzzleRewards;
@@ -24,12 +26,29 @@ public class DailyPuzzleViewController : MonoBehaviour
     /// </summary>
     public void ShowAsNewPuzzleSoon()
     {
+        _soon = true;
         caption.SetTerm(ScriptTerms.UI.NewPuzzleSoon);
         ShowRewards();
         int solvedDays = Toolbox.Instance.statePersister.PlayingDailyPuzzleDayNumber;
         for (int i = 0; i < solvedDays && i < days.Length; i++)
         {
             days[i].SwitchToOpened();
+        }
+    }
+
+    /// <summary>
+    /// OK pays the solved day's reward; on the note that a puzzle comes soon it only closes, as
+    /// close does.
+    /// </summary>
+    public void OkPressed()
+    {
+        if (_soon)
+        {
+            Toolbox.Instance.popupManager.PopupClosePressed();
+        }
+        else
+        {
+            Toolbox.Instance.popupManager.PopupDailyPuzzleClose();
         }
     }
 

@@ -63,6 +63,7 @@ public class MissionsScreenController : MonoBehaviour
 
     void RewardClosed(int cardIndex)
     {
+        Toolbox.Instance.statePersister.UpdateHintsButtonNumber();
         if (cards[cardIndex].nextMission != null)
         {
             cards[cardIndex].FlyAwayAndChangeToNextMission();

@@ -382,7 +382,7 @@ namespace Start
 			daily.caption = Build.Text("DailyCaption", go.transform, "", new Vector2(0, 300)).gameObject.AddComponent<I2.Loc.Localize>();
 			daily.days = new WeekElementController[7];
 			for (int i = 0; i < 7; i++) daily.days[i] = WeekElement("Day" + i, go.transform);
-			Build.Button("DailyOk", go.transform, popups.PopupDailyPuzzleClose, new Vector2(0, -300));
+			Build.Button("DailyOk", go.transform, daily.OkPressed, new Vector2(0, -300));
 			Build.Button("DailyClose", go.transform, popups.PopupClosePressed, new Vector2(350, 450));
 			return go;
 		}

@@ -62,6 +62,10 @@ namespace Game.Tests
 				Assert.Equal(hints + sp.DailyPuzzleRewards[3], sp.NumberOfHints);
 				run.Do("tap DailyPuzzleButton", "wait 1");
 				Assert.Contains("A new puzzle comes soon", run.Show());
+				hints = sp.NumberOfHints;
+				run.Do("tap DailyOk", "wait 3");
+				Assert.Equal(hints, sp.NumberOfHints);
+				Assert.DoesNotContain("DailyPuzzlePopup(Clone)", run.Show());
 			}
 		}
 

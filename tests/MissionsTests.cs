@@ -21,6 +21,7 @@ namespace Game.Tests
 				run.Do("tap Claim0", "wait 1");
 				Assert.Equal(hints + 1, sp.NumberOfHints);
 				run.Do("tap NewHintsOk", "wait 2");
+				Assert.Contains("HintsCount \"" + sp.NumberOfHints + "\"", run.Show());
 				Assert.Contains("Task \"Score 500 points\"", run.Show());
 				Assert.Contains("Percent \"24%\"", run.Show());
 				Assert.DoesNotContain("Claim0", run.Show());
