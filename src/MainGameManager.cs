@@ -1583,15 +1583,13 @@ public class MainGameManager : MonoBehaviour {
 				fbc.PrepareOrderInLayerForFly ();
 				fbc.PlayFlySoundAndScaleDown ();
 			}
-			if (bc != null) {
-				if (i != wordBonesToAdd.Count -1 ) {
-					bc.transform.DOMove (posToMove, 0.15f);
-				} else {
-					// Only the last bone's tween destroys the whole group, so every bone flies
-					// before any of them is removed.
-					bc.transform.DOMove (posToMove, 0.15f).OnComplete (() => OnAddLastBoneComplete(wordBonesToAdd));
-				}
-
+			// A flying copy of a multi-letter bone flies to its frame like the bones.
+			if (i != wordBonesToAdd.Count -1 ) {
+				wordBonesToAdd [i].transform.DOMove (posToMove, 0.15f);
+			} else {
+				// Only the last bone's tween destroys the whole group, so every bone flies
+				// before any of them is removed.
+				wordBonesToAdd [i].transform.DOMove (posToMove, 0.15f).OnComplete (() => OnAddLastBoneComplete(wordBonesToAdd));
 			}
 		}
 	}

@@ -58,6 +58,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AMultiLetterBoneServesBothItsWordsAndLeavesNothingBehind()
+		{
+			using (var run = new GameRun())
+			{
+				var manager = Level(run, 9);
+				var multi = Object.FindObjectsOfType<BoneController>().First(b => b.Kolvo > 1);
+				Assert.Contains("THIS BONE CARRIES MORE THAN ONE LETTER", run.Show());
+				var positions = GameRun.Field<List<List<SerializableVector3>>>(manager, "_positionsOnThisLevel");
+				var sharing = Enumerable.Range(0, positions.Count).Where(i => positions[i].Any(p => (Vector3)p == multi.gameFieldCoords)).ToList();
+				Assert.Equal(2, sharing.Count);
+				var bones = sharing.Select(i => GameRun.BonesOfWord(i)).ToList();
+				foreach (var word in bones) run.Do("drag " + string.Join(" ", word), "wait 3");
+				var show = run.Show();
+				Assert.DoesNotContain("FlyingBone", show);
+				Assert.All(bones.SelectMany(b => b), b => Assert.DoesNotContain("  " + b + " <", show));
+			}
+		}
+
+		[Fact]
 		public void IceThawsAsWordsAreSolvedAndABombEndsTheLevel()
 		{
 			using (var run = new GameRun())
