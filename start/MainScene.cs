@@ -38,7 +38,7 @@ namespace Start
 			var score = Build.UI<TextField>("ScoreText", canvas.transform, new Vector2(0, 880), new Vector2(400, 80));
 			score.charsContainer = Build.UI("Chars", score.transform).transform;
 			score.charWidth = 40;
-			RotationChanger<UIRectRotationChangerButton>(score.gameObject, canvasRt);
+			RotationChanger<UIRectRotationChangerButton>(score.gameObject, canvasRt, new Vector2(-700, 400));
 			Build.Set(manager, "scoreText", score);
 			var star = Build.UI<Image>("ScoreStar", canvas.transform, new Vector2(250, 880));
 			Build.Set(manager, "scoreStar", star.gameObject);
@@ -67,12 +67,25 @@ namespace Start
 			Build.Set(manager, "winLevelScreen", WinScreen(canvas.transform, manager));
 			manager.unlockLevelScreen = UnlockScreen(canvas.transform, manager);
 			canvas.gameObject.AddComponent<iPhoneXUIScaler>();
-			buttons.homebookButton.AddComponent<iPhoneXAutoMove>();
-			buttons.hintsButton.gameObject.AddComponent<iPhoneXAutoScale>();
-			Build.Set(buttons.hintsButton.kolvoText.gameObject.AddComponent<iPhoneXTextSize>(), "_text", buttons.hintsButton.kolvoText);
-			Build.Set(buttons.hintsButton.kolvoText.gameObject.AddComponent<iPhoneXTMProMargins>(), "_text", buttons.hintsButton.kolvoText);
+			// A tall phone's notch: the home button moves under it, the hints button and its count shrink.
+			var homeMove = buttons.homebookButton.AddComponent<iPhoneXAutoMove>();
+			Build.Set(homeMove, "_offsetPortrait", new Vector3(0, -90, 0));
+			Build.Set(homeMove, "_offsetLandscape", new Vector3(90, 0, 0));
+			var hintsScale = buttons.hintsButton.gameObject.AddComponent<iPhoneXAutoScale>();
+			Build.Set(hintsScale, "_scaleOnPortrait", true);
+			Build.Set(hintsScale, "_portraitScaleFactor", 0.9f);
+			var hintsSize = buttons.hintsButton.kolvoText.gameObject.AddComponent<iPhoneXTextSize>();
+			Build.Set(hintsSize, "_text", buttons.hintsButton.kolvoText);
+			Build.Set(hintsSize, "repositionAtStart", true);
+			Build.Set(hintsSize, "_portIphoneX", 50f);
+			var hintsMargins = buttons.hintsButton.kolvoText.gameObject.AddComponent<iPhoneXTMProMargins>();
+			Build.Set(hintsMargins, "_text", buttons.hintsButton.kolvoText);
+			Build.Set(hintsMargins, "repositionAtStart", true);
+			Build.Set(hintsMargins, "_portIphoneX", 10f);
+			// On a tablet the words sit lower.
 			var wordsPlace = manager.wordsView.gameObject.AddComponent<UIRectPositionChanger>();
-			Build.Positions(wordsPlace, "_positionIpad", "_positionIphone");
+			Build.Set(wordsPlace, "_repositionAtStart", true);
+			Places(wordsPlace, "_positionIphone", "_positionIpad", new Vector2(0, 520));
 			wordsPlace.OnRepositionStart = new UnityEngine.Events.UnityEvent();
 			wordsPlace.OnRepositionEnd = new UnityEngine.Events.UnityEvent();
 			Rotation(popups, manager.gameObject, manager.wordsView.gameObject, score.gameObject, pot.gameObject, canvas.gameObject,
@@ -204,7 +217,9 @@ namespace Start
 			cloud.direction = ObjectMover.MoveDirection.Horizontal;
 			cloud.xSpeed = 0.2f;
 			cloud.xAmpl = 0.5f;
-			bg.transform.Find("UpBG").gameObject.AddComponent<ChangeSpriteByDevice>().newSprite = Build.Blank();
+			var hiRes = Build.Blank();
+			hiRes.name = "HiRes";
+			bg.transform.Find("UpBG").gameObject.AddComponent<ChangeSpriteByDevice>().newSprite = hiRes;
 			Build.Sprite("Twinkle", bg.transform, new Vector3(1.5f, 3.5f, 4)).gameObject.AddComponent<SpriteRandomEnabler>();
 			var lights = Build.Sprite("Lights", bg.transform, new Vector3(0, 0, 4));
 			lights.gameObject.AddComponent<Animator>();
@@ -341,7 +356,7 @@ namespace Start
 			potion.AddComponent<RemoveObject>().startTimerFromStart = false;
 			Build.Set(pot, "_potionPrefab", potion);
 			Build.Set(pot, "_btnManager", buttons);
-			RotationChanger<UIRectRotationChangerButton>(button.gameObject, canvasRt);
+			RotationChanger<UIRectRotationChangerButton>(button.gameObject, canvasRt, new Vector2(-700, -300));
 			return pot;
 		}
 
@@ -354,12 +369,27 @@ namespace Start
 			return go;
 		}
 
-		private static T RotationChanger<T>(GameObject go, RectTransform canvasRt) where T : UIRectRotationChanger
+		/// <summary>A rect that takes its portrait place, or in landscape its place beside the field.</summary>
+		private static T RotationChanger<T>(GameObject go, RectTransform canvasRt, Vector2 landscapePlace) where T : UIRectRotationChanger
 		{
 			var changer = go.AddComponent<T>();
 			changer.mainCanvas = canvasRt;
-			Build.Positions(changer, "landscapePosition", "portraitPosition");
+			// The score hides while the device turns, so the changer checks the canvas itself.
+			Build.Set(changer, "startAutoCheckAtStart", true);
+			Build.Set(changer, "checkPeriod", 0.1f);
+			Places(changer, "portraitPosition", "landscapePosition", landscapePlace);
 			return changer;
+		}
+
+		/// <summary>Saves the rect's place in one field and, moved to the other place, in the other, as the inspector would.</summary>
+		private static void Places(Component target, string field, string otherField, Vector2 otherPlace)
+		{
+			var rt = (RectTransform)target.transform;
+			var place = rt.anchoredPosition;
+			Build.Positions(target, field);
+			rt.anchoredPosition = otherPlace;
+			Build.Positions(target, otherField);
+			rt.anchoredPosition = place;
 		}
 
 		/// <summary>The panel that tells how to restart a level that can't be solved, with its two example words.</summary>
@@ -549,7 +579,11 @@ namespace Start
 			rotation.onRotateNow = new UnityEngine.Events.UnityEvent();
 			rotation.portraitCanvas = popups.portraitCanvas.gameObject;
 			rotation.landscapeCanvas = popups.landscapeCanvas.gameObject;
-			popups.mainCanvas.gameObject.AddComponent<AspectCanvasScaler>();
+			foreach (var half in new[] { popups.portraitCanvas, popups.landscapeCanvas })
+			{
+				half.gameObject.AddComponent<CanvasScaler>();
+				half.gameObject.AddComponent<AspectCanvasScaler>();
+			}
 		}
 	}
 }

@@ -18,13 +18,15 @@ namespace Start
 
 		public Player(TextWriter output) { _out = output; }
 
-		/// <summary>Starts the game: a fresh engine, the GAME_SEED setting, and the loader scene.</summary>
+		/// <summary>Starts the game: a fresh engine, the GAME_SEED and GAME_SCREEN settings, and the loader scene.</summary>
 		public void Boot()
 		{
 			EngineHost.Reset();
 			var seed = Environment.GetEnvironmentVariable("GAME_SEED");
 			UnityEngine.Random.InitState(seed != null ? int.Parse(seed) : Environment.TickCount);
-			EngineHost.SetScreen(1080, 1920, DeviceOrientation.Portrait);
+			// GAME_SCREEN: the device's portrait size, WIDTHxHEIGHT.
+			var screen = (Environment.GetEnvironmentVariable("GAME_SCREEN") ?? "1080x1920").Split('x');
+			EngineHost.SetScreen(int.Parse(screen[0]), int.Parse(screen[1]), DeviceOrientation.Portrait);
 			Scenes.Register();
 			EngineHost.Boot(FirstScene);
 			EngineHost.Frame();

@@ -18,7 +18,7 @@ namespace Game.Tests
 		internal static List<string> Words(MainGameManager manager) { return GameRun.Field<List<string>>(manager, "_wordsOnThisLevel"); }
 		internal static List<string> Floor(MainGameManager manager) { return GameRun.Field<List<string>>(manager, "_wordsOnFloor"); }
 
-		static string Drag(MainGameManager manager, string word) { return "drag " + string.Join(" ", GameRun.BonesOfWord(Words(manager).IndexOf(word))); }
+		internal static string Drag(MainGameManager manager, string word) { return "drag " + string.Join(" ", GameRun.BonesOfWord(Words(manager).IndexOf(word))); }
 
 		[Fact]
 		public void DragOverAWordsBonesSolvesItAWrongOneDropsBackAndRestartBringsItBack()
@@ -81,7 +81,7 @@ namespace Game.Tests
 		{
 			using (var run = new GameRun())
 			{
-				var manager = Level(run, 13);
+				var manager = Level(run, 18);
 				var bones = Object.FindObjectsOfType<BoneController>();
 				int iced = bones.Count(b => b.underIce);
 				Assert.True(iced > 0);
