@@ -14,6 +14,7 @@ public class LevelsSceneManager : MonoBehaviour
     public SwipeDetector swipeDetector;
     public PageListAnimator pageListAnimator;
     public GameObject leaderboardPrefab;
+    public GameObject inboxPrefab;
 
     private bool _startingLevel;
     private int _page;
@@ -50,6 +51,8 @@ public class LevelsSceneManager : MonoBehaviour
             swipeDetector.OnSwipeLeftHandler += OnSwipeLeft;
             swipeDetector.OnSwipeRightHandler += OnSwipeRight;
         }
+        Toolbox.Instance.facebookManager.onLogin += OnLogin;
+        Toolbox.Instance.popupManager.OnNeedToOpenInbox += OpenInbox;
     }
 
     void OnDisable()
@@ -59,6 +62,27 @@ public class LevelsSceneManager : MonoBehaviour
             swipeDetector.OnSwipeLeftHandler -= OnSwipeLeft;
             swipeDetector.OnSwipeRightHandler -= OnSwipeRight;
         }
+        if (Toolbox.Instance != null)
+        {
+            Toolbox.Instance.facebookManager.onLogin -= OnLogin;
+            Toolbox.Instance.popupManager.OnNeedToOpenInbox -= OpenInbox;
+        }
+    }
+
+    /// <summary>
+    /// The first sign-in ever brings its hints.
+    /// </summary>
+    void OnLogin(bool firstTime)
+    {
+        if (firstTime)
+        {
+            Toolbox.Instance.popupManager.ShowSignInHintsPopupWhenPossible();
+        }
+    }
+
+    void OpenInbox()
+    {
+        Instantiate(inboxPrefab, Toolbox.Instance.popupManager.mainCanvas, false);
     }
 
     void Start()

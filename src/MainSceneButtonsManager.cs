@@ -14,6 +14,7 @@ public class MainSceneButtonsManager : MonoBehaviour
     public GameObject[] buttonsAfterTutorial;
     public GameObject sharingAwardSign;
     public GameObject shopPrefab;
+    public GameObject inboxPrefab;
 
     [HideInInspector]
     public bool ShowingUnlockLevelScreen;
@@ -86,13 +87,10 @@ public class MainSceneButtonsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the friends' gifts: the leaves they sent and the ones they ask for.
+    /// Opens the inbox over the game field: send leaves to friends or ask them for leaves.
     /// </summary>
     public void ShowInboxCanvasScreen()
     {
-        FacebookManager fm = Toolbox.Instance.facebookManager;
-        int leaves;
-        string[] sendIds = fm.GetFriendsSendIds(out leaves);
-        Toolbox.Instance.popupManager.ShowGotFriendsLeavesAndAskForPopup(sendIds, fm.GetFriendsAskForIds(), leaves);
+        Instantiate(inboxPrefab, mainSceneMainCanvas.transform, false);
     }
 }

@@ -48,6 +48,7 @@ namespace Start
 			manager.pageListAnimator = PageTurn();
 			var bookmark = Bookmark(manager);
 			manager.leaderboardPrefab = Leaderboard();
+			manager.inboxPrefab = InboxPrefab();
 			var book = BookPages(cam, manager);
 			Settings(canvas.transform);
 			var bottomMenu = BottomMenu(canvas);
@@ -473,7 +474,8 @@ namespace Start
 			var connect = Build.UI("ConnectView", go.transform);
 			Build.Set(board, "_connectCanvas", connect);
 			board.fbHintsText = Build.Text("SignInHints", connect.transform, "");
-			board.fbConnectButtonRedLine = Build.Button("FacebookConnect", connect.transform, board.FbConnectButtonPressed, new Vector2(0, -200)).gameObject;
+			var connectButton = Build.Button("FacebookConnect", connect.transform, board.FbConnectButtonPressed, new Vector2(0, -200));
+			board.fbConnectButtonRedLine = Build.UI("RedLine", connectButton.transform);
 			var top = Build.UI("TopList", go.transform);
 			Build.Set(board, "_topListCanvas", top);
 			board.leaders = new GameObject[3];

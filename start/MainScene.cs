@@ -59,6 +59,7 @@ namespace Start
 			Build.Set(manager, "leafPrefab", LeafPrefab());
 			Build.Set(buttons.gameObject.AddComponent<RewardPotButtonAppearVer1_1>(), "_potButton", pot.gameObject);
 			buttons.shopPrefab = ShopPrefab();
+			buttons.inboxPrefab = InboxPrefab();
 			var shopButton = Build.Button("ShopButton", canvas.transform, buttons.ShopButtonPressed, new Vector2(450, 700)).gameObject;
 			buttons.buttonsToHideForWinScreen = new[] { buttons.homebookButton, manager.restartButtonContainer, buttons.hintsButton.gameObject, shopButton };
 			buttons.buttonsAfterTutorial = new[] { buttons.homebookButton, manager.restartButtonContainer, shopButton };
@@ -444,7 +445,7 @@ namespace Start
 			anim.AddClipEvent("Disappear", 0.3f, "DisappearAnimationComplete");
 		}
 
-		/// <summary>The pot popup: leaves gathered, Yes turns them into hints, two info pages with arrows, close and the friends' gifts.</summary>
+		/// <summary>The pot popup: leaves gathered, Yes turns them into hints, two info pages with arrows, close and the inbox.</summary>
 		private static GameObject PotPopupPrefab()
 		{
 			var go = Build.Prefab("PotPopup", true);
@@ -460,7 +461,7 @@ namespace Start
 			Build.Set(pot, "_yesButtonText", yesText);
 			Build.Set(pot, "_yesButtonTextMover", mover);
 			Build.Button("PotCloseButton", go.transform, pot.ClosePressed, new Vector2(350, 450));
-			Build.Button("PotGiftsButton", go.transform, pot.SwapButtonPressed, new Vector2(0, -450));
+			Build.Button("SwapButton", go.transform, pot.SwapButtonPressed, new Vector2(0, -450));
 			Build.Set(pot, "_numberText", Build.Tmp<TextMeshProUGUI>("PotLeaves", go.transform, "", new Vector2(0, 100)));
 			Build.Set(pot, "_bonusReadyText", Build.Text("BonusReady", go.transform, "BONUS READY", new Vector2(0, 200)).gameObject);
 			Build.Set(pot, "_bonusFilledText", Build.Text("BonusFilling", go.transform, "FILL THE POT", new Vector2(0, 200)).gameObject);

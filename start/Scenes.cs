@@ -139,6 +139,29 @@ namespace Start
 			popups.gotFriendsLeavesAndAskForPopupPrefab = GiftsPopup();
 		}
 
+		/// <summary>The inbox screen: a row a friend with its toggle, Send, Ask and Back.</summary>
+		private static GameObject InboxPrefab()
+		{
+			var go = Build.Prefab("Inbox", true);
+			((RectTransform)go.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+			var inbox = go.AddComponent<InboxCanvasController>();
+			inbox.rowsContainer = Build.UI<VerticalLayoutGroup>("Friends", go.transform, new Vector2(0, 200)).transform;
+			var row = Build.Prefab("FriendRow", true);
+			var friend = row.AddComponent<ScrollFBUserSendLeavesController>();
+			var toggle = row.AddComponent<Toggle>();
+			toggle.onValueChanged.AddListener(friend.OnValueChanged);
+			Build.Set(friend, "_toggle", toggle);
+			var picture = Build.UI<AsyncImageLoader>("Picture", row.transform);
+			picture.gameObject.AddComponent<Image>();
+			picture.placeHolder = Build.Blank();
+			Build.Set(friend, "_imageLoader", picture);
+			inbox.rowPrefab = friend;
+			inbox.sendButton = Build.Button("InboxSend", go.transform, inbox.SendPressed, new Vector2(-250, -600));
+			inbox.askButton = Build.Button("InboxAsk", go.transform, inbox.AskPressed, new Vector2(250, -600));
+			Build.Button("InboxBack", go.transform, inbox.BackPressed, new Vector2(-450, 850));
+			return go;
+		}
+
 		/// <summary>A PopupController popup: its text, Yes and Close, and the animator that ends its Disappear clip.</summary>
 		private static GameObject Popup(string name, PopupManager.PopupType type, string text)
 		{
