@@ -88,10 +88,16 @@ public class LevelsSceneManager : MonoBehaviour
     void Start()
     {
         // Coming from the fourth tutorial level, the book goes on with the menu part of the
-        // tutorial.
-        if (Toolbox.Instance.tutorialManager.currentTutorialStep == Constants.TutorialStep.Level_4_LightLevelsButton)
+        // tutorial: the roulette after the popup it opens with. After the tutorial's last level,
+        // the free bag.
+        TutorialManager tutorialManager = Toolbox.Instance.tutorialManager;
+        if (tutorialManager.currentTutorialStep == Constants.TutorialStep.Level_4_LightLevelsButton)
         {
-            Toolbox.Instance.tutorialManager.currentTutorialStep = Constants.TutorialStep.BeforeNormalGameplay;
+            tutorialManager.currentTutorialStep = Constants.TutorialStep.Roulette_Intro;
+        }
+        else if (_sp.TutorialFinishedAll && !_sp.TutorialBagPassed && Toolbox.Instance.popupManager.downUIBlockController != null)
+        {
+            tutorialManager.StartBagTutorial(Toolbox.Instance.popupManager.downUIBlockController.bagButton.transform);
         }
         Toolbox.Instance.soundManager.PlayStartScreenMusic();
         Toolbox.Instance.missionsManager.CheckMissionsForCompletition(false);

@@ -52,6 +52,11 @@ public class TutorialManager : MonoBehaviour
         }
     }
 
+    void Start()
+    {
+        Toolbox.Instance.popupManager.OnVIPPopupClosed += OnVipPopupClosed;
+    }
+
     public Constants.TutorialStep currentTutorialStep
     {
         get
@@ -285,11 +290,35 @@ public class TutorialManager : MonoBehaviour
 
     #region Menu tutorials
 
+    /// <summary>
+    /// The first time the book opens after the tutorial's last level, the hand points at the free
+    /// bag, and the other bottom buttons wait until it is pressed.
+    /// </summary>
+    public void StartBagTutorial(Transform bagButton)
+    {
+        ShowingBagTutorial = true;
+        PrepareAndStartMovingHandInWorldByPoints(new Vector3[] { new Vector3(0.3f, -0.3f, -1f), new Vector3(0.1f, -0.1f, -1f) }, 1f, bagButton);
+    }
+
     public void CheckIfNeedToFinishBagTutorial()
     {
         if (ShowingBagTutorial)
         {
             HideAllComments();
+            StopMovingHand();
+        }
+    }
+
+    /// <summary>
+    /// In the roulette intro, the close of the VIP popup that the book shows opens the roulette in
+    /// its tutorial state.
+    /// </summary>
+    void OnVipPopupClosed()
+    {
+        if (currentTutorialStep == Constants.TutorialStep.Roulette_Intro)
+        {
+            currentTutorialStep = Constants.TutorialStep.ShowRouletteTutorial_Phase2_PerformRoulette;
+            Toolbox.Instance.popupManager.ShowRoulettePopupNow();
         }
     }
 

@@ -12,7 +12,7 @@ namespace Game.Tests
 		{
 			var sp = run.PastTutorial(1);
 			sp.AskForNotificationsPermission();
-			run.Do("tap PlayButton", "wait 3", "tap NewsClose", "wait 1");
+			run.Do("tap PlayButton", "wait 3", "tap FacebookSignInPopup(Clone)/CloseButton", "wait 1", "tap NewsClose", "wait 1");
 			return sp;
 		}
 

@@ -29,7 +29,7 @@ namespace Game.Tests
 
 		public string Show() { return _player.Show(); }
 
-		/// <summary>Once the game has started: a player who has passed the tutorial and opened the packs up to
+		/// <summary>Once the game has started: a player who has passed the tutorial (its bag step too) and opened the packs up to
 		/// this one, and plays it.</summary>
 		public StatePersister PastTutorial(int pack)
 		{
@@ -37,6 +37,7 @@ namespace Game.Tests
 			var sp = Toolbox.Instance.statePersister;
 			for (int level = 0; level < 10; level++) sp.SetLevelAsPassed(0, level);
 			while (sp.LastOpenedLevelPack < pack) sp.UnlockNewLevelPack();
+			sp.TutorialBagPassed = true;
 			sp.CurrentLevelPack = pack;
 			return sp;
 		}

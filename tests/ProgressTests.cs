@@ -8,13 +8,13 @@ namespace Game.Tests
 	public class ProgressTests
 	{
 		/// <summary>Solves the level's words one by one, until the win screen shows or the level is left.</summary>
-		internal static void SolveLevel(GameRun run, MainGameManager manager)
+		internal static void SolveLevel(GameRun run, MainGameManager manager, string unlockedPack = "Quiet\\nForest")
 		{
 			for (int guard = 0; guard < 12 && !run.Show().Contains("NextLevelButton") && Object.FindObjectOfType<MainGameManager>() != null; guard++)
 			{
 				if (run.Show().Contains("UnlockOkButton"))
 				{
-					Assert.Contains("PackName \"Quiet\\nForest\"", run.Show());
+					Assert.Contains("PackName \"" + unlockedPack + "\"", run.Show());
 					run.Do("tap UnlockOkButton", "wait 1");
 					continue;
 				}

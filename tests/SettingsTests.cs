@@ -9,7 +9,7 @@ namespace Game.Tests
 		static StatePersister Book(GameRun run)
 		{
 			var sp = run.PastTutorial(1);
-			run.Do("tap PlayButton", "wait 3");
+			run.Do("tap PlayButton", "wait 3", "tap FacebookSignInPopup(Clone)/CloseButton", "wait 1");
 			return sp;
 		}
 
@@ -52,6 +52,9 @@ namespace Game.Tests
 				Assert.DoesNotContain("NewsPopup(Clone)", run.Show());
 				run.Do("tap CloseButton", "wait 1");
 				Assert.DoesNotContain("RatePopup(Clone)", run.Show());
+				Assert.Contains("FacebookSignInPopup(Clone)", run.Show());
+				Assert.DoesNotContain("NewsPopup(Clone)", run.Show());
+				run.Do("tap CloseButton", "wait 1");
 				Assert.Contains("NewsPopup(Clone)", run.Show());
 				run.Do("tap NewsOk", "wait 1");
 				Assert.DoesNotContain("NewsPopup(Clone)", run.Show());
