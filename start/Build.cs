@@ -55,6 +55,13 @@ namespace Start
 			return go.AddComponent<Canvas>();
 		}
 
+		/// <summary>Gives a text an I2 term whose {[PARAMETERS]} the code fills, and hands back those parameters.</summary>
+		public static I2.Loc.LocalizationParamsManager Localized(Component text, string term)
+		{
+			text.gameObject.AddComponent<I2.Loc.Localize>().mTerm = term;
+			return text.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>();
+		}
+
 		public static Text Text(string name, Transform parent, string text, Vector2 position = default(Vector2))
 		{
 			var t = UI<Text>(name, parent, position);

@@ -419,8 +419,7 @@ namespace Start
 			roulette.timerText = Build.Text("SpinTimer", roulette.spinButton.transform, "");
 			roulette.closeButton = Build.Button("RouletteClose", go.transform, roulette.CloseButtonPressed, new Vector2(350, 450)).gameObject;
 			var spinsLeft = Build.Text("SpinsLeft", go.transform, "", new Vector2(0, 300));
-			spinsLeft.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>();
-			spinsLeft.gameObject.AddComponent<I2.Loc.Localize>().mTerm = "Popups/SpinsLeft";
+			Build.Localized(spinsLeft, "Popups/SpinsLeft");
 			roulette.youHaveText = spinsLeft.gameObject;
 			roulette.youDontHaveText = Build.Text("NoSpins", go.transform, "NO SPINS LEFT", new Vector2(0, 300)).gameObject;
 			roulette.chipPrefab = Potion(true);
@@ -455,9 +454,8 @@ namespace Start
 				foreach (var reward in new[] { "hints", "spins" })
 				{
 					var text = Build.Text(reward == "hints" ? "RewardHints" : "RewardSpins", card.transform, "");
-					text.gameObject.AddComponent<I2.Loc.Localize>().mTerm = reward == "hints" ? "Missions/RewardHints" : "Missions/RewardSpins";
 					Build.Set(card, reward + "RewardText", text);
-					Build.Set(card, reward + "LocParams", text.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>());
+					Build.Set(card, reward + "LocParams", Build.Localized(text, reward == "hints" ? "Missions/RewardHints" : "Missions/RewardSpins"));
 				}
 			}
 			Build.Button("MissionsClose", screen.transform, () => screen.gameObject.SetActive(false), new Vector2(400, 650));

@@ -1,7 +1,6 @@
 // MainScene as its scene file would hold it: the game manager, the bones' container and the canvas
 // of words, buttons and screens around them, with the prefabs that the scripts instantiate.
 using EZObjectPools;
-using I2.Loc;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
@@ -398,8 +397,7 @@ namespace Start
 		{
 			var panel = Build.UI<BlackRestartPanelController>("BlackRestartPanel", canvas, Vector2.zero, new Vector2(Screen.width, Screen.height));
 			var text = Build.Tmp<TextMeshProUGUI>("RestartText", panel.transform, "", new Vector2(0, 300));
-			text.gameObject.AddComponent<Localize>().mTerm = "Popups/RestartText";
-			Build.Set(panel, "_text2LocalizationParamsManager", text.gameObject.AddComponent<LocalizationParamsManager>());
+			Build.Set(panel, "_text2LocalizationParamsManager", Build.Localized(text, "Popups/RestartText"));
 			foreach (var word in new[] { "_charsLeftWord1", "_charsLeftWord2", "_charsRightWord1", "_charsRightWord2" })
 			{
 				var chars = new TextMeshProUGUI[4];
@@ -548,9 +546,7 @@ namespace Start
 			Build.Set(shop, "_hintsOnFlag", Build.Text("BigHints", big.transform, ""));
 			Build.Set(shop, "_bigInappPrice", Build.Text("BigPrice", big.transform, ""));
 			Build.Set(shop, "_bigInappDiscount", Build.Text("BigDiscount", big.transform, ""));
-			var bigSpins = Build.Text("BigSpins", big.transform, "");
-			bigSpins.gameObject.AddComponent<Localize>().mTerm = "Popups/ShopBigSpins";
-			Build.Set(shop, "_spinsBigInappLoc", bigSpins.gameObject.AddComponent<LocalizationParamsManager>());
+			Build.Set(shop, "_spinsBigInappLoc", Build.Localized(Build.Text("BigSpins", big.transform, ""), "Popups/ShopBigSpins"));
 			shop.restoreButton = Build.Button("RestoreButton", go.transform, shop.RestorePurchasesPressed, new Vector2(-350, -800)).gameObject;
 			shop.nowFreeBlock = Build.UI("NowFree", go.transform);
 			shop.purchaseRemovesAds = Build.Text("RemovesAds", go.transform, "A purchase removes the ads", new Vector2(0, -700)).gameObject;

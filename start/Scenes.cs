@@ -211,9 +211,7 @@ namespace Start
 			var go = Build.Prefab(name, true);
 			PopupAnimator(go);
 			var vip = go.AddComponent<VipPopupController>();
-			var hintsPerDay = Build.Text("VipHintsPerDay", go.transform, "", new Vector2(0, 350));
-			hintsPerDay.gameObject.AddComponent<I2.Loc.Localize>().mTerm = "Popups/VipHintsPerDay";
-			Build.Set(vip, "_hintsPerDayParams", hintsPerDay.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>());
+			Build.Set(vip, "_hintsPerDayParams", Build.Localized(Build.Text("VipHintsPerDay", go.transform, "", new Vector2(0, 350)), "Popups/VipHintsPerDay"));
 			var plans = Build.UI<VerticalLayoutGroup>("VipPlans", go.transform);
 			Build.Set(vip, "_buttonsContainerLayoutGroup", plans);
 			foreach (var plan in new[] { "week", "month", "year" })
@@ -225,8 +223,7 @@ namespace Start
 			}
 			var trial = Build.Tmp<TextMeshProUGUI>("VipTrial", go.transform, "", new Vector2(0, -400));
 			Build.Set(vip, "_weekButtonSubText", trial);
-			trial.gameObject.AddComponent<I2.Loc.Localize>().mTerm = "Popups/VipTrial";
-			Build.Set(vip, "_weekButtonSubtextLocalization", trial.gameObject.AddComponent<I2.Loc.LocalizationParamsManager>());
+			Build.Set(vip, "_weekButtonSubtextLocalization", Build.Localized(trial, "Popups/VipTrial"));
 			Build.Set(vip, "_ded", Build.UI<Image>("VipWizard", go.transform).gameObject);
 			Build.Button("VipClose", go.transform, vip.ClosePressed, new Vector2(350, 450));
 			return go;

@@ -72,8 +72,7 @@ namespace UnityEngine
 		/// <summary>Sends OnApplicationQuit to every script, as the player does when the app closes, and saves PlayerPrefs.</summary>
 		public static void Quit()
 		{
-			foreach (var c in AllComponents(false))
-				if (c is MonoBehaviour mb && _running.Contains(mb)) Call(mb, "OnApplicationQuit", null, false);
+			SendToRunning("OnApplicationQuit", null);
 			PlayerPrefs.Save();
 		}
 
@@ -81,10 +80,14 @@ namespace UnityEngine
 		/// OnApplicationPause(true) then OnApplicationFocus(false), or OnApplicationFocus(true) then OnApplicationPause(false).</summary>
 		public static void SetPaused(bool paused)
 		{
-			string first = paused ? "OnApplicationPause" : "OnApplicationFocus", second = paused ? "OnApplicationFocus" : "OnApplicationPause";
-			foreach (var message in new[] { first, second })
-				foreach (var c in RunningSnapshot())
-					if (c is MonoBehaviour mb && _running.Contains(mb)) Call(mb, message, message == "OnApplicationPause" ? paused : !paused, false);
+			if (paused) { SendToRunning("OnApplicationPause", true); SendToRunning("OnApplicationFocus", false); }
+			else { SendToRunning("OnApplicationFocus", true); SendToRunning("OnApplicationPause", false); }
+		}
+
+		private static void SendToRunning(string message, object arg)
+		{
+			foreach (var c in AllComponents(false))
+				if (c is MonoBehaviour mb && _running.Contains(mb)) Call(mb, message, arg, false);
 		}
 
 		/// <summary>Screen size and device orientation, as a device would report them.</summary>
