@@ -212,7 +212,11 @@ public class LevelsSceneManager : MonoBehaviour
     public void StartPopups()
     {
         PopupManager popupManager = Toolbox.Instance.popupManager;
-        popupManager.ShowVipPopupOnLevelsSceneWhenPossible();
+        if (!popupManager.ShowVipPopupOnLevelsSceneWhenPossible())
+        {
+            // With no VIP popup coming, the roulette intro goes on as that popup's close does.
+            Toolbox.Instance.tutorialManager.OnVipPopupClosed();
+        }
         popupManager.ShowFacebookSignInPopupIfNeededWhenPossible();
         popupManager.ShowNewsPopupWhenPossible(1);
         FacebookManager facebookManager = Toolbox.Instance.facebookManager;

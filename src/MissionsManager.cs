@@ -80,10 +80,6 @@ public class MissionsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Works out every active mission's progress; a mission at 1 or more is solved and waits to be
-    /// claimed.
-    /// </summary>
-    /// <summary>
     /// Marks the mission claimed and returns the one that follows it in its line, or null when the
     /// line has no more.
     /// </summary>
@@ -96,6 +92,10 @@ public class MissionsManager : MonoBehaviour
         return _activeMissions.Find(m => m.taskType == mission.taskType);
     }
 
+    /// <summary>
+    /// Works out every active mission's progress; a mission at 1 or more is solved and waits to be
+    /// claimed.
+    /// </summary>
     public void CheckMissionsForCompletition(bool afterReward)
     {
         UpdateActiveMissions();

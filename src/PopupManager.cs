@@ -662,7 +662,10 @@ public class PopupManager : MonoBehaviour
 
 	#endregion
 
-    public void ShowVipPopupOnLevelsSceneWhenPossible()
+    /// <summary>
+    /// Queues the VIP offer when its pack has come; true when a VIP popup is coming.
+    /// </summary>
+    public bool ShowVipPopupOnLevelsSceneWhenPossible()
     {
         int lastPack = _sp.LastOpenedLevelPack;
 
@@ -677,7 +680,7 @@ public class PopupManager : MonoBehaviour
 
         if (!cond)
         {
-            return;
+            return false;
         }
 
         PopupQ poppy = new PopupQ();
@@ -692,12 +695,13 @@ public class PopupManager : MonoBehaviour
         {
             if (p.pType == PopupType.VIP)
             {
-                return;
+                return true;
             }
         }
 
         _popupsQueue.Enqueue(poppy);
         MyDebug.Log("PopupManager: Queueing VIP popup");
+        return true;
     }
 
     [EasyButtons.Button]

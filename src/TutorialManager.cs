@@ -310,10 +310,10 @@ public class TutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// In the roulette intro, the close of the VIP popup that the book shows opens the roulette in
-    /// its tutorial state.
+    /// In the roulette intro, the close of the VIP popup that the book shows, or a book that shows
+    /// none, opens the roulette in its tutorial state.
     /// </summary>
-    void OnVipPopupClosed()
+    public void OnVipPopupClosed()
     {
         if (currentTutorialStep == Constants.TutorialStep.Roulette_Intro)
         {

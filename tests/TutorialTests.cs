@@ -83,5 +83,24 @@ namespace Game.Tests
 				Assert.DoesNotContain("TutorialHand(Clone)", run.Show());
 			}
 		}
+
+		[Fact]
+		public void ABookInTheRouletteIntroWithNoVipPopupComingOpensTheTutorialRoulette()
+		{
+			using (var run = new GameRun())
+			{
+				run.Do("wait 3");
+				var sp = Toolbox.Instance.statePersister;
+				for (int level = 0; level < 4; level++) sp.SetLevelAsPassed(0, level);
+				sp.CurrentLevel = 4;
+				sp.LastPackVipPopupShowed = 0;
+				Toolbox.Instance.tutorialManager.currentTutorialStep = Constants.TutorialStep.Roulette_Intro;
+				run.Do("tap PlayButton", "wait 5", "tap HomeButton", "wait 5");
+				Assert.DoesNotContain("VipPopup(Clone)", run.Show());
+				Assert.Equal(2, Object.FindObjectsOfType<ElementController>().Count(e => e.hints == 2 && e.GetComponentInChildren<UnityEngine.UI.Text>().text == "2"));
+				run.Do("tap RouletteClose", "wait 2");
+				Assert.Equal(Constants.TutorialStep.TutorialEnded, Toolbox.Instance.tutorialManager.currentTutorialStep);
+			}
+		}
 	}
 }

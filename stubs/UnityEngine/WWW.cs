@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.WWW: a GET over HttpClient, or a local file:// read, that a coroutine
-// waits on. Nothing here reaches past this machine unless the game is given such a URL.
+// Stand-in for UnityEngine.WWW: a GET over HttpClient that a coroutine waits on, or a local
+// file:// read, done when the WWW is made so the coroutine goes on at its next frame.
+// Nothing here reaches past this machine unless the game is given such a URL.
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -15,7 +16,7 @@ namespace UnityEngine
 		{
 			this.url = url;
 			// As Unity's WWW, a bad address ends the request with an error instead of throwing.
-			try { _task = url.StartsWith("file://") ? System.IO.File.ReadAllBytesAsync(new Uri(url).LocalPath) : _client.GetByteArrayAsync(url); }
+			try { _task = url.StartsWith("file://") ? Task.FromResult(System.IO.File.ReadAllBytes(new Uri(url).LocalPath)) : _client.GetByteArrayAsync(url); }
 			catch (Exception e) { _task = Task.FromException<byte[]>(e); }
 		}
 
