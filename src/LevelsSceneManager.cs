@@ -230,9 +230,6 @@ public class LevelsSceneManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays the pack from its first level not yet passed, or from the start when all are.
-    /// </summary>
-    /// <summary>
     /// Opens the friends' leaderboard over the book.
     /// </summary>
     public void LeadersButtonPressed()
@@ -241,6 +238,9 @@ public class LevelsSceneManager : MonoBehaviour
         Instantiate(leaderboardPrefab, Toolbox.Instance.popupManager.mainCanvas, false);
     }
 
+    /// <summary>
+    /// Plays the pack from its first level not yet passed, or from the start when all are.
+    /// </summary>
     public void StartLevelPack(int pack)
     {
         if (_startingLevel)
