@@ -85,6 +85,8 @@ public class AsyncImageLoader : MonoBehaviour
 	{
 
 		_loading = true;
+		// The tag of this download; a later LoadImage may change _fileTag while it runs.
+		string fileTag = _fileTag;
 		
 		var www = new WWW (_url);
 		yield return www;
@@ -96,18 +98,19 @@ public class AsyncImageLoader : MonoBehaviour
 		if (www.isDone && www.bytes.Length > 0) 
 		{
 			
-			if (!_userPicCashe.ContainsKey (_fileTag)) 
+			if (!_userPicCashe.ContainsKey (fileTag)) 
 			{
-				_userPicCashe.Add (_fileTag, www.bytes);
+				_userPicCashe.Add (fileTag, www.bytes);
 			} 
 			else 
 			{
-				_userPicCashe [_fileTag] = www.bytes;
+				_userPicCashe [fileTag] = www.bytes;
 			}
 
 
 
-			SetImageFromBytes (www.bytes);
+			if (fileTag == _fileTag)
+				SetImageFromBytes (www.bytes);
 		}
 	}
 
@@ -135,7 +138,8 @@ public class AsyncImageLoader : MonoBehaviour
 		if (_image) 
 		{
 			_image.enabled = true;
-			_image.material = newMat;
+			if (changeMaterial)
+				_image.material = newMat;
 			_image.overrideSprite = Sprite.Create(tempTexture, new Rect(0, 0, tempTexture.width, tempTexture.height), new Vector2(0.5f,0.5f));
 		} 
 		else 

@@ -92,9 +92,9 @@ public class ChangeSpriteControllerUI : MonoBehaviour
 
 	void Start()
 	{
-		// Unity serializes an empty array instead of null, so an empty _iceSprites list still
-		// reaches Random.Range(0, 0), which returns 0, and indexing then throws.
-		if (_iceSprites != null) {
+		// Unity serializes an empty array instead of null, so an empty _iceSprites list is
+		// skipped too.
+		if (_iceSprites != null && _iceSprites.Length > 0) {
 			_iceSpriteIndex = Random.Range (0, _iceSprites.Length);
 			_iceImg.overrideSprite = _iceSprites [_iceSpriteIndex];
 		}
@@ -131,8 +131,8 @@ public class ChangeSpriteControllerUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This only fades the tile back in and does not call UpdateBoneColor, so the override sprite
-	/// set while iced stays until Filled or BoneColor is assigned again.
+	/// Puts back the colour sprite, which a Filled or BoneColor set while iced replaced with the
+	/// ice sprite, and fades the tile back in.
 	/// </summary>
 	public void DeIce(bool quick = false)
 	{
@@ -140,6 +140,7 @@ public class ChangeSpriteControllerUI : MonoBehaviour
 		DG.Tweening.ShortcutExtensions.DOKill ( _iceImg );
 
 		_iced = false;
+		UpdateBoneColor ();
 
 		if (quick) {
 			DG.Tweening.ShortcutExtensions46.DOFade (_iceImg, 0.0f, 0.0f);
@@ -163,8 +164,7 @@ public class ChangeSpriteControllerUI : MonoBehaviour
 		}
 
 		int num = (int) boneColor;
-		// If the colour index is past the sprite arrays, the current sprite is kept, but the inner
-		// bone lookup below still uses that index.
+		// If the colour index is past the sprite arrays, the current sprites are kept.
 		if (num < colorSprites.Length) {
 			if (!_filled) {
 				_img.overrideSprite = colorSprites [num];
@@ -173,7 +173,7 @@ public class ChangeSpriteControllerUI : MonoBehaviour
 			}
 		}
 
-		if (innerBoneImage != null) {
+		if (innerBoneImage != null && num < innerBonesSprites.Length) {
 			innerBoneImage.overrideSprite = innerBonesSprites [num];
 		}
 	}

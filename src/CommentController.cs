@@ -134,7 +134,7 @@ public class CommentController : MonoBehaviour
 		set 
 		{
 			// Strings are shown from the last index down to 0, so the first one shown is
-			// value[Length - 1]; an empty array leaves the index at -1.
+			// value[Length - 1]; an empty array leaves the index at -1 and the text as it was.
 			_currentStringIndex = value.Length - 1;
 
 			// The index is reset even when the same array is assigned again, but the bubble is
@@ -152,7 +152,10 @@ public class CommentController : MonoBehaviour
 					_isMulti = false;
 				}
 
-				UpdateMultiComment();
+				if (_multistringsText.Length > 0)
+				{
+					UpdateMultiComment();
+				}
 			}
 		}
 	}

@@ -86,7 +86,8 @@ public class FBPopupLeavesAvasContainerController : MonoBehaviour
         }
 
         // The spacing depends on how many avatars were shown, for example three avatars use
-        // _spacings[2]. If no IDs are passed, spacingIter is 0 and this index is out of range.
-        _layGroup.spacing = _spacings[spacingIter - 1];
+        // _spacings[2]. With none shown, the spacing is left as it is.
+        if (spacingIter > 0)
+            _layGroup.spacing = _spacings[spacingIter - 1];
     }
 }

@@ -44,7 +44,8 @@ public class FBPopupSpinsAvasContainerController : MonoBehaviour
             spacingIter++;
         }
 
-        // Indexed by the count minus one, so an empty ID list makes this index -1.
-        _layGroup.spacing = _spacings[spacingIter - 1];
+        // Indexed by the count minus one; with none shown, the spacing is left as it is.
+        if (spacingIter > 0)
+            _layGroup.spacing = _spacings[spacingIter - 1];
     }
 }

@@ -492,8 +492,8 @@ public class LevelsBookRebuilder : MonoBehaviour
 	{
         // Midpoint between the control points. For example, up 3 and down -1 give 1.
         float yPos = (pageListCtrlPUp.position.y-pageListCtrlPDown.position.y)/2 + pageListCtrlPDown.position.y;
-        // Below an aspect of 1 the buttons hang off the right page's corners. From 1 up they hang
-        // off upLeftLeftPage and upRightRightPage, with a separate y offset above 2.
+        // Up to an aspect of 1, the portrait layout, the buttons hang off the right page's corners.
+        // Above 1 they hang off upLeftLeftPage and upRightRightPage, with a separate y offset above 2.
         if (_mainCamera.aspect < 0.5f)
         {
             leftPageButton.transform.position = new Vector3(upLeftRightPage.position.x - 2.3f,
@@ -505,7 +505,7 @@ public class LevelsBookRebuilder : MonoBehaviour
                                                                     0);
 
         }
-        else if (_mainCamera.aspect < 1.0f)
+        else if (_mainCamera.aspect <= 1.0f)
 		{
 		    leftPageButton.transform.position = new Vector3(upLeftRightPage.position.x - 2.64f,
 		        yPos,

@@ -634,8 +634,12 @@ public class MainGameManager : MonoBehaviour {
 					}
 					// When a letter cannot be placed, the whole floor in the model is wiped and
 					// the outer do-while regenerates every word on this floor. Words already
-					// accepted on earlier floors stay as they are.
+					// accepted on earlier floors stay as they are; a keyword wiped with this floor
+					// may be placed again.
 					if (!goodSplit) {
+						if (wordsOnFloor.Contains (_keyword.ToUpper ())) {
+							keywordAdded = false;
+						}
 						PrepareFloorOnGameFieldWithBones (floor);
 						badNum++;
 						break;
@@ -909,6 +913,8 @@ public class MainGameManager : MonoBehaviour {
 
 	void FillCurrentFloorWithIce(){
 		posesToIce.Clear ();
+		// The removal order of an earlier floor or level does not carry over to this floor.
+		_currentFloorIceRemoveSeq = null;
 		if (_currDiffIceFactor == 0) {
 			return;
 		}
@@ -2628,7 +2634,8 @@ public class MainGameManager : MonoBehaviour {
 
 	int GetLastNonSolvedWordOnCurrentFloorIndex(){
 		for (int i = _positionsOnThisLevel.Count - 1; i >= 0; i--) {
-			if (!_solvedWordsOnTheFloorIndexes.Contains(i)) {
+			// Solved words are kept by their index on the floor, not on the level.
+			if (!_solvedWordsOnTheFloorIndexes.Contains(wordsView.GetFloorIndexOfWord (_wordsOnThisLevel [i]))) {
 				if ((int)_positionsOnThisLevel [i] [0].z == _currentFloor) {
 					return i;
 				}
@@ -2646,7 +2653,7 @@ public class MainGameManager : MonoBehaviour {
 			return 0;
 		}
 		for (int i = 0; i < _positionsOnThisLevel.Count;i++) {
-			if (!_solvedWordsOnTheFloorIndexes.Contains(i)) {
+			if (!_solvedWordsOnTheFloorIndexes.Contains(wordsView.GetFloorIndexOfWord (_wordsOnThisLevel [i]))) {
 				if ((int)_positionsOnThisLevel [i] [0].z == _currentFloor) {
 					return i;
 				}
@@ -3093,7 +3100,7 @@ public class MainGameManager : MonoBehaviour {
 	/// </summary>
 	void MoveOccupaedToStart(List<SerializableVector3> list){
 		int moveIndicator = 0;
-		for (int i = 1; i < list.Count; i++) {
+		for (int i = 0; i < list.Count; i++) {
 			SerializableVector3 pos = list [i];
 			if (_gameField [(int)pos.x, (int)pos.y, (int)pos.z].occupied) {
 				SerializableVector3 toSwap = list [i];

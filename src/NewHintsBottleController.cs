@@ -14,13 +14,14 @@ using I2.Loc;
 		/// </summary>
 		public void SetHintsNumber(int hints)
 		{
-			// Zero hides the fluid; the image is not re-enabled for later non-zero counts.
+			// Zero hides the fluid; a later non-zero count shows it again.
 			if (hints == 0)
 			{
 				fluidImage.enabled = false;
 			}
 			else
 			{
+				fluidImage.enabled = true;
 				if (hints > fluidImagesArray.Length && fluidImagesArray.Length > 0)
 				{
 					fluidImage.overrideSprite = fluidImagesArray[fluidImagesArray.Length - 1];

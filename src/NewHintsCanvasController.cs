@@ -330,6 +330,9 @@ using I2.Loc;
 
 		private void CloseNow()
 		{
+			// The ended countdown goes with the closed popup, so OK grants again when it is shown
+			// for a reward.
+			_okAsBack = false;
 			Singleton<Toolbox>.Instance.popupManager.PopupClosePressed();
 		}
 

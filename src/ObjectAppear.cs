@@ -164,7 +164,7 @@ public class ObjectAppear : MonoBehaviour
             iTween.MoveBy(innerSprite, iTween.Hash("y", 0.2f, "time", 0.1f, "easetype", "easeOutQuad"));
             // The delay of 0.1 s makes the drop follow the rise, so the inner sprite ends where it
             // began, 0.2 s later.
-            iTween.MoveBy(innerSprite, iTween.Hash("y", -0.2f, "time", 0.1f, "easetype", "easeInQuad", "delay", 0.1f, "oncomplete", "DisableAnimatingFlag"));
+            iTween.MoveBy(innerSprite, iTween.Hash("y", -0.2f, "time", 0.1f, "easetype", "easeInQuad", "delay", 0.1f, "oncompletetarget", gameObject, "oncomplete", "DisableAnimatingFlag"));
         }
         else
         {

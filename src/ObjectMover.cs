@@ -40,18 +40,18 @@ public class ObjectMover : MonoBehaviour
         if (_isStarted)
         {
             // xAmpl/yAmpl set how fast the phase advances in radians per second, and xSpeed/ySpeed
-            // scale each step. Summing cos from phase 0 traces sin, so the object swings between
-            // its start and one side, not around the start.
+            // are the speeds in units per second. Summing cos from phase 0 traces sin, so the object
+            // swings between its start and one side, not around the start.
             xTime += Time.deltaTime * xAmpl;
             yTime += Time.deltaTime * yAmpl;
 
             if (direction == MoveDirection.Vertical || direction == MoveDirection.Both)
             {
-                this.gameObject.transform.Translate(Vector3.up * Mathf.Cos(yTime) * ySpeed);
+                this.gameObject.transform.Translate(Vector3.up * Mathf.Cos(yTime) * ySpeed * Time.deltaTime);
             }
             if (direction == MoveDirection.Horizontal || direction == MoveDirection.Both)
             {
-                this.gameObject.transform.Translate(Vector3.left * Mathf.Cos(xTime) * xSpeed);
+                this.gameObject.transform.Translate(Vector3.left * Mathf.Cos(xTime) * xSpeed * Time.deltaTime);
             }
         }
 

@@ -27,10 +27,12 @@ public class PagesIndicatorController : MonoBehaviour
 
     public void SetPagesNumber(int pagesNumber)
     {        
-        // Resets to the first page only when the page count changes.
+        // Resets to the first page only when the page count changes, and writes the new total
+        // even when the first page is already shown.
         if (pagesNumber != _pagesNumber)
         {            
             _pagesNumber = pagesNumber;                        
+            _currentPage = -1;
             SetCurrentPage(0);
         }
     }

@@ -80,12 +80,12 @@ public class PeopleIndicatorController : MonoBehaviour
     string GetStringForNumber(int number)
     {
         string s = "";
-        if (number > 999 && number < 999999)
+        if (number > 999 && number <= 999999)
         {
             number /= 1000;
             s = number + "K";
         }
-        else if (number > 999999 && number < 999999999)
+        else if (number > 999999 && number <= 999999999)
         {
             number /= 1000000;
             s = number + "M";

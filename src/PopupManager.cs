@@ -1266,6 +1266,9 @@ public class PopupManager : MonoBehaviour
 		if (_currentPopupLandscape != null) {
 			Destroy(_currentPopupLandscape);
 		}
+		// A destroyed popup still compares non-null until the frame ends, so the reference is
+		// dropped for the popups shown next in this frame.
+		_currentPopup = null;
 
 		// Clearing the flag before ShowNextPopupFromQueue is required, because every Show method
 		// refuses to run while _popupActive is true.

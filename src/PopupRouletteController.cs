@@ -392,7 +392,8 @@ public class PopupRouletteController : MonoBehaviour
 	                rouletteElements[i].DOLocalMoveX(offset, 0f).SetRelative().SetEase(Ease.InOutCirc);
 		        }
             }
-            Invoke("SpinEnded", timeToJustify);
+            // The snap's 0.2 s delay is waited out too before the spin ends.
+            Invoke("SpinEnded", quick ? timeToJustify : timeToJustify + 0.2f);
         }
     }
 

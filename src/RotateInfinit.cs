@@ -75,9 +75,8 @@ public class RotateInfinit : MonoBehaviour
 
 			else 
 			{
-				// This step is not scaled by deltaTime, so the turn per frame, and the visible
-				// speed, depend on the frame rate.
-				transform.Rotate (new Vector3 (0, 0, degreesSecond * (Mathf.Sin(Time.time))));
+				// The sine of the time swings the speed between both directions.
+				transform.Rotate (new Vector3 (0, 0, degreesSecond * (Mathf.Sin(Time.time)) * Time.deltaTime));
 			}
 		}
 

@@ -46,10 +46,11 @@ public class ScoreLightingsController : MonoBehaviour
 
     public void HideAllLightings()
     {
-        // Sparks hidden here still raise the event, but their tweens keep running and will raise
-        // it again when they finish.
+        // Sparks hidden here raise the event once; their tweens are killed so they do not raise
+        // it again.
         for (int i = 0; i < _flyingItems.Count; i++)
         {
+            _flyingItems[i].transform.DOKill();
             DestroyOneLighting(_flyingItems[i]);
         }
         _flyingItems.Clear();

@@ -150,9 +150,8 @@ public class ShopCanvasController : MonoBehaviour
 
     public void TimerFinishedOnElement()
     {
-        // Index 0 is excluded here as well as -1, so a discount on the first element is never
-        // cleared by this method.
-        if (_activeDiscountElement > 0 && _activeDiscountElement < regularElementControllers.Length)
+        // -1 means no discount to clear.
+        if (_activeDiscountElement >= 0 && _activeDiscountElement < regularElementControllers.Length)
         {
             MyDebug.Log("Shop: Discount on element " + _activeDiscountElement + " finished");
 
@@ -298,6 +297,8 @@ public class ShopCanvasController : MonoBehaviour
 
         Vector3 startPos = _vipButton.position;
 
+        // One potion flies per hint.
+        _currentPotionPlus = 1;
         FlyPotionToHints(startPos, hintsNumber);
 
         UpdateElementsPricesAndValues();

@@ -45,6 +45,8 @@ public class ShopHintsButtonController : MonoBehaviour
     {
         Toolbox.Instance.specialOfferManager.onNewDiscountStarted.AddListener(UpdateAnimationState);
         Toolbox.Instance.specialOfferManager.onDiscountEnded.AddListener(UpdateAnimationState);
+        // Catches up with a discount that started or ended while the button was hidden.
+        UpdateAnimationState();
     }
 
     void OnDisable()

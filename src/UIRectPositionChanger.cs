@@ -71,9 +71,12 @@ public class UIRectPositionChanger : MonoBehaviour
     [Button]
     public void SavePositions()
     {
-        // Can run in the editor before Awake, so the RectTransform may still be uncached.
+        // Can run in the editor before Awake, so the RectTransform and camera may still be
+        // uncached.
         if (_rt == null)
             _rt = GetComponent<RectTransform>();
+        if (_mainCamera == null)
+            _mainCamera = Camera.main;
 
         if (IsIpad())
         {

@@ -222,9 +222,9 @@ public class VipPopupController : MonoBehaviour
         switch (popupState)
         {
             case State.Subscribed:
-                // Subscribed hides every purchase button.
-                _monthSubscrButton.gameObject.SetActive(false);
-                _yearSubscrButton.gameObject.SetActive(false);
+                // Subscribed hides every purchase button; month and year are optional.
+                if (_monthSubscrButton != null) _monthSubscrButton.gameObject.SetActive(false);
+                if (_yearSubscrButton != null) _yearSubscrButton.gameObject.SetActive(false);
                 _weekSubscrButton.gameObject.SetActive(false);
                 break;
             case State.FreeTrialOnly:

@@ -63,8 +63,8 @@ public class WordsDBManager : MonoBehaviour
         int minIndex = (int)( totalCount * (minDiff / 100.0f) );
         int maxIndex = (int)( totalCount * (maxDiff / 100.0f) );
 
-        //just return a value near the given range
-        string outWord = tempList[Random.Range(minIndex, maxIndex - 5)];
+        //just return a value near the given range; a range narrower than 5 words takes its lowest
+        string outWord = tempList[Random.Range(minIndex, Mathf.Max(minIndex + 1, maxIndex - 5))];
 
         // Moving the chosen word to the end makes it less likely to come up again soon, but it
         // also shifts the difficulty position of every word after it.

@@ -614,6 +614,8 @@ public class WordsViewController : MonoBehaviour
     {
         if (_updateInAnimation)
         {
+            // Only the hide that InitWithWords started rebuilds; a later HideNow stays hidden.
+            _updateInAnimation = false;
             ClearAll();
             UpdateWords();
             AnimateShow();

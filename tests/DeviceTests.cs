@@ -84,6 +84,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCloudSwingsAtItsSpeedNearItsPlace()
+		{
+			using (var run = new GameRun())
+			{
+				MainSceneTests.Level(run, 1);
+				var cloud = Start.Player.Find("Cloud").GetComponent<ObjectMover>();
+				float min = float.MaxValue, max = float.MinValue;
+				for (int i = 0; i < 26; i++)
+				{
+					run.Do("wait 0.5");
+					min = Mathf.Min(min, cloud.transform.position.x);
+					max = Mathf.Max(max, cloud.transform.position.x);
+				}
+				// A speed of xSpeed units a second over a phase of xAmpl radians a second swings 2 * xSpeed / xAmpl.
+				Assert.InRange(max - min, 1.5f * cloud.xSpeed / cloud.xAmpl, 2.05f * cloud.xSpeed / cloud.xAmpl);
+			}
+		}
+
+		[Fact]
 		public void TheAdTestScreenTogglesTheBannerAndTheCrossPromoTileOpensItsLink()
 		{
 			using (var run = new GameRun())

@@ -50,6 +50,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheKeywordUnlocksTheNextPackAndItsLightningsCountOnce()
+		{
+			using (var run = new GameRun())
+			{
+				run.Do("wait 3");
+				var sp = Toolbox.Instance.statePersister;
+				for (int level = 0; level < 6; level++) sp.SetLevelAsPassed(1, level);
+				var manager = MainSceneTests.Level(run, 1);
+				Assert.Contains("WOOD", MainSceneTests.Words(manager));
+				run.Do(MainSceneTests.Drag(manager, "WOOD"), "wait 6");
+				Assert.Contains("UnlockOkButton", run.Show());
+				Assert.Equal(2, sp.LastOpenedLevelPack);
+				// The unlock screen hides the lightnings in flight; each counts once.
+				Assert.Contains("ScoreText \"* 4\"", run.Show());
+			}
+		}
+
+		[Fact]
 		public void TheBookTurnsPagesAndStartsAPack()
 		{
 			using (var run = new GameRun())

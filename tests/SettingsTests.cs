@@ -54,10 +54,13 @@ namespace Game.Tests
 				Assert.DoesNotContain("RatePopup(Clone)", run.Show());
 				Assert.Contains("FacebookSignInPopup(Clone)", run.Show());
 				Assert.DoesNotContain("NewsPopup(Clone)", run.Show());
+				Toolbox.Instance.popupManager.ShowRateUsPopupWhenPossible();
 				run.Do("tap CloseButton", "wait 1");
 				Assert.Contains("NewsPopup(Clone)", run.Show());
 				run.Do("tap NewsOk", "wait 1");
 				Assert.DoesNotContain("NewsPopup(Clone)", run.Show());
+				// A rate popup queued behind it comes in the frame the news popup goes.
+				Assert.Contains("RatePopup(Clone)", run.Show());
 			}
 		}
 
