@@ -106,15 +106,15 @@ public class ChangeSpriteControllerUI : MonoBehaviour
 		_iceImg.gameObject.SetActive ( true );
 		// Killing tweens on both images first stops a half-finished DeIce fade from fighting this
 		// fade.
-		DG.Tweening.ShortcutExtensions.DOKill ( _img );
-		DG.Tweening.ShortcutExtensions.DOKill ( _iceImg );
+		_img.DOKill ();
+		_iceImg.DOKill ();
 
 		_iced = true;
 
 		if (quick) {
-			DG.Tweening.ShortcutExtensions46.DOFade (_img, 0.0f, 0.0f);
+			_img.DOFade (0.0f, 0.0f);
 
-			DG.Tweening.ShortcutExtensions46.DOFade (_iceImg, 1.0f, 0.0f);
+			_iceImg.DOFade (1.0f, 0.0f);
 		}
 		else {
 			// Starting the ice image at zero alpha makes the fade run the whole way from invisible
@@ -124,9 +124,9 @@ public class ChangeSpriteControllerUI : MonoBehaviour
 				imgColor.a = 0.0f;
 				_iceImg.color = imgColor;
 			}
-			DG.Tweening.ShortcutExtensions46.DOFade (_img, 0.0f, _fadeTime);
+			_img.DOFade (0.0f, _fadeTime);
 
-			DG.Tweening.ShortcutExtensions46.DOFade (_iceImg, 1.0f, _fadeTime);
+			_iceImg.DOFade (1.0f, _fadeTime);
 		}
 	}
 
@@ -136,20 +136,20 @@ public class ChangeSpriteControllerUI : MonoBehaviour
 	/// </summary>
 	public void DeIce(bool quick = false)
 	{
-		DG.Tweening.ShortcutExtensions.DOKill ( _img );
-		DG.Tweening.ShortcutExtensions.DOKill ( _iceImg );
+		_img.DOKill ();
+		_iceImg.DOKill ();
 
 		_iced = false;
 		UpdateBoneColor ();
 
 		if (quick) {
-			DG.Tweening.ShortcutExtensions46.DOFade (_iceImg, 0.0f, 0.0f);
+			_iceImg.DOFade (0.0f, 0.0f);
 
-			DG.Tweening.ShortcutExtensions46.DOFade (_img, 1.0f, 0.0f);
+			_img.DOFade (1.0f, 0.0f);
 		} else {
-			DG.Tweening.ShortcutExtensions46.DOFade (_iceImg, 0.0f, _fadeTime);
+			_iceImg.DOFade (0.0f, _fadeTime);
 
-			DG.Tweening.ShortcutExtensions46.DOFade (_img, 1.0f, _fadeTime);
+			_img.DOFade (1.0f, _fadeTime);
 		}
 
 	}
@@ -163,37 +163,37 @@ public class ChangeSpriteControllerUI : MonoBehaviour
 			return;
 		}
 
-		int num = (int) boneColor;
+		int colorNumber = (int) boneColor;
 		// If the colour index is past the sprite arrays, the current sprites are kept.
-		if (num < colorSprites.Length) {
+		if (colorNumber < colorSprites.Length) {
 			if (!_filled) {
-				_img.overrideSprite = colorSprites [num];
+				_img.overrideSprite = colorSprites [colorNumber];
 			} else {
-				_img.overrideSprite = filledColorSprites [num];
+				_img.overrideSprite = filledColorSprites [colorNumber];
 			}
 		}
 
-		if (innerBoneImage != null && num < innerBonesSprites.Length) {
-			innerBoneImage.overrideSprite = innerBonesSprites [num];
+		if (innerBoneImage != null && colorNumber < innerBonesSprites.Length) {
+			innerBoneImage.overrideSprite = innerBonesSprites [colorNumber];
 		}
 	}
 
 	void UpdateCharsColor ()
 	{
-		int num = (int) boneColor;
+		int colorNumber = (int) boneColor;
 		// A colour with no entry in charColors leaves the letters unchanged; filledCharColors must
 		// be at least as long as charColors.
-		if (num >= charColors.Length)
+		if (colorNumber >= charColors.Length)
 			return;
 
 		if (charObjects.Length > 0) {
 			if (!_filled) {
 				for (int i = 0; i < charObjects.Length; i++) {
-					charObjects [i].color = charColors [num];
+					charObjects [i].color = charColors [colorNumber];
 				}
 			} else {
 				for (int i = 0; i < charObjects.Length; i++) {
-					charObjects [i].color = filledCharColors [num];
+					charObjects [i].color = filledCharColors [colorNumber];
 				}
 			}
 		}
@@ -201,18 +201,18 @@ public class ChangeSpriteControllerUI : MonoBehaviour
 
 	void UpdateCharsTMPColor ()
 	{
-		int num = (int) boneColor;
-		if (num >= charColors.Length)
+		int colorNumber = (int) boneColor;
+		if (colorNumber >= charColors.Length)
 			return;
 
 		if (charTMPObjects.Length > 0) {
 			if (!_filled) {
 				for (int i = 0; i < charTMPObjects.Length; i++) {
-					charTMPObjects [i].color = charColors [num];
+					charTMPObjects [i].color = charColors [colorNumber];
 				}
 			} else {
 				for (int i = 0; i < charTMPObjects.Length; i++) {
-					charTMPObjects [i].color = filledCharColors [num];
+					charTMPObjects [i].color = filledCharColors [colorNumber];
 				}
 			}
 		}
