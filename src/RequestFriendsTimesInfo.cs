@@ -33,8 +33,7 @@ public class RequestFriendsTimesInfo {
     }
 
     public string SaveToString() {
-        string str = _mainDic.SaveToBase64();
-        return str;
+        return _mainDic.SaveToBase64();
 
     }
 

@@ -36,8 +36,7 @@ public class RequestsInfo {
     }
 
     public string SaveToString() {
-        string str = _mainDic.SaveToBase64();
-        return str;
+        return _mainDic.SaveToBase64();
 
     }
 
