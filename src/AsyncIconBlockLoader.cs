@@ -62,7 +62,7 @@ public class AsyncIconBlockLoader : MonoBehaviour
 
 				_gameName = (string) tempJson ["results"][0]["trackName"];
 				_gameName = _gameName.ToUpper ();
-				_gamePrice = (float) tempJson ["results"][0]["price"].AsFloat;
+				_gamePrice = tempJson ["results"][0]["price"].AsFloat;
 				_gameIconUrl = (string) tempJson ["results"][0]["artworkUrl512"];
 				goURL = (string) tempJson ["results"][0]["trackViewUrl"];
 

@@ -203,21 +203,21 @@ public class CommentController : MonoBehaviour
 			// Single background: text size plus padding, never smaller than the size captured in
 			// Awake. Example: text 10x3 with padding 2x2.5 gives 12x5.5, and against a default of
 			// 20x4 that becomes 20x5.5.
-			var newSize = new Vector2((float)txtSize.x + _padding.x, (float)txtSize.y + _padding.y);
+			var newSize = new Vector2(txtSize.x + _padding.x, txtSize.y + _padding.y);
 			newSize.x = Mathf.Max(newSize.x, _standartSize.x);
 			newSize.y = Mathf.Max(newSize.y, _standartSize.y);
 			_commentPicTr.sizeDelta = newSize;
 		}
 		else
 		{
-			var newSizeStart = new Vector2((float)txtSize.x + _padding.x, (float)txtSize.y + _padding.y);
+			var newSizeStart = new Vector2(txtSize.x + _padding.x, txtSize.y + _padding.y);
 
 			if (side == CommentController.Side.Center)
 			{
 				// Center: each half takes half the padded width. The text moves by half of the
 				// height growth, away from the tail side, so it stays centered in the taller
 				// bubble.
-				var newSizeLeft = new Vector2((float)newSizeStart.x / 2f, newSizeStart.y);
+				var newSizeLeft = new Vector2(newSizeStart.x / 2f, newSizeStart.y);
 				newSizeLeft.x = Mathf.Max(newSizeLeft.x, _standartSize.x);
 				newSizeLeft.y = Mathf.Max(newSizeLeft.y, _standartSize.y);
 				var delta = newSizeLeft - _standartSize;
@@ -227,12 +227,12 @@ public class CommentController : MonoBehaviour
 				if (_hvostPos == CommentController.Hvost.Up)
 				{
 					_textContainer.GetComponent<RectTransform>().anchoredPosition = new Vector2(_textContainerDefPos.x,
-					                                                         _textContainerDefPos.y - (float)(delta.y) / 2f);
+					                                                         _textContainerDefPos.y - delta.y / 2f);
 				}
 				else
 				{
 					_textContainer.GetComponent<RectTransform>().anchoredPosition = new Vector2(_textContainerDefPos.x,
-					                                                         _textContainerDefPos.y + (float)(delta.y) / 2f);
+					                                                         _textContainerDefPos.y + delta.y / 2f);
 				}
 			}
 			else if (side == CommentController.Side.Left)
@@ -242,19 +242,19 @@ public class CommentController : MonoBehaviour
 				// shifts left by half of the extra width.
 				var newSizeLeft = (newSizeStart.x - _standartSize.x);
 				var yPost = (newSizeStart.y - _standartSize.y);
-				newSizeLeft = Mathf.Max((float)newSizeLeft, _standartSize.x);
+				newSizeLeft = Mathf.Max(newSizeLeft, _standartSize.x);
 				_commentPicTr.sizeDelta = new Vector2(newSizeLeft, (newSizeStart.y));
 				_commentPicRightTr.sizeDelta = new Vector2(_standartSize.x, (newSizeStart.y));
 
 				if (_hvostPos == CommentController.Hvost.Up)
 				{
-					_textContainer.GetComponent<RectTransform>().anchoredPosition = new Vector2(_textContainerDefPos.x - ((float)(newSizeLeft - _standartSize.x) / 2f),
-					                                                      _textContainerDefPos.y - (float)(yPost) / 2f);
+					_textContainer.GetComponent<RectTransform>().anchoredPosition = new Vector2(_textContainerDefPos.x - ((newSizeLeft - _standartSize.x) / 2f),
+					                                                      _textContainerDefPos.y - yPost / 2f);
 				}
 				else
 				{
-					_textContainer.GetComponent<RectTransform>().anchoredPosition = new Vector2(_textContainerDefPos.x - ((float)(newSizeLeft - _standartSize.x) / 2f),
-					                                                      _textContainerDefPos.y + (float)(yPost) / 2f);
+					_textContainer.GetComponent<RectTransform>().anchoredPosition = new Vector2(_textContainerDefPos.x - ((newSizeLeft - _standartSize.x) / 2f),
+					                                                      _textContainerDefPos.y + yPost / 2f);
 				}
 			}
 			else
@@ -263,20 +263,20 @@ public class CommentController : MonoBehaviour
 				// right.
 				var newSizeRight = (newSizeStart.x - _standartSize.x);
 				var yPost = (newSizeStart.y - _standartSize.y);
-				newSizeRight = Mathf.Max((float)newSizeRight, _standartSize.x);
+				newSizeRight = Mathf.Max(newSizeRight, _standartSize.x);
 
 				_commentPicRightTr.sizeDelta = new Vector2(newSizeRight, (newSizeStart.y));
 				_commentPicTr.sizeDelta = new Vector2(_standartSize.x, (newSizeStart.y));
 
 				if (_hvostPos == CommentController.Hvost.Up)
 				{
-					_textContainer.GetComponent<RectTransform>().anchoredPosition = new Vector2(_textContainerDefPos.x + ((float)(newSizeRight - _standartSize.x) / 2f),
-					                                                      _textContainerDefPos.y - (float)(yPost) / 2f);
+					_textContainer.GetComponent<RectTransform>().anchoredPosition = new Vector2(_textContainerDefPos.x + ((newSizeRight - _standartSize.x) / 2f),
+					                                                      _textContainerDefPos.y - yPost / 2f);
 				}
 				else
 				{
-					_textContainer.GetComponent<RectTransform>().anchoredPosition = new Vector2(_textContainerDefPos.x + ((float)(newSizeRight - _standartSize.x) / 2f),
-					                                                      _textContainerDefPos.y + (float)(yPost) / 2f);
+					_textContainer.GetComponent<RectTransform>().anchoredPosition = new Vector2(_textContainerDefPos.x + ((newSizeRight - _standartSize.x) / 2f),
+					                                                      _textContainerDefPos.y + yPost / 2f);
 				}
 			}
 

@@ -166,7 +166,7 @@ public class DownUIBlockController : MonoBehaviour {
 
             if (useCanvas)
             {
-                potion = Instantiate(potionPrefabUI, startPoint, Quaternion.identity) as GameObject;
+                potion = Instantiate(potionPrefabUI, startPoint, Quaternion.identity);
                 potion.transform.SetParent(mainCanvas.transform, false);
                 // Canvas potions move in UI units, about 100 times the world-space scale, so the
                 // sideways spread is ±150 instead of ±1.5, with a height of 20 times
@@ -175,7 +175,7 @@ public class DownUIBlockController : MonoBehaviour {
             }
             else
             {
-                potion = Instantiate(potionPrefab, startPoint, Quaternion.identity) as GameObject;
+                potion = Instantiate(potionPrefab, startPoint, Quaternion.identity);
                 flyUpVector = new Vector3(UnityEngine.Random.Range(-1.5f, 1.5f), potionFlyHeight + UnityEngine.Random.Range(-potionFlyHeight * 0.1f, potionFlyHeight * 0.1f), 0f);
             }
 

@@ -146,7 +146,7 @@ public class FBLeaderboardCanvasController : MonoBehaviour
 				// shows rank 4.
 				for (int i = 3; i < friendsData.Count; i++)
 				{
-					GameObject instantiated = (GameObject)Instantiate(scrollTopListUserPrefab);
+					GameObject instantiated = Instantiate(scrollTopListUserPrefab);
 
 					ScrollFBUserController sfbc = instantiated.GetComponent<ScrollFBUserController>();
 

@@ -440,7 +440,7 @@ public class FacebookManager : MonoBehaviour
 		if (string.IsNullOrEmpty(result.Error))
 		{
 			_userAppFriends = new List<Dictionary<string, object>>();
-			List<object> datalist = (List<object>)(((IDictionary<string, object>)result.ResultDictionary)["data"]);
+			List<object> datalist = (List<object>)result.ResultDictionary["data"];
 			foreach(object obj in datalist)
 			{
 				var rd = obj as Dictionary<string, object>;
@@ -537,7 +537,7 @@ public class FacebookManager : MonoBehaviour
 		if (string.IsNullOrEmpty(result.Error))
 		{
 			MyDebug.LogWhite("FB: Success checking requests");
-			List<object> datalist = ((IDictionary<string, object>)result.ResultDictionary)["data"] as List<object>;
+			List<object> datalist = result.ResultDictionary["data"] as List<object>;
 			MyDebug.LogWhite("FB: " + datalist.Count + " requests recieved");
 			if (datalist.Count > 0)
 			{

@@ -1189,7 +1189,7 @@ public class MainGameManager : MonoBehaviour {
 						int kolvo = _gameField [(int)curSerVec [index].x, (int)curSerVec [index].y, zi].numberOf;
 						Constants.BoneColor color = _gameField [(int)curSerVec [index].x, (int)curSerVec [index].y, zi].color;
 
-						GameObject g = (GameObject)Instantiate (bonePrefab);
+						GameObject g = Instantiate (bonePrefab);
 						g.transform.parent = bonesContainer;
 						g.transform.localPosition = pos;
 						// Z is negated so that higher floors sit nearer the camera.
@@ -1791,7 +1791,7 @@ public class MainGameManager : MonoBehaviour {
 	}
 
 	GameObject PlaceLightArrowBetweenBones(GameObject fromBone, GameObject toBone){
-		GameObject instLa = (GameObject) Instantiate (lightArrowPrefab);
+		GameObject instLa = Instantiate (lightArrowPrefab);
 		instLa.transform.parent = bonesContainer;
 		Vector3 fromBonePos = fromBone.GetComponent<BoneController> ().StartLocalPos;
 		Vector3 toBonePos = toBone.GetComponent<BoneController> ().StartLocalPos;
@@ -2078,7 +2078,7 @@ public class MainGameManager : MonoBehaviour {
 					for (int i = 0; i < _currentFloorBoneControllersCache.Count; i++) {
 						BoneController bc = _currentFloorBoneControllersCache [i];
 						if (bc.gameFieldCoords.x == x && bc.gameFieldCoords.y == y && bc.gameFieldCoords.z == _currentFloor && !bc.underIce) {
-							curFloorPosesWithoutBones.Add (new SerializableVector3 (x, y, (float)_currentFloor));
+							curFloorPosesWithoutBones.Add (new SerializableVector3 (x, y, _currentFloor));
 						}
 					}
 				}
@@ -2244,7 +2244,7 @@ public class MainGameManager : MonoBehaviour {
 	}
 
 	void AnimateHintWaterdrop( Vector3 fromPos, Vector3 toPos){
-		GameObject wd = (GameObject)Instantiate (waterdropPrefab);
+		GameObject wd = Instantiate (waterdropPrefab);
 		RectTransform wdRt = wd.GetComponent<RectTransform> ();
 		toPos = _mainCamera.WorldToScreenPoint (toPos);
 		wdRt.SetParent (buttonsManager.mainSceneMainCanvas.GetComponent<RectTransform> (), false);
@@ -2411,7 +2411,7 @@ public class MainGameManager : MonoBehaviour {
 
 	void AnimateLeafForRewardedWord(Vector3 startPosition){
 		Toolbox.Instance.soundManager.PlayLeafStartSound ();
-		GameObject leaf = (GameObject)Instantiate (leafPrefab, startPosition, Quaternion.identity);
+		GameObject leaf = Instantiate (leafPrefab, startPosition, Quaternion.identity);
 		leaf.GetComponent<LeafController> ().pot = _potTr;
 		leaf.GetComponent<LeafController> ().potPosToFly = buttonsManager.gameObject.GetComponent<RewardPotButtonAppearVer1_1>().GetWorldPosToFlyLeaf();
 	}
@@ -2676,7 +2676,7 @@ public class MainGameManager : MonoBehaviour {
 		} else {
 			// Linear from 0.1 s at 3 or fewer bones to 0.05 s at 50 or more. For example, 26 bones
 			// give a delay of about 0.0755 s.
-			float p = ((float)bonesNumber - (float)minBones) / ((float)maxBones - (float)minBones);
+			float p = (float)(bonesNumber - minBones) / (maxBones - minBones);
 
 			float newDelay = (start - end) * p + end;
 
@@ -2767,7 +2767,7 @@ public class MainGameManager : MonoBehaviour {
 
 	GameObject MakeSpecialBone (GameObject boneToCopy)
 	{
-		GameObject spBone =	(GameObject)Instantiate (flyingOnlyBonePrefab);//make special bone
+		GameObject spBone =	Instantiate (flyingOnlyBonePrefab);//make special bone
 		spBone.transform.position = boneToCopy.transform.position;
 		spBone.GetComponent<FlyingBoneController> ().Symbol = boneToCopy.GetComponent<BoneController> ().Symbol;
 		spBone.GetComponent<ChangeSpriteController> ().BoneColor = boneToCopy.GetComponent<ChangeSpriteController> ().BoneColor;
@@ -2830,7 +2830,7 @@ public class MainGameManager : MonoBehaviour {
 	}
 
 	bool IfVectorsNear(SerializableVector3 v1, SerializableVector3 v2){
-		SerializableVector3 distance = (SerializableVector3)v2 - v1;
+		SerializableVector3 distance = v2 - v1;
 		if (Mathf.Abs (distance.x) <= 2 && Mathf.Abs (distance.y) <= 2 && distance.z == 0) {
 			return true;
 		}

@@ -147,7 +147,7 @@ public class PotButtonController : MonoBehaviour {
 	void FlyPotionToHints(Vector3 startPoint, int numberOfPotions = 1) {
 		for(int i = 0; i < numberOfPotions; i++) {
 			// Potions leave 0.2 s apart, so the fifth starts after 0.8 s.
-			float startDelay = ((float)i) / 10f * 2f;
+			float startDelay = i / 10f * 2f;
 
 			GameObject potion = Instantiate(_potionPrefab, Camera.main.ScreenToWorldPoint(startPoint), Quaternion.identity);
 			potion.transform.SetParent(transform, false);
