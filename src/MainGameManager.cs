@@ -1382,8 +1382,8 @@ public class MainGameManager : MonoBehaviour {
 			else if(_sp.gameState == Constants.GameState.SelectingBones && _selectionMode == SelectingMode.OneByOne){// intermediate check when one stack
 				bool wordSelected;
 				bool canBeLeaf;
-				bool IsPartOfWord = IntermediateCheck (out wordSelected, out canBeLeaf);
-				if (IsPartOfWord || wordSelected || canBeLeaf) {
+				bool foundWord = IntermediateCheck (out wordSelected, out canBeLeaf);
+				if (foundWord || wordSelected || canBeLeaf) {
 					SelectionFinished ();
 					_touchOnBonesDisabled = false;
 				} else {
@@ -1630,44 +1630,44 @@ public class MainGameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// wordSelected3 becomes true when no unsolved word on the floor is longer than the current
+	/// wordSelected becomes true when no unsolved word on the floor is longer than the current
 	/// selection, so continuing to add bones cannot lead to a match. canBeLeaf marks a dictionary
 	/// word that fits a frame pattern but is not the hidden word, and only on a level not passed
 	/// earlier.
 	/// </summary>
-	bool IntermediateCheck(out bool wordSelected3, out bool canBeLeaf){
+	bool IntermediateCheck(out bool wordSelected, out bool canBeLeaf){
 		canBeLeaf = false;
-		int p;
-		string news = "";
+		int matchedWordIndex;
+		string bcWord = "";
 		for (int i = 0; i < _boneControllersStack.Count; i++) {
-			news += _boneControllersStack [i].Symbol;
+			bcWord += _boneControllersStack [i].Symbol;
 		}
-		bool wordSelected4 = CheckFullWordOnTheFloor (news, out p);
-		if (!wordSelected4 && p >= 0) {
+		bool foundWord = CheckFullWordOnTheFloor (bcWord, out matchedWordIndex);
+		if (!foundWord && matchedWordIndex >= 0) {
 			if (!_levelWasPassedEarlier) {
-				if (!_rewardedWords.Contains (news)) {
-					if (Toolbox.Instance.wordsDBManager.IsWordInDB (news)) {
+				if (!_rewardedWords.Contains (bcWord)) {
+					if (Toolbox.Instance.wordsDBManager.IsWordInDB (bcWord)) {
 						canBeLeaf = true;
 					}
 				}
 			}
 		}
 
-		wordSelected3 = false;
-		if (!wordSelected4 && !canBeLeaf) {
-			wordSelected3 = true;
-			int length = news.Length;
+		wordSelected = false;
+		if (!foundWord && !canBeLeaf) {
+			wordSelected = true;
+			int length = bcWord.Length;
 			for (int j = 0; j < _wordsOnFloor.Count; j++) {
 				if (_solvedWordsOnTheFloorIndexes.Contains (j))
 					continue;
 				if (_wordsOnFloor [j].Length > length) {
-					wordSelected3 = false;
+					wordSelected = false;
 					break;
 				}
 			}
 		}
 
-		return wordSelected4;
+		return foundWord;
 	}
 
 	IEnumerator WordSelectionFinishedCorutine(){
